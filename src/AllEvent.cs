@@ -5,7 +5,6 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
 using UnityEngine.SceneManagement;
 using System.Collections;
 public class AllEvent : MonoBehaviour

@@ -1,4 +1,3 @@
-using PlayerInDungeon.Utility;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using PlayerInDungeon.Utility;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ActiveZero : MonoBehaviour
+{
+    public bool isShowText;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BossBuff : MonoBehaviour
+{
+    public void BossBuffSelect() { }
+
+    public void DestoryAndRemove() { }
+
+    public void NumberSomeRemove() { }
+}

@@ -1,0 +1,6 @@
+public class CheckPoint
+{
+    public static CenterGame cenGame;
+
+    public Boss BossInstance(Boss boss) => boss;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SkillDescribe : MonoBehaviour
+{
+    public void SkillNumberShow() { }
+}

@@ -1,0 +1,45 @@
+// Stand-in for the TGSDK ad service (Together.TGSDK): no ads are fetched. An ad can show once the
+// service is initialized and preloaded; ShowAd then "plays" it and calls AdCloseCallback, or
+// AdRewardFailedCallback when the host set NextAdFails.
+using System;
+
+namespace Together
+{
+    public static class TGSDK
+    {
+        private static bool initialized;
+        private static bool preloaded;
+
+        public static Action<string> AdCloseCallback;
+        public static Action<string> AdRewardFailedCallback;
+
+        /// <summary>Host setting: the next ad shown fails.</summary>
+        public static bool NextAdFails;
+
+        /// <summary>How many ads were shown (the host reads it).</summary>
+        public static int AdsShown { get; private set; }
+
+        public static void Initialize(string appId, string channelId) => initialized = true;
+
+        public static void PreloadAd() => preloaded = initialized;
+
+        public static bool CouldShowAd(string sceneId) => initialized && preloaded;
+
+        public static void ShowAd(string sceneId)
+        {
+            if (!CouldShowAd(sceneId)) return;
+            AdsShown++;
+            bool fail = NextAdFails;
+            NextAdFails = false;
+            if (fail) AdRewardFailedCallback?.Invoke(sceneId);
+            else AdCloseCallback?.Invoke(sceneId);
+        }
+
+        internal static void Reset()
+        {
+            initialized = preloaded = NextAdFails = false;
+            AdsShown = 0;
+            AdCloseCallback = AdRewardFailedCallback = null;
+        }
+    }
+}

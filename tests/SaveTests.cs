@@ -1,0 +1,29 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+    // Job 32: Save.json under persistentDataPath; a new PlayerManager reads it back.
+    [Fact]
+    public void SaveIsWrittenAndReadBackAndDefaultsStayWithoutAFile()
+    {
+        PlayerManager first = new GameObject("PlayerManager").AddComponent<PlayerManager>();
+        Assert.Equal(1, first.saveLoad.playerNumber);
+        Assert.True(first.saveLoad.isAudioOpen);
+        Assert.False(File.Exists(Path.Combine(saveDir, "Save.json")));
+
+        first.saveLoad.playerNumber = 3;
+        first.saveLoad.Level = 4;
+        first.saveLoad.isAudioOpen = false;
+        first.saveLoad.inEvent[8] = 7;
+        first.SaveByJson();
+
+        PlayerManager second = new GameObject("PlayerManager").AddComponent<PlayerManager>();
+        Assert.Equal(3, second.saveLoad.playerNumber);
+        Assert.Equal(4, second.saveLoad.Level);
+        Assert.False(second.saveLoad.isAudioOpen);
+        Assert.Equal(7, second.saveLoad.inEvent[8]);
+        NoExceptions();
+    }
+}
