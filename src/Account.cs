@@ -95,7 +95,8 @@ public class Account : MonoBehaviour
             {
                 finCanvasGroup[0].alpha -= Time.deltaTime;
                 // This runs every frame while panel 0 fades, so it keeps isCanvasOut false until
-                // panel 0 drops below 0.1 and the block below ends the fade.
+                // panel 0 drops below 0.1 and the block below ends the fade. FailImage is reached
+                // through fail, as GameObject.Find no longer finds it once it is hidden.
                 if (PlayerManager.Instance.saveLoad.Level == 8&& PlayerManager.Instance.saveLoad.expGetWay[0] == 1)
                 {
                     isCanvasOut = false;
@@ -109,7 +110,7 @@ public class Account : MonoBehaviour
                     finSuccessText.gameObject.SetActive(true);
                     accountText[4].transform.parent.parent.GetComponent<Image>().color = new Color(1f, 210 / 255f, 75 / 255f, 1);
                     GameObject.Find("Canvas/Fail/GoaheadButton").GetComponent<Image>().color = new Color(1f, 210 / 255f, 75 / 255f, 1);
-                    GameObject.Find("Canvas/Fail/FailImage").gameObject.SetActive(false);
+                    fail.transform.Find("FailImage").gameObject.SetActive(false);
                     GameObject.Find("Canvas/Fail/GoaheadButton/Text").GetComponent<Text>().text = "返回菜单";
                     fail.GetComponent<Animation>().enabled = false;
                 }
