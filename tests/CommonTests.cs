@@ -1,0 +1,117 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using HighlightingSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CommonTests : GameTest
+{
+    static GameObject G(string n, Transform p = null)
+    {
+        GameObject g = new GameObject(n);
+        g.transform.parent = p;
+        return g;
+    }
+
+    [Fact]
+    public void AntiCheatCountsTrueFlagsAndSumsNumbersAndStoresBoth()
+    {
+        Save s = PlayerManager.Instance.saveLoad;
+        AntiCheat ac = new AntiCheat();
+        Assert.Equal((0, 152), (ac.GetBoolProperty(), ac.GetIntProperty()));
+        s.isStart = s.isBattle = s.isReward[1] = s.talentSkill[3] = true;
+        s.Talent = 40;
+        s.inEvent[0] = 5;
+        ac.SaveBoolProperty();
+        ac.SaveIntProperty();
+        Assert.Equal((4, 197), (ac.GetBoolProperty(), ac.GetIntProperty()));
+        Assert.True(ObscuredPrefs.HasKey("SaveBool") && ObscuredPrefs.HasKey("SaveInt"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ObjectPoolKeepsRecycledObjectsByNameAndHandsThemBack()
+    {
+        ObjectPool pool = ObjectPool.Instance;
+        GameObject tile = G("PoolTile");
+        BoxCollider col = tile.AddComponent<BoxCollider>();
+        col.enabled = false;
+        pool.RecycleObj(tile);
+        Assert.False(tile.activeSelf);
+        Assert.Equal("Pool", tile.transform.parent.name);
+        Assert.Same(tile, pool.GetObj("PoolTile"));
+        Assert.True(tile.activeSelf && col.enabled);
+        Assert.Null(pool.GetObj("PoolTile"));
+        Assert.Null(pool.GetObj("Missing"));
+        pool.RecycleObj(tile);
+        pool.RemovePoolInstance();
+        Assert.Null(pool.GetObj("PoolTile"));
+        NoExceptions();
+    }
+
+    [Fact]
+    public void RolePanelShowsTheSaveAndStartLevelOpensBattle()
+    {
+        Save s = PlayerManager.Instance.saveLoad;
+        s.PlayerHp = 12;
+        s.Exp = 30;
+        s.Level = 4;
+        Role role = null;
+        Host.OpenScene("Event", () =>
+        {
+            role = G("Role").AddComponent<Role>();
+            role.elementText = new[] { G("Hp").AddComponent<Text>(), G("Exp").AddComponent<Text>() };
+            role.levelText = G("Level").AddComponent<Text>();
+        });
+        Host.Step();
+        Assert.Equal(("12", "30", "第4关卡"), (role.elementText[0].text, role.elementText[1].text, role.levelText.text));
+        role.StartLevel();
+        Host.Step();
+        Assert.Equal(new[] { "Event", "Battle" }, Host.LoadedScenes);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void CameraFadeHighlightAndRpsBlock()
+    {
+        Screen.height = 2400;
+        Camera cam = null;
+        SceneFadeInOut fade = null;
+        HighLightShow hs = null;
+        PreventClick pc = null;
+        Host.OpenScene("Event", () =>
+        {
+            GameObject c = G("Main Camera");
+            cam = c.AddComponent<Camera>();
+            c.AddComponent<CameraScale>();
+            fade = c.AddComponent<SceneFadeInOut>();
+            fade.ma = new Material(Shader.Find("MyShader/BlackScreen"));
+            fade.ma.SetFloat("_Radius", 1.5f);
+            GameObject slot = G("3");
+            pc = slot.AddComponent<PreventClick>();
+            G("2", slot.transform);
+            GameObject ele = G("3", slot.transform);
+            ele.AddComponent<BoxCollider>();
+            ele.AddComponent<Highlighter>();
+            hs = ele.AddComponent<HighLightShow>();
+        });
+        Host.Step();
+        Assert.Equal(75, cam.fieldOfView, 3);
+        fade.StartCoroutine(fade.ChangeEffect());
+        Host.Run(1);
+        Assert.False(fade.isRender);
+        Assert.InRange(fade.ma.GetFloat("_Radius"), 0.3f, 0.7f);
+        Host.Run(3);
+        Assert.True(fade.isRender);
+        Assert.True(fade.ma.GetFloat("_Radius") > 1.5f);
+        Highlighter h = hs.GetComponent<Highlighter>();
+        hs.HightLight();
+        Assert.True(h.isOn);
+        Assert.Equal(Color.blue, h.color);
+        Host.Run(1);
+        Assert.False(h.isOn);
+        pc.ClickRpsSuccess();
+        Assert.False(hs.GetComponent<BoxCollider>().enabled);
+        NoExceptions();
+    }
+}
