@@ -145,9 +145,10 @@ public class AllEvent : MonoBehaviour
             }
             else
             {
+                // Typing starts whether or not the sound is on; only the typing sound needs audio.
+                isOpenUpdate = true;
                 if (PlayerManager.Instance.saveLoad.isAudioOpen && !isAudioPlay)
                 {
-                    isOpenUpdate = true;
                     isAudioPlay = true;
                     eventAudioSource.PlayOneShot(eventAudioClip[0]);
                 }
@@ -264,7 +265,7 @@ public class AllEvent : MonoBehaviour
             {
                 triggerCanvasgroup.gameObject.SetActive(true);
                 triggerCanvasgroup.alpha = 1;
-                if(PlayerManager.Instance.saveLoad.playerNumber == 3 && PlayerManager.Instance.saveLoad.talentSkill[3])
+                if(PlayerManager.Instance.saveLoad.playerNumber == 3 && PlayerManager.Instance.saveLoad.talentSkill[2])
                 {
                    
                     // Random.Range(0, 2) yields 0 or 1, a 50% chance, and it applies only when the

@@ -71,7 +71,8 @@ public class IncreaseEffect : MonoBehaviour
                     }
                     else if(whichInt==0)
                     {
-                        // Hitting exactly zero hides the row rather than showing 0.
+                        // Hitting exactly zero hides the row; the 0 is still written, as it is saved.
+                        increaseText[whichText[i, which]].text = "0";
                         increaseText[whichText[i, which]].transform.parent.gameObject.SetActive(false);
                         IncreaseHeight();
                     }

@@ -58,9 +58,9 @@ public class TreasureEvent : EventMain
                 allEvent.storyStringBuilder[3].Append("你毫不犹豫的立刻上前并打开了他，但是手背突然咬了一口，没想到这条蛇把盒子当成自己的窝了。初始回合血量-1（不足则+BOSSHp）");
                 allEvent.storyStringBuilder[4].Append("不打开");
                 allEvent.storyStringBuilder[5].Append("你突然发现盒子微微抖动了下，也许里面居住了生物。你不想打扰他们，因此若无其事的走开了。");
-                // Only choice 0 (opening) carries an effect, a loss of 1. Not opening changes
-                // nothing.
-                increaseEffect.Evaluate(0, 2, false, 1);
+                // Only choice 0 (opening) carries an effect, a loss of 1 health (text 3, as the
+                // text says). Not opening changes nothing.
+                increaseEffect.Evaluate(0, 3, false, 1);
                 break;
             case 4:
                 allEvent.storyStringBuilder[0].Append(AllEvent.startStory[UnityEngine.Random.Range(0, 2)]
