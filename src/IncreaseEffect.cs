@@ -86,6 +86,9 @@ public class IncreaseEffect : MonoBehaviour
                 increaseNumber[i,which] = 10;
             }
         }
+        // The changes queued for the choices not taken are dropped too, so that a later event
+        // does not apply them.
+        for (int k = 0; k < 3; k++) whichText[0, k] = whichText[1, k] = 10;
     }
 
     public void IncreaseHeight()

@@ -51,12 +51,14 @@ public class EventRuleTests : EventTest
     }
 
     // A choice's gain, a loss, a loss to zero (row hidden, 0 saved) and past zero (to the boss's
-    // HP, text 8), with one, two and three choices; each event costs a point.
+    // HP, text 8), with one, two and three choices; each event costs a point; what a choice not
+    // taken would have changed never reaches the bar.
     [Fact]
     public void ChoiceGainsAndLossesReachTheBarAndTheSave()
     {
         Saved(3, 1, 9, new[] { 0, 3, 2, 7, 1, 8 }, 0, 4);
         S.inEvent[3] = 2;
+        S.Exp = 5;
         OpenEvent();
         Host.Step();
         void Choose(System.Type story, string clone, int which, int choice)
@@ -79,9 +81,13 @@ public class EventRuleTests : EventTest
         Choose(typeof(RPSEvent), "RPS(Clone)", 2, 3);
         Assert.StartsWith("你选择出了布", ae.showText[0].text);
         Assert.Equal(new[] { "2", "5" }, new[] { Row(8), Row(0) });
+        Choose(typeof(ElementEvent), "Element(Clone)", 2, 2);
+        Choose(typeof(HotelEvent), "Hotel(Clone)", 0, 0);
+        Assert.Equal(new[] { "1", "5", "2", "3" }, new[] { Row(3), Row(1), Row(8), Row(0) });
+        Assert.DoesNotContain(Enumerable.Range(4, 4), i => Bar(i).text != "0");
         Save s = SavedFile();
-        Assert.Equal(new[] { 5, 0, 2 }, new[] { s.inEvent[0], s.inEvent[3], s.inEvent[8] });
-        Assert.Equal(6, s.progressEvent);
+        Assert.Equal(new[] { 3, 5, 1, 2 }, new[] { s.inEvent[0], s.inEvent[1], s.inEvent[3], s.inEvent[8] });
+        Assert.Equal(8, s.progressEvent);
         NoExceptions();
     }
 
