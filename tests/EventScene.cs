@@ -75,6 +75,7 @@ public abstract class EventTest : GameTest
         GameObject cam = new GameObject("Main Camera");
         cam.AddComponent<Camera>();
         music = cam.AddComponent<AudioSource>();
+        music.Play(); // Play On Awake
         cam.AddComponent<BgAudio>();
         cam.AddComponent<PostProcessingBehaviour>();
         new GameObject("AudioManager").AddComponent<AudioManager>();

@@ -191,22 +191,25 @@ public class EventTests : EventTest
         NoExceptions();
     }
 
-    // Job 16: the Event scene's music button pauses and plays the camera's music and saves it.
+    // Job 16: the saved setting applied on load; the music button plays and pauses the camera's
+    // music and saves it.
     [Fact]
     public void MusicButtonSwitchesTheCameraMusicAndSaves()
     {
         Saved(1, 1, 4, new[] { 0, 2, 3, 8 }, 0, 0);
+        S.isAudioOpen = false;
         OpenEvent();
         Host.Step();
-        Assert.True(music.isPlaying);
-        ae.AudioPlay();
         Assert.False(music.isPlaying);
-        Assert.False(SavedFile().isAudioOpen);
         Assert.Equal("music_off", ae.audioImage.sprite.name);
         ae.AudioPlay();
         Assert.True(music.isPlaying);
         Assert.True(SavedFile().isAudioOpen);
         Assert.Equal("music_on", ae.audioImage.sprite.name);
+        ae.AudioPlay();
+        Assert.False(music.isPlaying);
+        Assert.False(SavedFile().isAudioOpen);
+        Assert.Equal("music_off", ae.audioImage.sprite.name);
         NoExceptions();
     }
 }
