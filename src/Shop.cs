@@ -298,6 +298,8 @@ public class Shop : MonoBehaviour
             skillImage[position].sprite=tempSprite;
             describe.skillDescribe[position]=skillDescribeText;
             skillInfo.text="技能交换位置成功！";
+            // The swap is done: the next tap on a skill describes it again.
+            isChange=false;
         }
     }
 

@@ -149,8 +149,7 @@ public abstract class EventTest : GameTest
     void BuildAccount()
     {
         account = new GameObject("Canvas").AddComponent<Account>();
-        for (int i = 0; i < 6; i++) account.accountText.Add(Add<Text>("A" + i, account.transform));
-        account.success = Go("Success", account.transform, false);
+        for (int i = 0; i < 5; i++) account.accountText.Add(Add<Text>("A" + i, account.transform));
         account.fail = Go("Fail", account.transform, false);
         account.accountAudioSource = account.gameObject.AddComponent<AudioSource>();
         account.accountAudioClip = Sounds(2);

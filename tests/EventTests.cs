@@ -116,6 +116,9 @@ public class EventTests : EventTest
         shop.StartChangeSkill(4);
         shop.UseSkill(0);
         Assert.Equal(bought, shop.skillImage[0].sprite.name);
+        shop.UseSkill(1);
+        Assert.Equal("PlayerHpIncrease", shop.skillImage[1].sprite.name);
+        Assert.Equal(sprites.skillDescribe[1], shop.skillInfo.text);
         ae.ShopClickClose();
         Host.Run(2.5f);
         Save s = SavedFile();
