@@ -71,7 +71,8 @@ public class IncreaseEffect : MonoBehaviour
                     }
                     else if(whichInt==0)
                     {
-                        // Hitting exactly zero hides the row rather than showing 0.
+                        // Hitting exactly zero hides the row; the 0 is still written, as it is saved.
+                        increaseText[whichText[i, which]].text = "0";
                         increaseText[whichText[i, which]].transform.parent.gameObject.SetActive(false);
                         IncreaseHeight();
                     }
@@ -85,6 +86,9 @@ public class IncreaseEffect : MonoBehaviour
                 increaseNumber[i,which] = 10;
             }
         }
+        // The changes queued for the choices not taken are dropped too, so that a later event
+        // does not apply them.
+        for (int k = 0; k < 3; k++) whichText[0, k] = whichText[1, k] = 10;
     }
 
     public void IncreaseHeight()
