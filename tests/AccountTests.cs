@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,7 +27,6 @@ public class AccountTests : GameTest
     // The ExpAccount scene, opened after a battle left the save at this level and outcome.
     Account Open(int level, int way, bool battle = false, int player = 1, bool adWatched = false)
     {
-        typeof(MobShow).GetField("adLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         Save s = PlayerManager.Instance.saveLoad;
         s.Level = level;
         s.expGetWay = new[] { way, 5 + 5 * level, 6, 1 };

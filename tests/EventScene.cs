@@ -24,11 +24,10 @@ public abstract class EventTest : GameTest
 
     protected EventTest()
     {
-        foreach (Type t in new[] { typeof(ElementEvent), typeof(HookEvent), typeof(HotelEvent), typeof(TreasureEvent), typeof(OtherEvent), typeof(RPSEvent) }) Pool(t, 0, 1, 2, 3, 4);
         Host.SceneLoader = n => { if (n == "ExpAccount") BuildAccount(); };
     }
 
-    // The story class's bag of stories, as a fresh launch has it (or only the given ones).
+    // Leaves only the given stories in the story class's bag.
     protected static void Pool(Type t, params int[] stories) =>
         t.GetField("rangeExit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<int>(stories));
 

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +23,36 @@ public abstract class GameTest : IDisposable
         saveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(saveDir);
         Host.Reset(saveDir, 1);
+        FreshLaunch();
     }
+
+    private static List<(FieldInfo, object)> launchStatics;
+
+    // Each test is a new launch of the game: its static fields get the values a new process has.
+    private static void FreshLaunch()
+    {
+        if (launchStatics == null)
+        {
+            launchStatics = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(Save).Assembly.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) launchStatics.Add((f, Copy(f.GetValue(null))));
+                }
+            }
+        }
+        foreach ((FieldInfo f, object value) in launchStatics) f.SetValue(null, Copy(value));
+    }
+
+    private static object Copy(object value) => value switch
+    {
+        Array array => array.Clone(),
+        IList list => Activator.CreateInstance(value.GetType(), list),
+        _ => value,
+    };
 
     protected Save SavedFile() => LitJson.JsonMapper.ToObject<Save>(File.ReadAllText(Path.Combine(saveDir, "Save.json")));
 

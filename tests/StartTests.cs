@@ -228,7 +228,6 @@ public class StartTests : GameTest
     [InlineData(true, 0)]
     public void AdButtonShowsAnAdUnlessSwitchedOff(bool off, int shown)
     {
-        typeof(MobShow).GetField("adLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
         Saved(s => { });
         ObscuredPrefs.SetInt("SaveData", 1);
         Host.SceneLoader = n => BuildStart();
