@@ -770,7 +770,7 @@ public class CenterGame : MonoBehaviour
                         Numerical._instance.AddSkillDecrease(1);
                         break;
                     case 2://Boss1
-                        StartCoroutine(boss.BossHpChange(false, Numerical._instance.addSkill[1]));
+                        StartCoroutine(boss.BossHpChange(false, Numerical._instance.addSkill[2]));
                         Numerical._instance.AddSkillDecrease(2);
                         break;
                     case 3://元素2
