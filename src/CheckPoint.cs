@@ -19,7 +19,7 @@ public class CheckPoint
         new[] { new[] { 3, 2, 1 }, new[] { 4, 3, 0 }, new[] { 2, 1, 0 } },
         new[] { new[] { 3, 2, 1 }, new[] { 4, 3, 1 }, new[] { 2, 1, 1 } },
         new[] { new[] { 3, 3, 1 }, new[] { 4, 4, 0 }, new[] { 2, 2, 1 } },
-        new[] { new[] { 3, 3, 2 }, new[] { 4, 5, 0 }, new[] { 2, 2, 1 } },
+        new[] { new[] { 3, 3, 2 }, new[] { 5, 6, 0 }, new[] { 2, 2, 1 } },
     };
 
     /// <summary>

@@ -135,6 +135,7 @@ public class BattleTests : BattleTest
         Assert.Equal(new[] { 1, 10, b.cg.doubleHit[1] * b.cg.doubleHit[2] }, saved.expGetWay.Take(3));
         Assert.False(saved.isBattle);
         Assert.Equal("ExpAccount", Host.LoadedScenes.Last());
+        Assert.Contains(b.cg.battleAudioClip[11], b.cg.battleAudioSource.oneShots);
         NoExceptions();
     }
 
@@ -254,7 +255,7 @@ public class BattleTests : BattleTest
         Assert.True(b.cg.isTotal[1]);
         for (int r = 0; r < 7; r++)
         {
-            if (r == 4) Assert.Equal("玩家Hp-1\n等待2回合", Find<Text>("Canvas/BossBg/BossSkill").text);
+            if (r < 6) Assert.Equal(r < 4 ? "" : "玩家Hp-1\n等待2回合", Find<Text>("Canvas/BossBg/BossSkill").text);
             if (r == 6) Assert.Equal(19, N(0));
             Tap(Slot(4).GetChild(0));
             Host.Run(2.1f);
