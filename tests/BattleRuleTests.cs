@@ -202,8 +202,10 @@ public class BattleRuleTests : BattleTest
         if (id == 23) TapTile(buffed[0]);
         Assert.Equal(id == 0 ? 2 : id == 23 ? 1 : 0, Buffed.Length);
         Assert.Equal(Buffed, b.cg.boss.rangeNumberList.OrderBy(x => x));
+        bool skillRound = b.cg.boss.ActiveTime == 1;
         EndRound();
         Assert.All(Ring, i => Assert.True(Slot(i).childCount >= 2));
+        Assert.Equal(skillRound ? 0 : 2, Buffed.Length);
         Assert.Equal(Buffed, b.cg.boss.rangeNumberList.OrderBy(x => x));
         Assert.All(b.cg.boss.bossBuffTemp, v => Assert.Equal(10, v));
         NoExceptions();

@@ -89,7 +89,11 @@ public class BattleTests : BattleTest
         NoExceptions();
     }
 
-    // Job 20: every skill id pays its cost, takes effect, and the tile skills wait for a tile.
+    string State() => string.Join(",", N(0), BossHp, b.cg.boss.ActiveTime, N(1), N(2), N(3), N(4), string.Join("", b.num.addSkill),
+        b.cg.elementMulti, b.cg.numerTemp, b.cg.isClick, b.skill.allBuffImage.Count(x => x.gameObject.activeSelf),
+        string.Join("", Enumerable.Range(0, 9).Select(i => Slot(i).childCount + ":" + (Slot(i).childCount > 0 ? Slot(i).GetChild(0).GetHashCode() : 0))));
+
+    // Job 20: every skill id pays its cost, then takes effect; the tile skills wait for a tile.
     [Fact]
     public void EverySkill()
     {
@@ -98,14 +102,19 @@ public class BattleTests : BattleTest
         for (int k = 0; k < 40; k++)
         {
             int id = k < 25 ? ids[k] : k + 6, e = id < 30 ? id / 10 + 1 : (id - 31) % 3 + 1;
-            Open(1, s =>
+            Open(4, s =>
             {
                 s.skill = new() { id, 9, 10, 19 };
-                s.inEvent[5] = s.inEvent[6] = s.inEvent[7] = 9;
+                s.inEvent[4 + e] = 9;
+                s.PlayerHp = 10;
             });
+            WaitInput();
+            EndRound();
             b.skill.SelectSkill(0);
             Assert.Equal(9 - (k < 25 ? paid[k] : 3), N(e));
+            string state = State();
             Host.Run(0.6f);
+            Assert.NotEqual(state, State());
             if (id > 20 && id < 25)
             {
                 Assert.Equal(id - 21, b.cg.skillClick);
@@ -236,10 +245,10 @@ public class BattleTests : BattleTest
         NoExceptions();
     }
 
-    // Plays the tutorial through at double speed: the same types, the countered types, then the
-    // rounds; the boss shows its skill, then uses it and draws it again.
     bool surrenderLocked;
 
+    // Plays the tutorial through at double speed: the same types, the countered types, then the
+    // rounds; the boss shows its skill, then uses it and draws it again.
     void PlayTutorial()
     {
         b.cg.SpeedButtonClick();
@@ -305,6 +314,7 @@ public class BattleTests : BattleTest
         int D(int i, int k) => c.imageSource[i].sprite.name[k] - '0';
         bool Ahead(int i) => new[] { 1, -2 }.Contains(D(i, 0) - D(0, 0));
         int wait = c.boss.ActiveTime;
+        // A timed boss mark (nothing in the game makes one yet) lasts one more centre tap.
         c.effectBoss.Add(2);
         c.bossImage[2].gameObject.SetActive(true);
         c.buttonAdd[0].onClick.Invoke();
