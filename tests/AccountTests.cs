@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Make;
 
 public class AccountTests : GameTest
 {
@@ -14,14 +15,6 @@ public class AccountTests : GameTest
         g.transform.parent = p;
         g.SetActive(on);
         return g.AddComponent<Text>();
-    }
-
-    static GameObject G(string n, Transform p, bool on = true)
-    {
-        GameObject g = new GameObject(n);
-        g.transform.parent = p;
-        g.SetActive(on);
-        return g;
     }
 
     // The ExpAccount scene, opened after a battle left the save at this level and outcome.
@@ -39,32 +32,32 @@ public class AccountTests : GameTest
             GameObject c = new GameObject("Canvas");
             Transform ct = c.transform;
             acc = c.AddComponent<Account>();
-            acc.success = G("Success", ct, false);
-            acc.fail = G("Fail", ct);
+            acc.success = Go("Success", ct, false);
+            acc.fail = Go("Fail", ct);
             Transform f = acc.fail.transform;
             acc.fail.AddComponent<Animation>();
-            GameObject go = G("GoaheadButton", f);
+            GameObject go = Go("GoaheadButton", f);
             go.AddComponent<Image>();
             T(go.transform, "Text");
-            G("FailImage", f);
-            GameObject box = G("Box", f);
+            Go("FailImage", f);
+            GameObject box = Go("Box", f);
             box.AddComponent<Image>();
-            Transform row = G("Row", box.transform).transform;
+            Transform row = Go("Row", box.transform).transform;
             for (int i = 0; i < 6; i++) acc.accountText.Add(T(i == 4 ? row : acc.success.transform, "T" + i));
             acc.fail.SetActive(false);
-            GameObject fin = G("Fin", ct, false);
+            GameObject fin = Go("Fin", ct, false);
             acc.finCanvasGroup.Add(fin.AddComponent<CanvasGroup>());
             acc.finPlayerText = T(fin.transform, "Story");
             CanvasGroup g1 = acc.finPlayerText.gameObject.AddComponent<CanvasGroup>();
             g1.alpha = 0;
             acc.finCanvasGroup.Add(g1);
             for (int i = 0; i < 4; i++) acc.adShowText.Add(T(ct, "Ad" + i, false));
-            acc.adButton.Add(G("AdButton", acc.success.transform).AddComponent<Button>());
+            acc.adButton.Add(Go("AdButton", acc.success.transform).AddComponent<Button>());
             acc.adFailText = T(ct, "AdFail", false);
             acc.finSuccessText = T(ct, "FinText", false);
             acc.accountAudioSource = c.AddComponent<AudioSource>();
             acc.accountAudioClip = new List<AudioClip> { new AudioClip(), new AudioClip() };
-            acc.mobShow = G("MobManager", null).AddComponent<MobShow>();
+            acc.mobShow = Go("MobManager", null).AddComponent<MobShow>();
         });
         Host.Step();
         return acc;

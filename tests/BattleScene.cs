@@ -5,6 +5,7 @@ using HighlightingSystem;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
+using static Make;
 
 // The Battle scene's objects as the scene holds them (jobs.md, scene notes), wired as the
 // Inspector would; the 2D board (CenGame) is added on request.
@@ -21,28 +22,11 @@ public class BattleScene
     public Transform board, canvas;
     public List<Text> costs;
 
-    static GameObject Go(string name, Transform parent = null, bool active = true)
-    {
-        GameObject g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent;
-        g.SetActive(active);
-        return g;
-    }
-
-    static T Add<T>(string name, Transform parent, bool active = true) where T : Component => Go(name, parent, active).AddComponent<T>();
-
     static Text Txt(string name, Transform parent, string s = "0", bool active = true)
     {
         Text t = Add<Text>(name, parent, active);
         t.text = s;
         return t;
-    }
-
-    static Animation Anim(GameObject g, params string[] clips)
-    {
-        Animation a = g.AddComponent<Animation>();
-        foreach (string c in clips) a.AddClip(new AnimationClip { length = 0.5f }, c);
-        return a;
     }
 
     static List<GameObject> Tiles(string suffix, int n, bool collider) => Enumerable.Range(1, n)

@@ -3,16 +3,10 @@ using HighlightingSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Make;
 
 public class CommonTests : GameTest
 {
-    static GameObject G(string n, Transform p = null)
-    {
-        GameObject g = new GameObject(n);
-        g.transform.parent = p;
-        return g;
-    }
-
     [Fact]
     public void AntiCheatCountsTrueFlagsAndSumsNumbersAndStoresBoth()
     {
@@ -33,7 +27,7 @@ public class CommonTests : GameTest
     public void ObjectPoolKeepsRecycledObjectsByNameAndHandsThemBack()
     {
         ObjectPool pool = ObjectPool.Instance;
-        GameObject tile = G("PoolTile");
+        GameObject tile = Go("PoolTile");
         BoxCollider col = tile.AddComponent<BoxCollider>();
         col.enabled = false;
         pool.RecycleObj(tile);
@@ -59,9 +53,9 @@ public class CommonTests : GameTest
         Role role = null;
         Host.OpenScene("Event", () =>
         {
-            role = G("Role").AddComponent<Role>();
-            role.elementText = new[] { G("Hp").AddComponent<Text>(), G("Exp").AddComponent<Text>() };
-            role.levelText = G("Level").AddComponent<Text>();
+            role = Go("Role").AddComponent<Role>();
+            role.elementText = new[] { Go("Hp").AddComponent<Text>(), Go("Exp").AddComponent<Text>() };
+            role.levelText = Go("Level").AddComponent<Text>();
         });
         Host.Step();
         Assert.Equal(("12", "30", "第4关卡"), (role.elementText[0].text, role.elementText[1].text, role.levelText.text));
@@ -81,16 +75,16 @@ public class CommonTests : GameTest
         PreventClick pc = null;
         Host.OpenScene("Event", () =>
         {
-            GameObject c = G("Main Camera");
+            GameObject c = Go("Main Camera");
             cam = c.AddComponent<Camera>();
             c.AddComponent<CameraScale>();
             fade = c.AddComponent<SceneFadeInOut>();
             fade.ma = new Material(Shader.Find("MyShader/BlackScreen"));
             fade.ma.SetFloat("_Radius", 1.5f);
-            GameObject slot = G("3");
+            GameObject slot = Go("3");
             pc = slot.AddComponent<PreventClick>();
-            G("2", slot.transform);
-            GameObject ele = G("3", slot.transform);
+            Go("2", slot.transform);
+            GameObject ele = Go("3", slot.transform);
             ele.AddComponent<BoxCollider>();
             ele.AddComponent<Highlighter>();
             hs = ele.AddComponent<HighLightShow>();

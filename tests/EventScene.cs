@@ -5,6 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
+using static Make;
 
 // The Event scene's objects as the scene holds them, and a minimal ExpAccount scene.
 public abstract class EventTest : GameTest
@@ -30,23 +31,6 @@ public abstract class EventTest : GameTest
     // Leaves only the given stories in the story class's bag.
     protected static void Pool(Type t, params int[] stories) =>
         t.GetField("rangeExit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<int>(stories));
-
-    protected static GameObject Go(string name, Transform parent, bool active = true)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent;
-        go.SetActive(active);
-        return go;
-    }
-
-    protected static T Add<T>(string name, Transform parent, bool active = true) where T : Component => Go(name, parent, active).AddComponent<T>();
-
-    static Animation Clips(GameObject go, params string[] names)
-    {
-        Animation a = go.AddComponent<Animation>();
-        foreach (string n in names) a.AddClip(new AnimationClip(), n);
-        return a;
-    }
 
     static List<AudioClip> Sounds(int n) => Enumerable.Range(0, n).Select(_ => new AudioClip()).ToList();
 
@@ -91,7 +75,7 @@ public abstract class EventTest : GameTest
         ae = Add<AllEvent>("AllEvent", null);
         ae.increaseEffect = bar;
         bar.allEvent = ae;
-        ae.moveAnimation = Clips(ae.gameObject, "EventMove4", "EventMove5", "EventMove6", "EventMove7", "EventMove8", "EventMove9");
+        ae.moveAnimation = Anim(ae.gameObject, "EventMove4", "EventMove5", "EventMove6", "EventMove7", "EventMove8", "EventMove9");
         ae.eventAudioSource = music;
         ae.eventAudioClip = Sounds(6);
         ae.eventSurplusText = Add<Text>("Surplus", canvas);
@@ -112,7 +96,7 @@ public abstract class EventTest : GameTest
         ae.talentThridText = Add<Text>("Talent", ae.triggerCanvasgroup.transform, false);
         ae.blackImage = Add<Image>("BlackImage", canvas);
         ae.blackImage.enabled = false;
-        Clips(ae.blackImage.gameObject, "BlackColor");
+        Anim(ae.blackImage.gameObject, "BlackColor");
         CanvasGroup panel = Add<CanvasGroup>("Zero", canvas, false);
         panel.alpha = 0;
         zero = ae.activeZero = panel.gameObject.AddComponent<ActiveZero>();

@@ -64,3 +64,28 @@ public abstract class GameTest : IDisposable
         Directory.Delete(saveDir, true);
     }
 }
+
+/// <summary>
+/// Makes a scene's objects, as the scene file holds them.
+/// </summary>
+public static class Make
+{
+    // The parent is a Transform or a GameObject.
+    public static GameObject Go(string name, UnityEngine.Object parent = null, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent as Transform ?? (parent as GameObject)?.transform;
+        go.SetActive(active);
+        return go;
+    }
+
+    public static T Add<T>(string name, UnityEngine.Object parent = null, bool active = true) where T : Component => Go(name, parent, active).AddComponent<T>();
+
+    // An Animation holding the named clips.
+    public static Animation Anim(GameObject go, params string[] clips)
+    {
+        Animation a = go.AddComponent<Animation>();
+        foreach (string c in clips) a.AddClip(new AnimationClip { length = 0.5f }, c);
+        return a;
+    }
+}

@@ -4,19 +4,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Make;
 
 static class Scn
 {
-    public static GameObject Go(string n, GameObject p = null, bool on = true)
-    {
-        GameObject g = new GameObject(n);
-        if (p != null) g.transform.parent = p.transform;
-        g.SetActive(on);
-        return g;
-    }
-
-    public static T Add<T>(string n, GameObject p = null, bool on = true) where T : Component => Go(n, p, on).AddComponent<T>();
-
     // A save left by an earlier session.
     public static void Saved(Action<Save> f)
     {

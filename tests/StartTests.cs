@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Scn;
+using static Make;
 
 public class StartTests : GameTest
 {
