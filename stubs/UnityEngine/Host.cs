@@ -113,13 +113,6 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Makes an object (and its children) a prefab asset.</summary>
-        public static GameObject MakePrefab(GameObject go)
-        {
-            go.isPrefab = true;
-            return go;
-        }
-
         /// <summary>A tap (left mouse button down) at a screen position, seen in the next frame.</summary>
         public static void Tap(Vector3 screenPosition)
         {
