@@ -38,16 +38,11 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-
-        public Vector3 size { get; set; } = Vector3.one;
-    }
+    public class BoxCollider : Collider { }
 
     public static class Physics
     {
-        // The nearest enabled box collider of an active object that the ray crosses.
+        // The nearest enabled box collider (a unit cube, scaled) of an active object that the ray crosses.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default;
@@ -56,8 +51,8 @@ namespace UnityEngine
             {
                 if (!(c is BoxCollider box) || c.destroyed || !box.enabled || !c.gameObject.inScene || !c.gameObject.activeInHierarchy) continue;
                 Vector3 s = c.transform.lossyScale;
-                Vector3 mid = c.transform.position + box.center;
-                Vector3 half = new Vector3(Math.Abs(box.size.x * s.x) / 2, Math.Abs(box.size.y * s.y) / 2, Math.Abs(box.size.z * s.z) / 2);
+                Vector3 mid = c.transform.position;
+                Vector3 half = new Vector3(Math.Abs(s.x) / 2, Math.Abs(s.y) / 2, Math.Abs(s.z) / 2);
                 if (Hit(ray, mid - half, mid + half, out float distance) && distance < best)
                 {
                     best = distance;

@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static string pendingScene;
         internal static int frame;
         private static float fixedTime;
+        private const float FixedDeltaTime = 0.02f;
 
         internal class PendingInvoke
         {
@@ -143,9 +144,9 @@ namespace UnityEngine
                 }
             }
             fixedTime += deltaTime;
-            while (fixedTime >= Time.fixedDeltaTime - 1e-5f)
+            while (fixedTime >= FixedDeltaTime - 1e-5f)
             {
-                fixedTime -= Time.fixedDeltaTime;
+                fixedTime -= FixedDeltaTime;
                 foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
             }
             foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
@@ -329,8 +330,8 @@ namespace UnityEngine
             co.done = true;
         }
 
-        // Instantiate: the whole hierarchy with its components; serialized fields (public or
-        // [SerializeField]) are copied, references into the copied hierarchy point at the copies.
+        // Instantiate: the whole hierarchy with its components; public fields are copied,
+        // references into the copied hierarchy point at the copies.
         internal static GameObject Clone(GameObject original, Vector3 position, Quaternion rotation)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -378,7 +379,7 @@ namespace UnityEngine
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     bool stand = t.Assembly == typeof(Host).Assembly;
-                    if (!stand && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!stand && !f.IsPublic) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
             }

@@ -36,7 +36,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            GameObject go = target as GameObject;
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
@@ -49,13 +49,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject clone = Host.Clone(source, position, rotation);
-            if (original is GameObject) return clone as T;
-            return clone.GetComponent(original.GetType()) as T;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
 
         public override string ToString() => name;
     }
@@ -205,9 +199,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute

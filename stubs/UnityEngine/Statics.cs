@@ -10,13 +10,10 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
 
         public static float time { get; internal set; }
-
-        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
     }
 
@@ -53,9 +50,6 @@ namespace UnityEngine
 
         // Upper bound excluded.
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
-
-        // Upper bound included.
-        public static float Range(float min, float max) => min + (max - min) * (float)(random.Next(0, (1 << 24) + 1) / (double)(1 << 24));
     }
 
     public static class Debug
@@ -71,8 +65,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int Max(int a, int b) => Math.Max(a, b);
-
-        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public struct Vector2
@@ -106,10 +98,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 
         public override string ToString() => $"({x}, {y}, {z})";
     }

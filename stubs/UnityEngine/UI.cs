@@ -82,15 +82,11 @@ namespace UnityEngine.UI
     {
         private float v;
 
-        public float minValue { get; set; } = 0;
-
-        public float maxValue { get; set; } = 1;
-
-        // Kept within its range.
+        // Kept within its range, 0..1.
         public float value
         {
             get => v;
-            set => v = Math.Clamp(value, minValue, maxValue);
+            set => v = Math.Clamp(value, 0f, 1f);
         }
     }
 
