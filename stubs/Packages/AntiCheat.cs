@@ -20,8 +20,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
 
         public static implicit operator int(ObscuredInt value) => value.value;
-
-        public override string ToString() => value.ToString();
     }
 
     public sealed class ObscuredString
@@ -36,8 +34,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredString(string value) => value == null ? null : new ObscuredString(value);
 
         public static implicit operator string(ObscuredString value) => value?.value;
-
-        public override string ToString() => value;
     }
 
     public static class ObscuredPrefs

@@ -153,8 +153,6 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.done || co.resumeFrame >= frame || co.resumeAt > Time.time + 1e-5f) continue;
-                if (co.waitFor != null && !co.waitFor.done) continue;
-                co.waitFor = null;
                 Advance(co);
             }
             coroutines.RemoveAll(c => c.done);
@@ -243,11 +241,7 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(b.GetType(), method);
             if (m == null) return;
-            Guard(() =>
-            {
-                object result = m.Invoke(b, null);
-                if (result is IEnumerator routine) StartCoroutine(b, routine);
-            });
+            Guard(() => m.Invoke(b, null));
         }
 
         internal static void Awake(Component c)
@@ -283,51 +277,25 @@ namespace UnityEngine
         // Runs at once up to the first yield.
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            Coroutine co = new Coroutine { owner = owner, routine = routine };
             Advance(co);
             if (!co.done) coroutines.Add(co);
             return co;
         }
 
+        // A yielded WaitForSeconds waits that long; anything else (null, 0) waits a frame.
         private static void Advance(Coroutine co)
         {
-            while (co.stack.Count > 0)
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e)
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e)
-                {
-                    Log(e);
-                    co.done = true;
-                    return;
-                }
-                if (!more)
-                {
-                    co.stack.Pop();
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case WaitForSeconds w:
-                        co.resumeAt = Time.time + w.seconds;
-                        co.resumeFrame = frame;
-                        return;
-                    case IEnumerator inner:
-                        co.stack.Push(inner);
-                        continue;
-                    case Coroutine other:
-                        co.waitFor = other;
-                        co.resumeFrame = frame;
-                        return;
-                    default:
-                        co.resumeAt = 0;
-                        co.resumeFrame = frame;
-                        return;
-                }
+                Log(e);
+                more = false;
             }
-            co.done = true;
+            co.done = !more;
+            co.resumeAt = more && co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+            co.resumeFrame = frame;
         }
 
         // Instantiate: the whole hierarchy with its components; public fields are copied,

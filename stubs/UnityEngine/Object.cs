@@ -50,8 +50,6 @@ namespace UnityEngine
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
-
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -180,10 +178,9 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float resumeAt;
         internal int resumeFrame;
-        internal Coroutine waitFor;
         internal bool done;
     }
 
