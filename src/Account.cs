@@ -123,7 +123,7 @@ public class Account : MonoBehaviour
                     fail.SetActive(true);
                     if (selectFail == 4)
                     {
-                        accountText[4].text = (PlayerManager.Instance.saveLoad.Level * 4) + "";
+                        accountText[4].text = ((PlayerManager.Instance.saveLoad.Level-1)*10+4) + "";
                         if (PlayerManager.Instance.saveLoad.isAudioOpen)
                         {
                             Invoke("StampAudio", 2.9f);
@@ -174,7 +174,7 @@ public class Account : MonoBehaviour
         // AccountSuccess.
         PlayerManager.Instance.saveLoad.Exp +=int.Parse(accountText[3].text);
         PlayerManager.Instance.saveLoad.inEvent[0] += AccountActive();
-        // The +1 that AccountSuccess adds to expGetWay[3] reaches inEvent[0] here.
+        // The +1 that AdSuccessReward adds to expGetWay[3] reaches inEvent[0] here.
         PlayerManager.Instance.saveLoad.inEvent[0] += PlayerManager.Instance.saveLoad.expGetWay[3];
         PlayerManager.Instance.saveLoad.isAdWatch = false;
         // A win advances the level and continues to the Event scene; the fail paths go back to
@@ -231,8 +231,8 @@ public class Account : MonoBehaviour
                 // The int cast truncates after scaling: at Level 3 with 1.5, this adds 30 and the
                 // next line adds 6, for 36.
                 PlayerManager.Instance.saveLoad.Talent += (int)((PlayerManager.Instance.saveLoad.Level-1) * 10 * rewardTimes);
+                PlayerManager.Instance.saveLoad.Talent += (int)(4 * rewardTimes);
             }
-            PlayerManager.Instance.saveLoad.Talent += (int)(4 * rewardTimes);
         }
         else if (selectFail == 3)
         {
@@ -299,7 +299,7 @@ public class Account : MonoBehaviour
     {
         adFailText.gameObject.SetActive(false);
         // The flag is saved before the bonus is applied, so reopening this scene before leaving
-        // reapplies the bonus from Start.
+        // reapplies the bonus from Start; the win's extra action point is added here only, once.
         PlayerManager.Instance.saveLoad.isAdWatch = true;
         PlayerManager.Instance.SaveByJson();
         switch (selectFail)
@@ -309,6 +309,7 @@ public class Account : MonoBehaviour
                 AccountFail();
                 break;
             case 2:
+                PlayerManager.Instance.saveLoad.expGetWay[3] += 1;
                 AccountSuccess();
                 break;
             case 3:
@@ -326,7 +327,6 @@ public class Account : MonoBehaviour
         {
           adShowText[i].gameObject.SetActive(true);
         }
-        PlayerManager.Instance.saveLoad.expGetWay[3] += 1;
         PlayerManager.Instance.SaveByJson();
         // The raised total is truncated after adding; for example 10 and 7 give 10 + 5 + 10.5 =
         // 25.5, shown as 25. SuccessButton parses this text, so the displayed number is what gets

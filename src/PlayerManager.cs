@@ -86,13 +86,15 @@ public class PlayerManager : MonoBehaviour
 
     /// <summary>
     /// Resets progress to a fresh Save but keeps talent points, audio, tutorial flags, talent
-    /// skills and finished characters, then writes to disk. Both arrays must have at least 4
-    /// entries.
+    /// skills, finished characters, redeemed codes and the intro's options, then writes to disk.
+    /// talentSkill and isSuccessPlayer must have at least 4 entries.
     /// </summary>
     public void InistanceSave()
     {
         int temp = saveLoad.Talent;
         bool isAudio = saveLoad.isAudioOpen;
+        bool[] tempReward = saveLoad.isReward;
+        bool isAd = saveLoad.isAdClose, isPost = saveLoad.isPostProcessingOpen;
 
         bool[] tempEvent = { true, true };
 
@@ -109,6 +111,9 @@ public class PlayerManager : MonoBehaviour
         saveLoad = new Save();
         saveLoad.Talent = temp;
         saveLoad.isAudioOpen = isAudio;
+        saveLoad.isReward = tempReward;
+        saveLoad.isAdClose = isAd;
+        saveLoad.isPostProcessingOpen = isPost;
         saveLoad.isFristEvent = tempEvent[0];
         saveLoad.isFristBattle = tempEvent[1];
 
