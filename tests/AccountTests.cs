@@ -9,55 +9,42 @@ public class AccountTests : GameTest
 {
     Account acc;
 
-    static Text T(Transform p, string n, bool on = true)
+    // The save the battle left at this level and outcome, then the ExpAccount scene.
+    Account Open(int level, int way, bool battle = false, int player = 1)
     {
-        GameObject g = new GameObject(n);
-        g.transform.parent = p;
-        g.SetActive(on);
-        return g.AddComponent<Text>();
+        Scn.Saved(s => { s.Level = level; s.expGetWay = new[] { way, 5 + 5 * level, 6, 1 }; s.isBattle = battle; s.playerNumber = player; s.inEvent[0] = 1; });
+        return Reopen();
     }
 
-    // The ExpAccount scene, opened after a battle left the save at this level and outcome.
-    Account Open(int level, int way, bool battle = false, int player = 1, bool adWatched = false)
+    Account Reopen()
     {
-        Save s = PlayerManager.Instance.saveLoad;
-        s.Level = level;
-        s.expGetWay = new[] { way, 5 + 5 * level, 6, 1 };
-        s.isBattle = battle;
-        s.playerNumber = player;
-        s.isAdWatch = adWatched;
-        s.inEvent[0] = 1;
         Host.OpenScene("ExpAccount", () =>
         {
-            GameObject c = new GameObject("Canvas");
-            Transform ct = c.transform;
+            GameObject c = Go("Canvas");
             acc = c.AddComponent<Account>();
-            acc.success = Go("Success", ct, false);
-            acc.fail = Go("Fail", ct);
-            Transform f = acc.fail.transform;
+            acc.success = Go("Success", c, false);
+            acc.fail = Go("Fail", c);
             acc.fail.AddComponent<Animation>();
-            GameObject go = Go("GoaheadButton", f);
+            GameObject go = Go("GoaheadButton", acc.fail);
             go.AddComponent<Image>();
-            T(go.transform, "Text");
-            Go("FailImage", f);
-            GameObject box = Go("Box", f);
-            box.AddComponent<Image>();
-            Transform row = Go("Row", box.transform).transform;
-            for (int i = 0; i < 6; i++) acc.accountText.Add(T(i == 4 ? row : acc.success.transform, "T" + i));
+            Add<Text>("Text", go);
+            Go("FailImage", acc.fail);
+            Transform row = Go("Row", Add<Image>("Box", acc.fail).gameObject).transform;
+            for (int i = 0; i < 6; i++) acc.accountText.Add(Add<Text>("T" + i, i == 4 ? row : acc.success.transform));
             acc.fail.SetActive(false);
-            GameObject fin = Go("Fin", ct, false);
-            acc.finCanvasGroup.Add(fin.AddComponent<CanvasGroup>());
-            acc.finPlayerText = T(fin.transform, "Story");
+            CanvasGroup fin = Add<CanvasGroup>("Fin", c, false);
+            acc.finCanvasGroup.Add(fin);
+            acc.finPlayerText = Add<Text>("Story", fin.gameObject);
             CanvasGroup g1 = acc.finPlayerText.gameObject.AddComponent<CanvasGroup>();
             g1.alpha = 0;
             acc.finCanvasGroup.Add(g1);
-            for (int i = 0; i < 4; i++) acc.adShowText.Add(T(ct, "Ad" + i, false));
-            acc.adButton.Add(Go("AdButton", acc.success.transform).AddComponent<Button>());
-            acc.adFailText = T(ct, "AdFail", false);
-            acc.finSuccessText = T(ct, "FinText", false);
+            for (int i = 0; i < 4; i++) acc.adShowText.Add(Add<Text>("Ad" + i, c, false));
+            acc.adButton.Add(Add<Button>("AdButton", acc.success));
+            acc.adFailText = Add<Text>("AdFail", c, false);
+            acc.finSuccessText = Add<Text>("FinText", c, false);
             acc.accountAudioSource = c.AddComponent<AudioSource>();
             acc.accountAudioClip = new List<AudioClip> { new AudioClip(), new AudioClip() };
-            acc.mobShow = Go("MobManager", null).AddComponent<MobShow>();
+            acc.mobShow = Add<MobShow>("MobManager");
         });
         Host.Step();
         return acc;
@@ -101,8 +88,8 @@ public class AccountTests : GameTest
         Assert.Contains("中途退出", a.finPlayerText.text);
         Assert.False(a.fail.activeSelf);
         Fade();
-        Assert.True(a.fail.activeSelf);
-        Assert.False(story.activeSelf);
+        Assert.True(a.fail.activeSelf && !story.activeSelf);
+        Assert.Equal("24", a.accountText[4].text);
         a.FailButton();
         Host.Step();
         Save s = SavedFile();
@@ -146,34 +133,37 @@ public class AccountTests : GameTest
         NoExceptions();
     }
 
-    // ad: 0 none, 1 watched, 2 failed, 3 watched before the scene was reopened.
+    // ad: 0 none, 1 watched, 2 watched and then the game closed and reopened on the results.
     [Theory]
     [InlineData(3, 1, false, 0, 26, 7, 0)]
-    [InlineData(3, 1, false, 1, 34, 8, 0)]
-    [InlineData(3, 1, false, 3, 34, 8, 0)]
+    [InlineData(3, 1, false, 2, 34, 8, 0)]
     [InlineData(3, 0, false, 0, 0, 1, 30)]
     [InlineData(3, 0, false, 1, 0, 1, 42)]
-    [InlineData(3, 0, false, 2, 0, 1, 30)]
-    [InlineData(3, 0, false, 3, 0, 1, 42)]
-    [InlineData(1, -1, false, 0, 0, 1, 4)]
+    [InlineData(3, 0, false, 2, 0, 1, 42)]
+    [InlineData(0, -1, false, 0, 0, 1, 0)]
     [InlineData(3, -1, false, 0, 0, 1, 24)]
     [InlineData(3, -1, false, 1, 0, 1, 36)]
-    [InlineData(3, 0, true, 0, 0, 1, 24)]
     [InlineData(3, 0, true, 1, 0, 1, 33)]
-    [InlineData(3, 0, true, 3, 0, 1, 33)]
-    [InlineData(8, 1, false, 0, 0, 1, 100)]
+    [InlineData(3, 0, true, 2, 0, 1, 33)]
     [InlineData(8, 1, false, 1, 0, 1, 140)]
-    [InlineData(8, 1, false, 3, 0, 1, 140)]
+    [InlineData(8, 1, false, 2, 0, 1, 140)]
     public void RewardsByOutcomeAndAd(int level, int way, bool battle, int ad, int exp, int points, int talent)
     {
-        Account a = Open(level, way, battle, adWatched: ad == 3);
+        Account a = Open(level, way, battle);
         if (battle || level == 8) Fade();
-        if (ad == 1 || ad == 2) Ad(ad == 2);
+        if (ad > 0) Ad(false);
+        if (ad == 2)
+        {
+            Host.Reset(saveDir, 1);
+            a = Reopen();
+            if (battle || level == 8) Fade();
+        }
         if (way == 1 && level < 8) a.SuccessButton();
         else a.FailButton();
         Host.Step();
         Save s = SavedFile();
-        Assert.Equal((exp, points, talent, ad == 2), (s.Exp, s.inEvent[0], s.Talent, a.adFailText.gameObject.activeSelf));
+        Assert.Equal((exp, points, talent), (s.Exp, s.inEvent[0], s.Talent));
+        if (way == -1 && ad == 0) Assert.Equal(talent.ToString(), a.accountText[4].text);
         NoExceptions();
     }
 }

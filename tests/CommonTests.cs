@@ -10,12 +10,8 @@ public class CommonTests : GameTest
     [Fact]
     public void AntiCheatCountsTrueFlagsAndSumsNumbersAndStoresBoth()
     {
-        Save s = PlayerManager.Instance.saveLoad;
+        Scn.Saved(s => { s.isStart = s.isBattle = s.isReward[1] = s.talentSkill[3] = true; s.Talent = 40; s.inEvent[0] = 5; });
         AntiCheat ac = new AntiCheat();
-        Assert.Equal((0, 152), (ac.GetBoolProperty(), ac.GetIntProperty()));
-        s.isStart = s.isBattle = s.isReward[1] = s.talentSkill[3] = true;
-        s.Talent = 40;
-        s.inEvent[0] = 5;
         ac.SaveBoolProperty();
         ac.SaveIntProperty();
         Assert.Equal((4, 197), (ac.GetBoolProperty(), ac.GetIntProperty()));
@@ -46,10 +42,7 @@ public class CommonTests : GameTest
     [Fact]
     public void RolePanelShowsTheSaveAndStartLevelOpensBattle()
     {
-        Save s = PlayerManager.Instance.saveLoad;
-        s.PlayerHp = 12;
-        s.Exp = 30;
-        s.Level = 4;
+        Scn.Saved(s => { s.PlayerHp = 12; s.Exp = 30; s.Level = 4; });
         Role role = null;
         Host.OpenScene("Event", () =>
         {

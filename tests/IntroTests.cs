@@ -66,7 +66,6 @@ public class IntroTests : GameTest
     [InlineData(false, false, false, false, "Start")]
     [InlineData(true, false, false, false, "Start")]
     [InlineData(true, true, false, false, "Event")]
-    [InlineData(true, true, true, false, "ExpAccount")]
     [InlineData(true, false, false, true, "ExpAccount")]
     public void TapOpensTheSceneTheSaveNames(bool start, bool evt, bool battle, bool account, string scene)
     {

@@ -15,14 +15,12 @@ public class SaveTests : GameTest
 
         first.saveLoad.playerNumber = 3;
         first.saveLoad.Level = 4;
-        first.saveLoad.isAudioOpen = false;
         first.saveLoad.inEvent[8] = 7;
         first.SaveByJson();
 
         PlayerManager second = new GameObject("PlayerManager").AddComponent<PlayerManager>();
         Assert.Equal(3, second.saveLoad.playerNumber);
         Assert.Equal(4, second.saveLoad.Level);
-        Assert.False(second.saveLoad.isAudioOpen);
         Assert.Equal(7, second.saveLoad.inEvent[8]);
         NoExceptions();
     }

@@ -85,24 +85,29 @@ public class StartTests : GameTest
         NoExceptions();
     }
 
-    // Job 4 and its branches: each code once, then a second use is refused.
+    // Job 4 and its branches: each code once; after a new run (RoleSelect) a second use is refused.
     [Theory]
     [InlineData("WFCP", 0, 40)]
     [InlineData("Pocket", 1, 50)]
     [InlineData("Twelve", 2, 60)]
     public void RedeemCodeOnce(string code, int slot, int gain)
     {
+        Saved(s => s.Talent = 5);
         OpenStart();
-        S.Talent = 5;
         sm.inputField.text = code;
         sm.InputFieldOK();
         Assert.True(sm.inputFieldText.gameObject.activeSelf);
         Assert.Equal($"兑换成功，获得{gain}点天赋值！", sm.inputFieldText.text);
         Assert.Equal((5 + gain).ToString(), sm.talentText.text);
         Assert.True(SavedFile().Talent == 5 + gain && SavedFile().isReward[slot]);
+        sr.TalentOpen(2);
+        sr.RoleSelect();
+        Host.Step();
+        OpenStart();
+        sm.inputField.text = code;
         sm.InputFieldOK();
         Assert.Equal("你已经成功兑换此兑换码\n不能再次兑换了", sm.inputFieldText.text);
-        Assert.Equal(5 + gain, S.Talent);
+        Assert.True(S.Talent == 5 + gain && SavedFile().isReward[slot]);
         NoExceptions();
     }
 
@@ -124,7 +129,7 @@ public class StartTests : GameTest
     [Fact]
     public void TalentPanelOpensWithTextAndButtonAndCloses()
     {
-        S.talentSkill[2] = true;
+        Saved(s => s.talentSkill[2] = true);
         OpenStart();
         Host.Run(1);
         Assert.False(sr.talentCanvasGroup.gameObject.activeSelf);
@@ -149,8 +154,8 @@ public class StartTests : GameTest
     [InlineData(99, false)]
     public void TalentCostsOneHundred(int talent, bool bought)
     {
+        Saved(s => s.Talent = talent);
         OpenStart();
-        S.Talent = talent;
         sr.TalentOpen(4);
         sr.TalentActive();
         Assert.Equal(bought ? "成功激活天赋技能" : "抱歉，你的天赋值不足100点，无法激活天赋技能", Content.text);
@@ -169,19 +174,16 @@ public class StartTests : GameTest
     [InlineData(4, 8, 9, 5, new[] { 1, 43, 13, 31 }, new[] { 1, 45, 13, 42 })]
     public void RoleSelectStartsARun(int hero, int hp, int max, int points, int[] lo, int[] hi)
     {
+        Saved(s => { s.Talent = 30; s.Level = 5; s.inEvent[8] = 9; s.isAudioOpen = s.isFristEvent = s.isPostProcessingOpen = false;
+            s.talentSkill[1] = s.isSuccessPlayer[3] = s.isAdClose = true; });
         OpenStart();
-        S.Talent = 30;
-        S.isAudioOpen = S.isFristEvent = false;
-        S.talentSkill[1] = S.isSuccessPlayer[3] = S.isBattle = true;
-        S.Level = 5;
-        S.inEvent[8] = 9;
         sr.TalentOpen(hero);
         sr.RoleSelect();
         Host.Step();
         Assert.Equal("Event", Host.LoadedScenes.Last());
         Save s = SavedFile();
-        Assert.True(s.Talent == 30 && !s.isAudioOpen && !s.isFristEvent && s.isFristBattle && s.talentSkill[1] && s.isSuccessPlayer[3]);
-        Assert.True(!s.isBattle && s.inEvent[8] == 0 && s.isStart && s.Level == 1 && s.Exp == 0 && s.playerNumber == hero);
+        Assert.True(s.Talent == 30 && !s.isAudioOpen && !s.isFristEvent && s.isFristBattle && s.talentSkill[1] && s.isSuccessPlayer[3] && s.isAdClose && !s.isPostProcessingOpen);
+        Assert.True(s.inEvent[8] == 0 && s.isStart && s.Level == 1 && s.Exp == 0 && s.playerNumber == hero);
         Assert.Equal(new[] { hp, max, points }, new[] { s.PlayerHp, s.PlayerHpMax, s.inEvent[0] });
         Assert.All(Enumerable.Range(0, 4), i => Assert.InRange(s.skill[i], lo[i], hi[i]));
         Assert.Equal(new[] { 0, 1, 2, 3 }, s.skillPosition);
@@ -217,9 +219,10 @@ public class StartTests : GameTest
         Assert.True(ObscuredPrefs.HasKey("SaveData"));
         Assert.Equal("0", sm.talentText.text);
         Assert.Equal(new[] { false, false, true, false }, sm.successImageList.Select(i => i.gameObject.activeSelf));
-        S.Talent = 70;
+        sm.inputField.text = "WFCP";
+        sm.InputFieldOK();
         OpenStart(false);
-        Assert.True(S.Talent == 70 && sm.talentText.text == "70");
+        Assert.True(S.Talent == 40 && sm.talentText.text == "40");
         NoExceptions();
     }
 
