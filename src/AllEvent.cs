@@ -245,6 +245,8 @@ public class AllEvent : MonoBehaviour
 
     public void TriggerEvent(int whichEvent)
     {
+        // Once the zero-points panel is up, no further event opens under it.
+        if (activeZero.gameObject.activeSelf) return;
         int i = 0;
         //每三关随机触发事件
         foreach (int w in randomTemp)
@@ -268,6 +270,7 @@ public class AllEvent : MonoBehaviour
                 if(PlayerManager.Instance.saveLoad.playerNumber == 3 && PlayerManager.Instance.saveLoad.talentSkill[2])
                 {
                    
+                    talentThridText.gameObject.SetActive(false);
                     // Random.Range(0, 2) yields 0 or 1, a 50% chance, and it applies only when the
                     // hidden event is an Element.
                     int ran = UnityEngine.Random.Range(0, 2);
@@ -993,6 +996,8 @@ public class AllEvent : MonoBehaviour
         {
             PlayerManager.Instance.saveLoad.inEvent[i] = int.Parse(increaseEffect.increaseText[i].text);
         }
+        // The bar's experience is the run's one figure: the shop and a restart read Exp.
+        PlayerManager.Instance.saveLoad.Exp = PlayerManager.Instance.saveLoad.inEvent[1];
         if (isProgress)
         {
             PlayerManager.Instance.saveLoad.progressEvent++;

@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 public class SelectSprites : MonoBehaviour
 {
     /// <summary>
-    /// Text per display slot, indexed by the same position as skillImage. Awake fills seven
-    /// placeholder entries, so position must stay within 0..6 or the assignment throws.
+    /// Text per display slot, indexed by the same position as skillImage. Awake fills ten
+    /// placeholder entries: slots 0..6, and the shop's owned slots 7..9.
     /// </summary>
     public List<string> skillDescribe;
     /// <summary>
@@ -40,13 +40,13 @@ public class SelectSprites : MonoBehaviour
 
     /// <summary>
     /// Awake replaces any Inspector values for skillDescribe and skillExp, fixing their lengths at
-    /// 7 and 3 before SelectPicText can index them.
+    /// 10 and 3 before SelectPicText can index them.
     /// </summary>
     private void Awake()
     {
         skillDescribe = new List<string>()
         {
-            "0","1","2","3","4","5","6"
+            "0","1","2","3","4","5","6","7","8","9"
         };
         skillExp = new List<int>()
         {

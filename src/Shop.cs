@@ -289,12 +289,11 @@ public class Shop : MonoBehaviour
             {
                 audioSource.PlayOneShot(shopOkAudioClip[4],1f);
             }
-            // Swap source is tempBuy+3 for the image but tempBuy for the description, so the
-            // caller's position numbering has to account for this offset.
+            // The owned slot tempBuy+3 swaps its image and its description together.
             Sprite tempSprite=skillImage[tempBuy+3].sprite;
-            string skillDescribeText=describe.skillDescribe[tempBuy];
+            string skillDescribeText=describe.skillDescribe[tempBuy+3];
             skillImage[tempBuy+3].sprite=skillImage[position].sprite;
-            describe.skillDescribe[tempBuy]=describe.skillDescribe[position];
+            describe.skillDescribe[tempBuy+3]=describe.skillDescribe[position];
             skillImage[position].sprite=tempSprite;
             describe.skillDescribe[position]=skillDescribeText;
             skillInfo.text="技能交换位置成功！";
@@ -375,6 +374,7 @@ public class Shop : MonoBehaviour
                     {
                         buyOkSkill[i].SetActive(true);
                         buyOkSkill[i].GetComponent<Image>().sprite=skillImage[tempBuy].sprite;
+                        describe.skillDescribe[i+6]=describe.skillDescribe[tempBuy];
                         if(i==3)
                         {
                             skillImage[tempBuy].transform.parent.gameObject.SetActive(false);
