@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
@@ -23,14 +21,17 @@ public abstract class EventTest : GameTest
     protected GameObject Story => ae.showText[0].transform.parent.gameObject;
     protected string[] Chain => Enumerable.Range(0, ae.transform.childCount).Select(i => ae.transform.GetChild(i).name).ToArray();
 
-    protected EventTest()
-    {
-        Host.SceneLoader = n => { if (n == "ExpAccount") BuildAccount(); };
-    }
+    protected EventTest() => Host.SceneLoader = Load;
 
-    // Leaves only the given stories in the story class's bag.
-    protected static void Pool(Type t, params int[] stories) =>
-        t.GetField("rangeExit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<int>(stories));
+    void Load(string n) { if (n == "ExpAccount") BuildAccount(); }
+
+    // A restart is a new launch: the world and the game's statics start over, the save stays.
+    protected void Relaunch()
+    {
+        Host.Reset(saveDir, 1);
+        FreshLaunch();
+        Host.SceneLoader = Load;
+    }
 
     static List<AudioClip> Sounds(int n) => Enumerable.Range(0, n).Select(_ => new AudioClip()).ToList();
 

@@ -11,6 +11,7 @@ public class EventTests : EventTest
         S.Level = 4;
         S.bgEvent[3] = 8;
         S.isFristEvent = false;
+        S.inEvent[0] = 9;
         OpenEvent();
         Host.Run(3);
         Tap(1.5f);
@@ -25,9 +26,8 @@ public class EventTests : EventTest
         Assert.Equal(chain, save.whichEvent.Take(7).Select(i => Names[i] + "(Clone)"));
         NoExceptions();
 
+        Relaunch();
         S.progressEvent = 3;
-        PlayerManager.Instance.SaveByJson();
-        Host.Reset(saveDir, 2);
         OpenEvent();
         Host.Step();
         Assert.Equal(chain, Chain);
@@ -66,8 +66,9 @@ public class EventTests : EventTest
         NoExceptions();
     }
 
-    // Job 12: a shown event opens, a hidden one is skipped or entered, each costs a point; the
-    // choice's gain and a loss past zero (to the boss's HP) reach the bar and the save.
+    // Job 12: a shown event opens, a hidden one is skipped or entered, each costs a point; hero 3's
+    // hint shows on a hidden Element only; the choice's gain and a loss past zero (to the boss's
+    // HP) reach the bar and the save.
     [Fact]
     public void EventsOpenOrAreEnteredOrSkippedAndChoicesChangeTheBar()
     {
@@ -75,8 +76,7 @@ public class EventTests : EventTest
         S.playerNumber = 3;
         S.talentSkill[2] = true;
         S.Exp = 3;
-        Pool(typeof(HookEvent), 2);
-        Random.InitState(2);
+        Random.InitState(4);
         OpenEvent();
         Host.Run(2.1f);
         Assert.StartsWith("从古至今", ae.showText[0].text);
@@ -87,6 +87,7 @@ public class EventTests : EventTest
         ae.EventClickEnter(false);
         Assert.Equal("3", Bar(0).text);
         Host.Run(1.3f);
+        Assert.False(ae.talentThridText.gameObject.activeSelf);
         ae.EventClickEnter(true);
         Host.Run(2.1f);
         Assert.Equal("购买", ae.showText[1].text);
@@ -99,52 +100,67 @@ public class EventTests : EventTest
         NoExceptions();
     }
 
-    // Job 13: the shop: buy a skill for experience, swap it into slot 0, leave, saved; moves on.
+    // Job 13: after a restart the shop opens with the bar's experience; a skill bought and swapped
+    // into an equipped slot keeps its text; one the rest cannot pay is refused; an item (10
+    // experience, health +1) bought; leaving saves and moves on.
     [Fact]
     public void ShopSellsSwapsSavesAndMovesOn()
     {
-        OpenShop(100);
-        Assert.All(Enumerable.Range(0, 7), i => Assert.NotNull(shop.skillImage[i].sprite));
-        Assert.NotNull(shop.onceSkillImage.sprite);
-        shop.ShopSkill(4);
-        int cost = sprites.skillExp[0];
-        string bought = shop.skillImage[4].sprite.name;
-        shop.BuyOkSkill();
-        Assert.Equal((100 - cost).ToString(), Bar(1).text);
-        Assert.False(shop.skillImage[4].gameObject.activeSelf);
-        Assert.True(shop.skillImage[7].IsActive());
-        shop.StartChangeSkill(4);
-        shop.UseSkill(0);
-        Assert.Equal(bought, shop.skillImage[0].sprite.name);
-        shop.UseSkill(1);
-        Assert.Equal("PlayerHpIncrease", shop.skillImage[1].sprite.name);
-        Assert.Equal(sprites.skillDescribe[1], shop.skillInfo.text);
-        ae.ShopClickClose();
-        Host.Run(2.5f);
-        Save s = SavedFile();
-        Assert.Equal(new[] { sprites.skillNameDictionary[bought], 1, 2, 4, 3 }, s.skill);
-        Assert.Equal(new[] { 0, 1, 2, 3 }, s.skillPosition);
-        Assert.Equal(100 - cost, s.Exp);
-        Assert.Equal(2, s.progressEvent);
-        Assert.False(ae.shop.activeSelf);
-        Assert.Equal("3", ae.eventSurplusText.text);
-        Assert.True(ae.triggerCanvasgroup.gameObject.activeSelf);
-        NoExceptions();
-    }
-
-    protected void OpenShop(int exp)
-    {
-        Saved(2, 1, 5, new[] { 0, 1, 2, 3, 8 }, 0, 1);
-        S.Exp = exp;
+        Saved(2, 1, 5, new[] { 0, 5, 1, 2, 8 }, 0, 2);
+        S.Exp = 60;
+        Random.InitState(9);
+        OpenEvent();
+        Host.Step();
+        ae.EventClickEnter(true);
+        Host.Run(2.1f);
+        ae.SelectFinEvent(1);
+        Assert.Equal("55", Bar(1).text);
+        Relaunch();
         OpenEvent();
         Host.Run(2.1f);
         Assert.Equal("进入商店", ae.showText[1].text);
         ae.SelectFinEvent(1);
         Host.Run(1.1f);
-        Assert.True(ae.shop.activeSelf);
+        Assert.All(Enumerable.Range(0, 7), i => Assert.NotNull(shop.skillImage[i].sprite));
+        Assert.NotNull(shop.onceSkillImage.sprite);
+        string first = sprites.skillDescribe[0], text = sprites.skillDescribe[6], bought = shop.skillImage[6].sprite.name;
+        int cost = sprites.skillExp[2];
+        shop.ShopSkill(6);
+        shop.BuyOkSkill();
+        Assert.Equal((55 - cost).ToString(), Bar(1).text);
+        Assert.False(shop.skillImage[6].gameObject.activeSelf);
+        Assert.True(shop.skillImage[7].IsActive());
+        shop.StartChangeSkill(4);
+        shop.UseSkill(0);
+        shop.UseSkill(0);
+        Assert.Equal(bought, shop.skillImage[0].sprite.name);
+        Assert.Equal(text, shop.skillInfo.text);
+        shop.StartChangeSkill(4);
+        shop.UseSkill(1);
+        shop.UseSkill(1);
+        Assert.Equal(first, shop.skillInfo.text);
+        shop.ShopSkill(4);
+        shop.BuyOkSkill();
+        Assert.Equal("经验值不够：" + sprites.skillExp[0] + "\n无法购买成功", shop.skillInfo.text);
+        Assert.True(shop.skillImage[4].gameObject.activeSelf);
+        shop.BuyOnceSkill();
+        shop.BuyOkSkill();
+        Assert.Equal(new[] { (45 - cost).ToString(), "2" }, new[] { Bar(1).text, Bar(3).text });
+        ae.ShopClickClose();
+        Host.Run(2.5f);
+        Save s = SavedFile();
+        Assert.Equal(new[] { sprites.skillNameDictionary[bought], 3, 2, 4, 1 }, s.skill);
+        Assert.Equal(new[] { 0, 1, 2, 3 }, s.skillPosition);
+        Assert.Equal(45 - cost, s.Exp);
+        Assert.Equal(3, s.progressEvent);
+        Assert.False(ae.shop.activeSelf);
+        Assert.Equal("2", ae.eventSurplusText.text);
+        Assert.True(ae.triggerCanvasgroup.gameObject.activeSelf);
+        NoExceptions();
     }
 
-    // Job 14: the last point spent with events left: the panel fades in, a tap ends the trial.
+    // Job 14: the last point spent with events left: the panel fades in and no further event opens
+    // under it, nor after a reload; a tap ends the trial.
     [Fact]
     public void OutOfPointsShowsThePanelAndATapEndsTheTrial()
     {
@@ -153,16 +169,21 @@ public class EventTests : EventTest
         Host.Step();
         ae.EventClickEnter(false);
         Assert.True(zero.gameObject.activeSelf);
-        CanvasGroup panel = zero.GetComponent<CanvasGroup>();
         Host.Run(0.5f);
-        Assert.InRange(panel.alpha, 0.3f, 0.7f);
-        Host.Run(0.5f);
-        Assert.Equal(1, panel.alpha);
+        Assert.InRange(zero.GetComponent<CanvasGroup>().alpha, 0.3f, 0.7f);
+        Host.Run(1.5f);
+        Assert.False(ae.triggerCanvasgroup.gameObject.activeSelf);
+        Relaunch();
+        OpenEvent();
+        Host.Run(1);
+        Assert.Equal(1, zero.GetComponent<CanvasGroup>().alpha);
+        Assert.False(ae.triggerCanvasgroup.gameObject.activeSelf);
         Tap();
         Assert.Equal("ExpAccount", Host.LoadedScenes.Last());
         Assert.True(account.fail.activeSelf);
         Assert.Equal("10", account.accountText[4].text);
         Save s = SavedFile();
+        Assert.Equal(new[] { 0, 2 }, new[] { s.inEvent[0], s.progressEvent });
         Assert.Equal(0, s.expGetWay[0]);
         Assert.False(s.isEvent);
         Assert.True(s.isAccoundScene);

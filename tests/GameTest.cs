@@ -29,7 +29,7 @@ public abstract class GameTest : IDisposable
     private static List<(FieldInfo, object)> launchStatics;
 
     // Each test is a new launch of the game: its static fields get the values a new process has.
-    private static void FreshLaunch()
+    protected static void FreshLaunch()
     {
         if (launchStatics == null)
         {
