@@ -352,6 +352,11 @@ public class BattleFristHint
         // The tutorial starts only once all three types appear among the eight Boss tiles.
         if (total == 3)
         {
+            // A re-deal puts other tiles in the slots, so the colliders are taken again.
+            for (int i = 0; i < 9; i++)
+            {
+                nineBoxCollider[i] = nineGround[i].transform.GetChild(i != 4 ? 1 : 0).GetComponent<Collider>();
+            }
             centerGame.isStart = true;
             centerGame.StartCoroutine(NineGroundFrist());
         }

@@ -24,23 +24,25 @@ public class BossBuff : MonoBehaviour
             level = Random.Range(3, 8);
         }
         int element = int.Parse(transform.parent.GetChild(1).name.Substring(0, 1));
-        // What the tap gained, as CenterGame.GetElements counts it.
-        int gain = 0;
+        // What the tap gained, as CenterGame.GetElements counts it, and what it really added
+        // under the cap of 9.
+        int gain = 0, added = 0;
         if (centerGame.isNumerOpen)
         {
             gain = centerGame.numerTemp == element ? 2 * centerGame.elementMulti : centerGame.elementMulti;
+            added = int.Parse(Numerical._instance.numerText[element].text) - centerGame.numerBefore;
         }
         switch (level)
         {
             case 3:
-                Numerical._instance.NumerDecrease(element, gain);
+                Numerical._instance.NumerDecrease(element, added);
                 break;
             case 4:
                 boss.ActiveTime--;
                 boss.BossActiveShow(boss.ActiveTime);
                 break;
             case 5:
-                Numerical._instance.NumerDecrease(element, 2 * gain);
+                Numerical._instance.NumerDecrease(element, added + gain);
                 break;
             case 6:
                 Numerical._instance.NumerDecrease(4, 1);

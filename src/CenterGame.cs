@@ -37,7 +37,7 @@ public class CenterGame : MonoBehaviour
     public List<Animation> hitGameObjectAnimation;
     /// <summary>
     /// Index 0 is the combo in the current round, 1 is the best combo, and 2 counts how many rounds
-    /// equalled that best.
+    /// reached that best.
     /// </summary>
     public int[] doubleHit = { 0, 5, 0 };
     [HideInInspector]
@@ -46,6 +46,8 @@ public class CenterGame : MonoBehaviour
     public int numerTemp = -1;
     [HideInInspector]
     public int elementMulti = 1;
+    [HideInInspector]
+    public int numerBefore;
     public GameObject setGameObject;
     public CanvasGroup hintCanvasGroup;
     public Toggle audioToggle;
@@ -342,6 +344,8 @@ public class CenterGame : MonoBehaviour
         if (isNumerOpen)
         {
             int eleInt = int.Parse(hit.transform.parent.GetChild(1).name.Substring(0, 1)); 
+            // The element before the tap, for a boss buff on the tile (BossBuff.BossBuffSelect).
+            numerBefore = int.Parse(Numerical._instance.numerText[eleInt].text);
             Numerical._instance.NumerIncrease(eleInt, elementMulti);
             // An element equal to numerTemp is counted twice. numerTemp is reset to -1 each round.
             if (numerTemp == eleInt)
@@ -353,12 +357,12 @@ public class CenterGame : MonoBehaviour
 
     public void CalculateDoubleHit()
     {
-        // A new best resets the tie counter. Equalling the best increments it. A lower combo
-        // leaves both unchanged.
+        // A new best counts its own round. Equalling the best increments the count. A lower
+        // combo leaves both unchanged.
         if (doubleHit[0] > doubleHit[1])
         {
             doubleHit[1] = doubleHit[0];
-            doubleHit[2] = 0;
+            doubleHit[2] = 1;
         }
         else if (doubleHit[0] == doubleHit[1])
         {

@@ -512,21 +512,26 @@ public class Numerical : MonoBehaviour
     #region 关卡事件结束加值
     public void IncreaseEvent()
     {
-        // Exp is set, not added, from inEvent[1]. Index 0 is neither applied nor cleared.
-        PlayerManager.Instance.saveLoad.Exp = PlayerManager.Instance.saveLoad.inEvent[1];
-        playHpMax += PlayerManager.Instance.saveLoad.inEvent[2];
-        PlayerHpIncrease(PlayerManager.Instance.saveLoad.inEvent[3]);
-        NumerIncrease(4, PlayerManager.Instance.saveLoad.inEvent[4]);
-        NumerIncrease(1, PlayerManager.Instance.saveLoad.inEvent[5]);
-        NumerIncrease(2, PlayerManager.Instance.saveLoad.inEvent[6]);
-        NumerIncrease(3, PlayerManager.Instance.saveLoad.inEvent[7]);
-        // Clearing starts at 1. The save follows straight after, so a reload does not apply the
-        // bonuses again.
-        for (int i = 1; i < PlayerManager.Instance.saveLoad.inEvent.Length; i++)
+        // The tutorial (level 0) neither applies nor clears the run's event gains: the level 1
+        // battle after it gets them.
+        if (PlayerManager.Instance.saveLoad.Level != 0)
         {
-            PlayerManager.Instance.saveLoad.inEvent[i] = 0;
+            // Exp is set, not added, from inEvent[1]. Index 0 is neither applied nor cleared.
+            PlayerManager.Instance.saveLoad.Exp = PlayerManager.Instance.saveLoad.inEvent[1];
+            playHpMax += PlayerManager.Instance.saveLoad.inEvent[2];
+            PlayerHpIncrease(PlayerManager.Instance.saveLoad.inEvent[3]);
+            NumerIncrease(4, PlayerManager.Instance.saveLoad.inEvent[4]);
+            NumerIncrease(1, PlayerManager.Instance.saveLoad.inEvent[5]);
+            NumerIncrease(2, PlayerManager.Instance.saveLoad.inEvent[6]);
+            NumerIncrease(3, PlayerManager.Instance.saveLoad.inEvent[7]);
+            // Clearing starts at 1. The save follows straight after, so a reload does not apply
+            // the bonuses again.
+            for (int i = 1; i < PlayerManager.Instance.saveLoad.inEvent.Length; i++)
+            {
+                PlayerManager.Instance.saveLoad.inEvent[i] = 0;
+            }
+            PlayerManager.Instance.SaveByJson();
         }
-        PlayerManager.Instance.SaveByJson();
 
 
         // playerNumber is 1-based and indexes talentSkill with -1, so it must be between 1 and 4.

@@ -949,9 +949,9 @@ public class Skill : MonoBehaviour
 
         if (!isExist)
         {
-            // The sprite is looked up by name among the first four buff sprites; a name not among
-            // them shows nothing.
-            for (int i = 0; i < 4; i++)
+            // The sprite is looked up by name among all the buff sprites; a name not among them
+            // shows nothing.
+            for (int i = 0; i < (isPlayerList ? selectSprites.playerBuffSprite : selectSprites.bossBuffSprite).Count; i++)
             {
                 if (isPlayerList)
                 {
@@ -1085,7 +1085,7 @@ public class Skill : MonoBehaviour
         }
         if (!isExist)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (isPlayerList ? selectSprites.playerBuffSprite : selectSprites.bossBuffSprite).Count; i++)
             {
                 if (isPlayerList)
                 {
