@@ -18,7 +18,7 @@ public abstract class BattleTest : GameTest
         save.isBattle = true;
         save.isFristBattle = false;
         setup?.Invoke(save);
-        CenterGame.whichSceneToHere = 0;
+        PlayerManager.Instance.SaveByJson();
         Host.SceneLoader = n => { if (n == "Battle") b = BattleScene.Build(board2D); };
         Host.OpenScene("Battle");
         Host.Step();
@@ -37,6 +37,8 @@ public abstract class BattleTest : GameTest
     protected int N(int i) => int.Parse(b.num.numerText[i].text);
 
     protected static int BossHp => int.Parse(Find<Text>("Canvas/BossBg/BossHp").text);
+
+    protected static string Hint => Find<Text>("Canvas/HintText").text;
 
     protected static T Find<T>(string path) => GameObject.Find(path).GetComponent<T>();
 

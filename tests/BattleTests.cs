@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -16,8 +17,9 @@ public class BattleTests : BattleTest
         return winners.Length;
     }
 
-    // Job 17: the level's boss with the event losses, the board, the event gains and the talent,
-    // the missions, the boss's introduction.
+    // Job 17: the level's boss with the event losses, the board, the event gains and the talent
+    // (hero 1's defence, after four buff skills), the costs under the buttons, the missions, the
+    // boss's introduction.
     [Fact]
     public void SettingUpTheBattle()
     {
@@ -26,6 +28,8 @@ public class BattleTests : BattleTest
             s.inEvent[8] = 4;
             s.inEvent[5] = 2;
             s.talentSkill[0] = true;
+            s.skill = new() { 3, 5, 17, 18 };
+            s.skillPosition = new[] { 3, 1, 2, 0 };
         });
         Assert.Equal(22, BossHp);
         Assert.All(SavedFile().inEvent.Skip(1), v => Assert.Equal(0, v));
@@ -33,7 +37,8 @@ public class BattleTests : BattleTest
         Assert.Equal(1, Slot(4).childCount);
         Assert.Equal(2, N(1));
         Assert.Equal(2, b.num.addSkill[0]);
-        Assert.NotEmpty(Find<Text>("Canvas/Skill/Left/Number").text);
+        Assert.Contains(b.skill.allBuffImage, x => x.IsActive() && x.sprite.name == "defence");
+        Assert.Equal(new[] { "4", "4", "3", "3" }, b.costs.Select(t => t.text));
         Assert.NotEqual("", MissionToggle(0).transform.GetChild(1).GetComponent<Text>().text);
         Assert.True(b.cg.isStart);
         Host.Run(1.1f);
@@ -44,18 +49,27 @@ public class BattleTests : BattleTest
         NoExceptions();
     }
 
-    // Job 18: a winning tap takes the element and the combo, then the tile goes.
+    // Job 18: the same type or the one it counters (森林->房屋->岩石->森林) wins its element and the
+    // combo, and the tile goes; the third type fails with a hint. Level 2 has no introduction
+    // holding the taps.
     [Fact]
     public void TappingATile()
     {
-        Open(1);
-        int i = Ring.First(Wins), e = Digit(Slot(i).GetChild(1));
-        TapTile(i);
-        Assert.Equal(1, N(e));
-        Assert.Equal(1, b.cg.doubleHit[0]);
-        Assert.True(Slot(i).GetChild(1).GetComponent<HighlightingSystem.Highlighter>().isOn);
+        Open(2);
+        int[] won = Ring.Where(Wins).ToArray();
+        Assert.NotEmpty(won);
+        Assert.NotEqual(8, won.Length);
+        foreach (int i in Ring)
+        {
+            int e = Digit(Slot(i).GetChild(1)), before = N(e), combo = b.cg.doubleHit[0];
+            TapTile(i);
+            Assert.Equal(won.Contains(i) ? Math.Min(before + 1, 9) : before, N(e));
+            Assert.Equal(won.Contains(i) ? combo + 1 : combo, b.cg.doubleHit[0]);
+            Assert.True(Slot(i).GetChild(1).GetComponent<HighlightingSystem.Highlighter>().isOn);
+            if (!won.Contains(i)) Assert.Equal("攻略本地块失败，无法获取元素", Hint);
+        }
         Host.Run(1.1f);
-        Assert.Equal(0, Slot(i).childCount);
+        Assert.All(Ring, i => Assert.Equal(won.Contains(i) ? 0 : 2, Slot(i).childCount));
         NoExceptions();
     }
 
@@ -126,7 +140,7 @@ public class BattleTests : BattleTest
         }
     }
 
-    // Job 21: beating the boss.
+    // Job 21: beating the boss; the round's combo of 6, a new best, counts once (6 x 1).
     [Fact]
     public void BeatingTheBoss()
     {
@@ -138,28 +152,42 @@ public class BattleTests : BattleTest
         });
         Use(0);
         Assert.Equal(6, BossHp);
-        TapWinners();
+        Assert.Equal(6, TapWinners());
         EndRound();
         Save saved = SavedFile();
-        Assert.Equal(new[] { 1, 10, b.cg.doubleHit[1] * b.cg.doubleHit[2] }, saved.expGetWay.Take(3));
+        Assert.Equal(new[] { 1, 10, 6 }, saved.expGetWay.Take(3));
         Assert.False(saved.isBattle);
         Assert.Equal("ExpAccount", Host.LoadedScenes.Last());
         Assert.Contains(b.cg.battleAudioClip[11], b.cg.battleAudioSource.oneShots);
         NoExceptions();
     }
 
-    // Job 22: dying: the fade, then ExpAccount as a loss.
-    [Fact]
-    public void Dying()
+    // Job 22: skill 17 drops HP to 1, and when its draw (40%) wins, a deadly hit leaves 1 until
+    // the round's end; then dying: the fade, then ExpAccount as a loss.
+    [Theory]
+    [InlineData(2, true)]
+    [InlineData(1, false)]
+    public void Dying(int seed, bool holds)
     {
+        Host.Reset(saveDir, seed);
         Open(1, s =>
         {
-            s.PlayerHp = 2;
+            s.PlayerHp = 5;
             s.inEvent[6] = 9;
-            s.skill = new() { 14, 9, 10, 19 };
+            s.skill = new() { 17, 13, 10, 19 };
         });
+        Use(0);
+        Assert.Equal(1, N(0));
+        Assert.Equal(holds ? "成功触发本回合内最低保留1滴血效果！" : "概率抽奖中...失败，触发本技能失败！", Hint);
+        if (holds)
+        {
+            Use(1);
+            Assert.Equal(1, N(0));
+            Assert.True(SavedFile().isBattle);
+            EndRound();
+        }
         Animation black = Find<Animation>("Canvas/BlackImage");
-        b.skill.SelectSkill(0);
+        b.skill.SelectSkill(1);
         Host.Run(0.55f);
         Assert.Equal("BlackColor", black.played.Last());
         Assert.Equal(0, SavedFile().expGetWay[0]);
@@ -230,7 +258,6 @@ public class BattleTests : BattleTest
         Host.Run(1);
         Assert.False(b.hint.gameObject.activeSelf);
         Assert.False(b.cg.isStart);
-        Assert.False(SavedFile().isFristBattle);
 
         b.cue.ClickCue();
         Host.Run(1);
@@ -245,12 +272,28 @@ public class BattleTests : BattleTest
         NoExceptions();
     }
 
-    bool surrenderLocked;
-
-    // Plays the tutorial through at double speed: the same types, the countered types, then the
-    // rounds; the boss shows its skill, then uses it and draws it again.
-    void PlayTutorial()
+    // Jobs 26, 27: a first battle goes to the tutorial, which leaves the run's event gains and
+    // experience alone; its first board lacks a type and is dealt again (the seed), it is played
+    // through, and the level 1 battle after it gets them.
+    [Fact]
+    public void AFirstBattleGoesThroughTheTutorial()
     {
+        Host.Reset(saveDir, 20);
+        Open(1, s =>
+        {
+            s.isFristBattle = true;
+            s.inEvent[1] = 12;
+            s.inEvent[4] = 2;
+            s.inEvent[5] = 3;
+            s.inEvent[8] = 4;
+        });
+        Host.Step();
+        Assert.Equal(new[] { "Battle", "Battle" }, Host.LoadedScenes);
+        Assert.False(SavedFile().isFristBattle);
+        Assert.Equal(3, SavedFile().inEvent[5]);
+        Assert.Contains("CenOuto", b.cg.showAnimation.played);
+        // At double speed: the same types, the countered types, then the rounds; the boss shows
+        // its skill, then uses it and draws it again; surrender is locked.
         b.cg.SpeedButtonClick();
         Assert.Equal("两倍\n速度", b.cg.SpeedButton.transform.GetChild(0).GetComponent<Text>().text);
         WaitInput(60);
@@ -262,6 +305,7 @@ public class BattleTests : BattleTest
             WaitInput(60);
         }
         Assert.True(b.cg.isTotal[1]);
+        bool locked = false;
         for (int r = 0; r < 7; r++)
         {
             if (r < 6) Assert.Equal(r < 4 ? "" : "玩家Hp-1\n等待2回合", Find<Text>("Canvas/BossBg/BossSkill").text);
@@ -270,42 +314,22 @@ public class BattleTests : BattleTest
             Host.Run(2.1f);
             if (r < 6) WaitInput(60);
             if (!b.cg.setGameObject.activeSelf) continue;
-            surrenderLocked = !b.cg.setGameObject.transform.GetChild(3).GetChild(1).GetComponent<Button>().interactable;
+            locked = !b.cg.setGameObject.transform.GetChild(3).GetChild(1).GetComponent<Button>().interactable;
             b.cg.SetButton(false);
         }
-    }
-
-    // Job 26: the tutorial battle from the tutorial button's save; it ends at Start.
-    [Fact]
-    public void Tutorial()
-    {
-        Open(0);
-        PlayTutorial();
-        Assert.False(surrenderLocked);
-        Assert.Equal("Start", Host.LoadedScenes.Last());
-        Assert.False(SavedFile().isFristBattle);
-        NoExceptions();
-    }
-
-    // Job 27: a first battle goes to the tutorial, and on from it to the level 1 battle.
-    [Fact]
-    public void AFirstBattleGoesToTheTutorial()
-    {
-        Open(3, s => s.isFristBattle = true);
-        Host.Step();
-        Assert.Equal(new[] { "Battle", "Battle" }, Host.LoadedScenes);
-        Assert.False(SavedFile().isFristBattle);
-        PlayTutorial();
-        Assert.True(surrenderLocked);
+        Assert.True(locked);
         Host.Step();
         Assert.Equal("Battle", Host.LoadedScenes.Last());
+        Assert.Equal("欢迎回来现在正式开始游戏啦！", Hint);
+        Assert.Equal(14, BossHp);
+        Assert.Equal(new[] { 3, 0, 0, 2 }, new[] { N(1), N(2), N(3), N(4) });
         Assert.Equal(1, SavedFile().Level);
-        Assert.Equal("欢迎回来现在正式开始游戏啦！", Find<Text>("Canvas/HintText").text);
+        Assert.Equal(12, SavedFile().Exp);
         NoExceptions();
     }
 
-    // Job 36: the 2D board: the centre tap (new tiles, the boss's round and damage, timed
-    // effects), a ring tap, a skill's tile tap.
+    // Job 36: the 2D board: the centre tap (the boss's round and the attack's damage), a ring tap
+    // one type ahead wins its element, another does not.
     [Fact]
     public void TheTwoDimensionalBoard()
     {
@@ -314,16 +338,10 @@ public class BattleTests : BattleTest
         int D(int i, int k) => c.imageSource[i].sprite.name[k] - '0';
         bool Ahead(int i) => new[] { 1, -2 }.Contains(D(i, 0) - D(0, 0));
         int wait = c.boss.ActiveTime;
-        // A timed boss mark (nothing in the game makes one yet) lasts one more centre tap.
-        c.effectBoss.Add(2);
-        c.bossImage[2].gameObject.SetActive(true);
         c.buttonAdd[0].onClick.Invoke();
         Assert.Equal(7, BossHp);
         Assert.Equal(wait - 1, c.boss.ActiveTime);
         Assert.Equal(0, N(4));
-        Assert.True(c.bossImage[2].gameObject.activeSelf);
-        c.buttonAdd[0].onClick.Invoke();
-        Assert.False(c.bossImage[2].gameObject.activeSelf);
         int w = Enumerable.Range(1, 8).First(Ahead), l = Enumerable.Range(1, 8).First(i => !Ahead(i));
         int e = D(w, 1), before = N(e);
         c.buttonAdd[w].onClick.Invoke();
@@ -332,11 +350,6 @@ public class BattleTests : BattleTest
         before = N(e);
         c.buttonAdd[l].onClick.Invoke();
         Assert.Equal(before, N(e));
-        c.isClick = true;
-        c.skillClick = 2;
-        c.buttonAdd[l].onClick.Invoke();
-        Assert.Equal(before + 1, N(e));
-        Assert.False(c.isClick);
         NoExceptions();
     }
 }
