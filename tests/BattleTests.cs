@@ -42,7 +42,7 @@ public class BattleTests : BattleTest
         Assert.NotEqual("", MissionToggle(0).transform.GetChild(1).GetComponent<Text>().text);
         Assert.True(b.cg.isStart);
         Host.Run(1.1f);
-        Assert.Equal("现在开始加大难度,你准备好了吗？", Find<Text>("Canvas/HintText").text);
+        Assert.Equal("现在开始加大难度,你准备好了吗？", Hint);
         WaitInput();
         Assert.False(b.cg.isStart);
         Assert.Contains("不增加元素", b.cg.battleStartStringHint);
