@@ -154,7 +154,7 @@ public class AccountTests : GameTest
         if (ad > 0) Ad(false);
         if (ad == 2)
         {
-            Host.Reset(saveDir, 1);
+            Relaunch();
             a = Reopen();
             if (battle || level == 8) Fade();
         }

@@ -21,15 +21,11 @@ public abstract class EventTest : GameTest
     protected GameObject Story => ae.showText[0].transform.parent.gameObject;
     protected string[] Chain => Enumerable.Range(0, ae.transform.childCount).Select(i => ae.transform.GetChild(i).name).ToArray();
 
-    protected EventTest() => Host.SceneLoader = Load;
-
     void Load(string n) { if (n == "ExpAccount") BuildAccount(); }
 
-    // A restart is a new launch: the world and the game's statics start over, the save stays.
-    protected void Relaunch()
+    protected override void Relaunch()
     {
-        Host.Reset(saveDir, 1);
-        FreshLaunch();
+        base.Relaunch();
         Host.SceneLoader = Load;
     }
 

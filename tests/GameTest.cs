@@ -22,6 +22,12 @@ public abstract class GameTest : IDisposable
     {
         saveDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(saveDir);
+        Relaunch();
+    }
+
+    // A (re)start is a new launch: the world and the game's statics start over, the save stays.
+    protected virtual void Relaunch()
+    {
         Host.Reset(saveDir, 1);
         FreshLaunch();
     }
@@ -29,7 +35,7 @@ public abstract class GameTest : IDisposable
     private static List<(FieldInfo, object)> launchStatics;
 
     // Each test is a new launch of the game: its static fields get the values a new process has.
-    protected static void FreshLaunch()
+    private static void FreshLaunch()
     {
         if (launchStatics == null)
         {
