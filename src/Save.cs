@@ -66,13 +66,14 @@ public class Save
         }
         set
         {
-            if (playerHp > -1 || playerHp < 21)
+            // Clamps to 0..20.
+            if (value > -1 && value < 21)
             {
                 playerHp = value;
             }
             else
             {
-                if (playerHp < 0)
+                if (value < 0)
                 {
                     playerHp = 0;
                 }
@@ -138,7 +139,8 @@ public class Save
         }
         set
         {
-            if (level > -1 && level < 10)
+            // 0 (the tutorial) to 9; any other value stores 1.
+            if (value > -1 && value < 10)
             {
                 level = value;
             }

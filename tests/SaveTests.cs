@@ -24,4 +24,24 @@ public class SaveTests : GameTest
         Assert.Equal(7, second.saveLoad.inEvent[8]);
         NoExceptions();
     }
+
+    // HP is kept within 0..20 and the level within 0 (the tutorial)..9, else 1, in the save too.
+    [Fact]
+    public void HpAndLevelOutOfRangeAreNotSaved()
+    {
+        PlayerManager first = new GameObject("PlayerManager").AddComponent<PlayerManager>();
+        first.saveLoad.PlayerHp = 25;
+        first.saveLoad.Level = 12;
+        first.SaveByJson();
+        Save saved = SavedFile();
+        Assert.Equal(20, saved.PlayerHp);
+        Assert.Equal(1, saved.Level);
+        first.saveLoad.PlayerHp = -3;
+        first.saveLoad.Level = 0;
+        first.SaveByJson();
+        saved = SavedFile();
+        Assert.Equal(0, saved.PlayerHp);
+        Assert.Equal(0, saved.Level);
+        NoExceptions();
+    }
 }
