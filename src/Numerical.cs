@@ -5,7 +5,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Battle stat display. Index 0 of numerText and numerSlider is HP. Indexes 1 to 4 are stats capped
-/// at 9. The values live in the Text labels and are parsed back from them each time.
+/// at 9. The values live in the Text labels and are parsed back from them each time; HP is written
+/// to both numerText[0] and playHpText.
 /// </summary>
 public class Numerical : MonoBehaviour 
 {
@@ -263,7 +264,14 @@ public class Numerical : MonoBehaviour
         temp += hp;
         if (temp > playHpMax)
         {
-            playHpText.text = playHpMax.ToString();
+            if (playHpMax > 2)
+            {
+                isBleedSpecial = true;
+
+                bleedDecreaseImage.material.SetFloat("_Float0", -1);
+                bleedDecreaseImage.gameObject.SetActive(false);
+            }
+            numerText[0].text = playHpText.text = playHpMax.ToString();
             NumerJudgeSlider(0, playHpMax);
 
         }
@@ -277,7 +285,7 @@ public class Numerical : MonoBehaviour
                 bleedDecreaseImage.gameObject.SetActive(false);
             }
 
-            playHpText.text = temp.ToString();
+            numerText[0].text = playHpText.text = temp.ToString();
             NumerJudgeSlider(0, temp);
         }
     }
@@ -320,7 +328,7 @@ public class Numerical : MonoBehaviour
                 #region 杀伤
 
 
-                playHpText.text = temp.ToString();
+                numerText[0].text = playHpText.text = temp.ToString();
                 NumerJudgeSlider(0, temp);
                 // HP of 1 or 2 starts the looping low-HP bleed. Higher HP plays the one-shot
                 // normal bleed.
@@ -351,7 +359,7 @@ public class Numerical : MonoBehaviour
 
                     if (!isLife)
                     {
-                        playHpText.text = "12";
+                        numerText[0].text = playHpText.text = "12";
                         NumerJudgeSlider(0, 12);
                         isLife = true;
                     }
@@ -375,7 +383,7 @@ public class Numerical : MonoBehaviour
                 }
                 else
                 {
-                    playHpText.text = "1";
+                    numerText[0].text = playHpText.text = "1";
                     NumerJudgeSlider(0, 1);
                 }
             }
@@ -392,11 +400,11 @@ public class Numerical : MonoBehaviour
     /// </summary>
     public void NumerJudgeSlider(int textIndex, int currentNumer)
     {
-        // The HP slider is a fraction of the saved max. Other sliders are a fraction of 9, so for
-        // example 6 shows about 0.667.
+        // The HP slider is a fraction of playHpMax, which the events may have raised above the saved
+        // max. Other sliders are a fraction of 9, so for example 6 shows about 0.667.
         if (textIndex == 0)
         {
-            StartCoroutine(HpSliderReach((float)currentNumer / (float)PlayerManager.Instance.saveLoad.PlayerHpMax));
+            StartCoroutine(HpSliderReach((float)currentNumer / (float)playHpMax));
         }
         else
         {

@@ -47,6 +47,50 @@ public class BattleRuleTests : BattleTest
         NoExceptions();
     }
 
+    // Heals add up on the shown HP (the event's, then hero 4's talent), and the HP bar is a
+    // fraction of the max the events raised: 8 + 1 + 2 of 9 + 3.
+    [Fact]
+    public void HealsAddUpUnderTheRaisedMax()
+    {
+        Open(1, s =>
+        {
+            s.playerNumber = 4;
+            s.talentSkill[3] = true;
+            s.PlayerHp = 8;
+            s.PlayerHpMax = 9;
+            s.inEvent[2] = 3;
+            s.inEvent[3] = 1;
+        });
+        Host.Run(5);
+        Assert.Equal("11", Find<Text>("Canvas/Player/PlayerHp/HpText").text);
+        Assert.Equal(11, N(0));
+        Assert.Equal(11f / 12, b.num.numerSlider[0].value, 3);
+        NoExceptions();
+    }
+
+    // A heal capped at the max (lowered by the events to 3) ends the low-HP bleed of skill 17.
+    [Fact]
+    public void AHealToTheMaxEndsTheLowHpBleed()
+    {
+        Open(1, s =>
+        {
+            s.PlayerHp = 4;
+            s.PlayerHpMax = 5;
+            s.inEvent[2] = -2;
+            s.inEvent[5] = s.inEvent[6] = 9;
+            s.skill = new() { 17, 2, 10, 19 };
+        });
+        Use(0);
+        Assert.Equal(1, N(0));
+        Assert.True(b.num.bleedDecreaseImage.gameObject.activeSelf);
+        Use(1);
+        Host.Run(2);
+        Assert.Equal(3, N(0));
+        Assert.False(b.num.bleedDecreaseImage.gameObject.activeSelf);
+        Assert.Equal(-1, b.num.bleedDecreaseImage.material.GetFloat("_Float0"));
+        NoExceptions();
+    }
+
     // The boss's wait shows on the five red slots; skill 8 adds one, to five at most.
     [Fact]
     public void TheBossWaitIsFiveAtMost()
