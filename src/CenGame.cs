@@ -344,9 +344,9 @@ public class CenGame : MonoBehaviour
             {
                 for (int i = 0; i < effectSkill.Count; i++)
                 {
-                    bossImage[effectSkill[i]].gameObject.SetActive(false);
+                    skillImage[effectSkill[i]].gameObject.SetActive(false);
                     buttonAdd[effectSkill[i]].interactable = true;
-                    boss.rangeNumberList.Remove(effectSkill[i]);
+                    skill.rangeNumberList.Remove(effectSkill[i]);
                 }
                 effectSkill.Clear();
                 isEffectSkill = true;
