@@ -16,7 +16,7 @@ public class ObjectPool
     private static GameObject gaPool;
     /// <summary>
     /// Created lazily. The "Pool" parent is recreated if it has been destroyed, for example by a
-    /// scene load, while the dictionary keeps its entries.
+    /// scene load; the dictionary is then cleared, since its pooled children went with it.
     /// </summary>
     private static ObjectPool instance;
 
@@ -38,6 +38,7 @@ public class ObjectPool
             {
                 gaPool = new GameObject();
                 gaPool.name = "Pool";
+                instance.RemovePoolInstance();
             }
             return instance;
         }

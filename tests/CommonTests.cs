@@ -39,6 +39,16 @@ public class CommonTests : GameTest
         NoExceptions();
     }
 
+    // A scene load takes the pool's parent and its pooled objects: none is handed back after it.
+    [Fact]
+    public void ObjectPoolHandsBackNothingThatASceneLoadTook()
+    {
+        ObjectPool.Instance.RecycleObj(Go("PoolTile"));
+        Host.OpenScene("Battle", () => { });
+        Assert.Null(ObjectPool.Instance.GetObj("PoolTile"));
+        NoExceptions();
+    }
+
     [Fact]
     public void RolePanelShowsTheSaveAndStartLevelOpensBattle()
     {
