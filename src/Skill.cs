@@ -880,8 +880,8 @@ public class Skill : MonoBehaviour
                     skillAudioClip.Add(tempAudioClip, Resources.Load<AudioClip>("Audio/Skill/" + tempAudioClip));
 
                 cenGame.battleAudioSource.PlayOneShot(skillAudioClip[tempAudioClip], 1);
-                skillShowAnimation.gameObject.SetActive(false);
             }
+            skillShowAnimation.gameObject.SetActive(false);
         }
         else
         {

@@ -134,4 +134,19 @@ public class BattleRuleTests : BattleTest
         Assert.All(b.cg.boss.bossBuffTemp, v => Assert.Equal(10, v));
         NoExceptions();
     }
+
+    // Skills with the music off: the skill-show overlay still goes after its animation.
+    [Fact]
+    public void TheSkillShowGoesWithTheMusicOff()
+    {
+        Open(1, s =>
+        {
+            s.isAudioOpen = false;
+            s.inEvent[5] = 4;
+            s.skill = new() { 1, 9, 10, 19 };
+        });
+        Use(0);
+        Assert.False(b.skill.skillShowAnimation.gameObject.activeSelf);
+        NoExceptions();
+    }
 }
