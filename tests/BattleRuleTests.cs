@@ -149,4 +149,15 @@ public class BattleRuleTests : BattleTest
         Assert.False(b.skill.skillShowAnimation.gameObject.activeSelf);
         NoExceptions();
     }
+
+    // The same skill shown a second time on one screen (skill 1 again, on the next button) still
+    // gets its cost written.
+    [Fact]
+    public void ASkillShownTwiceStillGetsItsCost()
+    {
+        Open(1, s => s.skill = new() { 1, 9, 10, 19 });
+        b.sprites.SelectPicText(0, 1, true);
+        Assert.Equal(4, b.sprites.skillNumber[1]);
+        NoExceptions();
+    }
 }
