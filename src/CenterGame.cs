@@ -457,7 +457,7 @@ public class CenterGame : MonoBehaviour
                 floadGround.Add(i);
                 // A slot with a single child has only its type tile left, so only that is
                 // recycled.
-                if (transform.childCount != 1)
+                if (transform.GetChild(i).childCount != 1)
                 {
                     ObjectPool.Instance.RecycleObj(transform.GetChild(i).GetChild(1).gameObject);
                     ObjectPool.Instance.RecycleObj(transform.GetChild(i).GetChild(0).gameObject);
