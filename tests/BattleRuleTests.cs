@@ -178,4 +178,30 @@ public class BattleRuleTests : BattleTest
         Assert.All(b.cg.boss.bossBuffTemp, v => Assert.Equal(10, v));
         NoExceptions();
     }
+
+    // Skills with the music off: the skill-show overlay still goes after its animation.
+    [Fact]
+    public void TheSkillShowGoesWithTheMusicOff()
+    {
+        Open(1, s =>
+        {
+            s.isAudioOpen = false;
+            s.inEvent[5] = 4;
+            s.skill = new() { 1, 9, 10, 19 };
+        });
+        Use(0);
+        Assert.False(b.skill.skillShowAnimation.gameObject.activeSelf);
+        NoExceptions();
+    }
+
+    // The same skill shown a second time on one screen (skill 1 again, on the next button) still
+    // gets its cost written.
+    [Fact]
+    public void ASkillShownTwiceStillGetsItsCost()
+    {
+        Open(1, s => s.skill = new() { 1, 9, 10, 19 });
+        b.sprites.SelectPicText(0, 1, true);
+        Assert.Equal(4, b.sprites.skillNumber[1]);
+        NoExceptions();
+    }
 }
