@@ -55,6 +55,11 @@ public class AudioManager : MonoBehaviour
     }
     public void AudioPlay(bool isPlay)
     {
+        // A manager kept across a scene load still holds the old scene's camera: take this one's.
+        if (observers[0] as Object == null)
+        {
+            observers[0] = GameObject.Find("Main Camera").GetComponent<BgAudio>();
+        }
         if (isPlay)
         {
             foreach (IAudioObserver observer in observers)

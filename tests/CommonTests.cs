@@ -39,6 +39,24 @@ public class CommonTests : GameTest
         NoExceptions();
     }
 
+    // Job 16: the manager that a scene without one (Battle) creates is kept, and switches the
+    // music of the next scene's camera.
+    [Fact]
+    public void MusicSwitchReachesTheCameraOfTheNextScene()
+    {
+        AudioSource music = null;
+        void Battle() => Host.OpenScene("Battle", () => { GameObject cam = Go("Main Camera"); music = cam.AddComponent<AudioSource>(); cam.AddComponent<BgAudio>(); music.Play(); });
+        Battle();
+        Host.Step();
+        AudioManager.Instance.AudioPlay(true);
+        Battle();
+        Host.Step();
+        AudioManager.Instance.AudioPlay(false);
+        Assert.False(music.isPlaying);
+        Assert.False(SavedFile().isAudioOpen);
+        NoExceptions();
+    }
+
     [Fact]
     public void RolePanelShowsTheSaveAndStartLevelOpensBattle()
     {
