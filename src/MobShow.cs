@@ -31,8 +31,8 @@ public class MobShow : MonoBehaviour
     {
         #region 广告关闭回调
         // The callbacks are assigned, not added, so only the last MobShow to run Start receives
-        // close and failure events.
-        Together.TGSDK.AdCloseCallback = delegate (string ret)
+        // reward and failure events. The reward follows a completed view only, not any close.
+        Together.TGSDK.AdRewardSuccessCallback = delegate (string ret)
         {
             AdCloseReward();
         };
@@ -51,7 +51,7 @@ public class MobShow : MonoBehaviour
 
     public void ShowAd(int selectReward)
     {
-        // Stored so the close or failure callback, which arrives later, knows which reward was
+        // Stored so the reward or failure callback, which arrives later, knows which reward was
         // asked for. Only 1 leads to an Account call.
         this.selectReward = selectReward;
         if (Together.TGSDK.CouldShowAd(sceneid))

@@ -60,7 +60,7 @@ public class AccountTests : GameTest
 
     void Ad(bool fails)
     {
-        Together.TGSDK.NextAdFails = fails;
+        Together.TGSDK.NextAdWatched = !fails;
         acc.AdButtonClick();
     }
 
@@ -120,6 +120,7 @@ public class AccountTests : GameTest
         Ad(true);
         Assert.True(a.adFailText.gameObject.activeSelf);
         Assert.Equal("21", a.accountText[3].text);
+        Assert.False(SavedFile().isAdWatch);
         Ad(false);
         Assert.False(a.adFailText.gameObject.activeSelf);
         Assert.Equal("29", a.accountText[3].text);

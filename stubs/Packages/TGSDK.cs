@@ -1,6 +1,6 @@
 // Stand-in for the TGSDK ad service (Together.TGSDK): no ads are fetched. An ad can show once the
-// service is initialized and preloaded; ShowAd then "plays" it and calls AdCloseCallback, or
-// AdRewardFailedCallback when the host set NextAdFails.
+// service is initialized and preloaded; ShowAd then "plays" it and calls AdRewardFailedCallback, or
+// AdRewardSuccessCallback when the host set NextAdWatched, and then AdCloseCallback.
 using System;
 
 namespace Together
@@ -11,10 +11,11 @@ namespace Together
         private static bool preloaded;
 
         public static Action<string> AdCloseCallback;
+        public static Action<string> AdRewardSuccessCallback;
         public static Action<string> AdRewardFailedCallback;
 
-        /// <summary>Host setting: the next ad shown fails.</summary>
-        public static bool NextAdFails;
+        /// <summary>Host setting: the next ad shown is watched to its end; else it is not paid.</summary>
+        public static bool NextAdWatched;
 
         /// <summary>How many ads were shown (the host reads it).</summary>
         public static int AdsShown { get; private set; }
@@ -29,17 +30,18 @@ namespace Together
         {
             if (!CouldShowAd(sceneId)) return;
             AdsShown++;
-            bool fail = NextAdFails;
-            NextAdFails = false;
-            if (fail) AdRewardFailedCallback?.Invoke(sceneId);
-            else AdCloseCallback?.Invoke(sceneId);
+            bool watched = NextAdWatched;
+            NextAdWatched = false;
+            if (watched) AdRewardSuccessCallback?.Invoke(sceneId);
+            else AdRewardFailedCallback?.Invoke(sceneId);
+            AdCloseCallback?.Invoke(sceneId);
         }
 
         internal static void Reset()
         {
-            initialized = preloaded = NextAdFails = false;
+            initialized = preloaded = NextAdWatched = false;
             AdsShown = 0;
-            AdCloseCallback = AdRewardFailedCallback = null;
+            AdCloseCallback = AdRewardSuccessCallback = AdRewardFailedCallback = null;
         }
     }
 }
