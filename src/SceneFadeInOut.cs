@@ -32,11 +32,16 @@ public class SceneFadeInOut : MonoBehaviour
         {
             Graphics.Blit(source, destination, ma);
         }
+        else
+        {
+            // No fade: the camera image is shown as it is.
+            Graphics.Blit(source, destination);
+        }
     }
 
     public IEnumerator ChangeEffect()
     {
-        // isRender is inverted: false turns the blit on, true leaves the camera image untouched.
+        // isRender is inverted: false blits through the material, true passes the camera image on.
         isRender = false;
         // Shrinks "_Radius" by ChangeSpeed per second until it drops below 0, so the opening
         // closes in about the starting radius divided by ChangeSpeed seconds, e.g. 1.5 / 1 = 1.5

@@ -160,6 +160,8 @@ namespace UnityEngine
 
     public static class Graphics
     {
+        public static void Blit(RenderTexture source, RenderTexture dest) { }
+
         public static void Blit(RenderTexture source, RenderTexture dest, Material mat) { }
     }
 
