@@ -65,10 +65,9 @@ public class CueContext : MonoBehaviour
         }
     }
     /// <summary>
-    /// This counter is static, so all instances share it and it persists across scene loads. An
-    /// even count opens the curtain and an odd count closes it.
+    /// Clicks on this curtain: an even count opens it and an odd count closes it.
     /// </summary>
-    private static int i = 0;
+    private int i = 0;
     public void ClickCue()
     {
         if (i % 2 == 0)
