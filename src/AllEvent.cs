@@ -155,7 +155,8 @@ public class AllEvent : MonoBehaviour
             }
             if (!isHidder)
             {
-                if (timeEvent + 1 == numberEvent && PlayerManager.Instance.saveLoad.isAudioOpen)
+                // The boss music is switched in once, not restarted each frame of the fade.
+                if (timeEvent + 1 == numberEvent && PlayerManager.Instance.saveLoad.isAudioOpen && eventAudioSource.clip != eventAudioClip[1])
                 {
                     eventAudioSource.Pause();
                     eventAudioSource.clip = eventAudioClip[1];
@@ -934,15 +935,15 @@ public class AllEvent : MonoBehaviour
             isFinClick = true;
         }
         timeEvent = PlayerManager.Instance.saveLoad.progressEvent;
-        // When progress equals numberEvent, the saved position is past the end, so the last event
-        // is triggered again.
+        // When progress equals numberEvent, the saved position is past the end, so timeEvent steps
+        // back and the last event is triggered again.
         if (timeEvent != numberEvent)
         {
             TriggerEvent(timeEvent);
         }
         else
         {
-            TriggerEvent(timeEvent - 1);
+            TriggerEvent(--timeEvent);
         }
     }
     //事件随机实例后保存在json
