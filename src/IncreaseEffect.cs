@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class IncreaseEffect : MonoBehaviour
 {
+    // In use, text 0 is the action points and text 1 the experience (ExpText); there is no gold.
     public List<Text> increaseText = new List<Text>();//0经验 1金币 2-7元素 8腐化度 9血量
     public AllEvent allEvent;
     /// <summary>

@@ -311,8 +311,8 @@ public class Shop : MonoBehaviour
         {
             if(exclusivePositionList[i]==position)
             {
-                // These labels do not match the comments in RandomSkill for race 2 and race 3; the
-                // text is left as is.
+                // The labels follow the heroes' races in SelectRole (hero 2 fairy, hero 3 elf);
+                // RandomSkill's comments have these two swapped.
                 switch (PlayerManager.Instance.saveLoad.playerNumber)
                 {
                     case 1:
