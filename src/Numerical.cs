@@ -5,8 +5,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Battle stat display. Index 0 of numerText and numerSlider is HP. Indexes 1 to 4 are stats capped
-/// at 9. The values live in the Text labels and are parsed back from them each time; HP is written
-/// to both numerText[0] and playHpText.
+/// at 9. The values live in the Text labels and are parsed back from them each time.
 /// </summary>
 public class Numerical : MonoBehaviour 
 {
@@ -271,7 +270,7 @@ public class Numerical : MonoBehaviour
                 bleedDecreaseImage.material.SetFloat("_Float0", -1);
                 bleedDecreaseImage.gameObject.SetActive(false);
             }
-            numerText[0].text = playHpText.text = playHpMax.ToString();
+            playHpText.text = playHpMax.ToString();
             NumerJudgeSlider(0, playHpMax);
 
         }
@@ -285,7 +284,7 @@ public class Numerical : MonoBehaviour
                 bleedDecreaseImage.gameObject.SetActive(false);
             }
 
-            numerText[0].text = playHpText.text = temp.ToString();
+            playHpText.text = temp.ToString();
             NumerJudgeSlider(0, temp);
         }
     }
@@ -328,7 +327,7 @@ public class Numerical : MonoBehaviour
                 #region 杀伤
 
 
-                numerText[0].text = playHpText.text = temp.ToString();
+                playHpText.text = temp.ToString();
                 NumerJudgeSlider(0, temp);
                 // HP of 1 or 2 starts the looping low-HP bleed. Higher HP plays the one-shot
                 // normal bleed.
@@ -359,7 +358,7 @@ public class Numerical : MonoBehaviour
 
                     if (!isLife)
                     {
-                        numerText[0].text = playHpText.text = "12";
+                        playHpText.text = "12";
                         NumerJudgeSlider(0, 12);
                         isLife = true;
                     }
@@ -383,7 +382,7 @@ public class Numerical : MonoBehaviour
                 }
                 else
                 {
-                    numerText[0].text = playHpText.text = "1";
+                    playHpText.text = "1";
                     NumerJudgeSlider(0, 1);
                 }
             }

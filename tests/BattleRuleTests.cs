@@ -47,8 +47,8 @@ public class BattleRuleTests : BattleTest
         NoExceptions();
     }
 
-    // Heals add up on the shown HP (the event's, then hero 4's talent), and the HP bar is a
-    // fraction of the max the events raised: 8 + 1 + 2 of 9 + 3.
+    // Heals above the saved max (the event's, then hero 4's talent): the HP bar is a fraction of
+    // the max the events raised, 8 + 1 + 2 of 9 + 3.
     [Fact]
     public void HealsAddUpUnderTheRaisedMax()
     {

@@ -96,7 +96,7 @@ public class BattleScene
         s.skill.skillShowAnimation = Anim(Go("SkillShow", skillT, false), "ShowSkill");
 
         Transform player = Go("Player", canvas).transform;
-        Txt("HpText", Go("PlayerHp", player).transform);
+        Text hp = Txt("HpText", Go("PlayerHp", player).transform);
         Add<Button>("CueButton", player);
         CueContext cue = s.cue = Add<CueContext>("Cue", canvas, false);
         cue.gameObject.AddComponent<CanvasGroup>().alpha = 0;
@@ -108,8 +108,7 @@ public class BattleScene
         s.skill.cueContext = cue;
 
         Numerical num = s.num = Add<Numerical>("Numerical", player);
-        // numerText[0] is the Numerical's own HP label; Start copies it to HpText (playHpText).
-        num.numerText = Enumerable.Range(0, 5).Select(i => Txt("N" + i, num.transform)).ToList();
+        num.numerText = new[] { hp }.Concat(Enumerable.Range(1, 4).Select(i => Txt("N" + i, num.transform))).ToList();
         num.numerSlider = Enumerable.Range(0, 5).Select(i => Add<Slider>("S" + i, num.transform)).ToList();
         num.addsKillText = buffTexts.Take(7).ToList();
         num.numericalParticle = Enumerable.Range(0, 4).Select(i => Go("P" + i, num.transform, false)).ToList();

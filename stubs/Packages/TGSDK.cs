@@ -1,6 +1,6 @@
 // Stand-in for the TGSDK ad service (Together.TGSDK): no ads are fetched. An ad can show once the
 // service is initialized and preloaded; ShowAd then "plays" it and calls AdRewardFailedCallback, or
-// AdRewardSuccessCallback when the host set NextAdWatched, and then AdCloseCallback.
+// AdRewardSuccessCallback when the host set NextAdWatched.
 using System;
 
 namespace Together
@@ -10,7 +10,6 @@ namespace Together
         private static bool initialized;
         private static bool preloaded;
 
-        public static Action<string> AdCloseCallback;
         public static Action<string> AdRewardSuccessCallback;
         public static Action<string> AdRewardFailedCallback;
 
@@ -34,14 +33,13 @@ namespace Together
             NextAdWatched = false;
             if (watched) AdRewardSuccessCallback?.Invoke(sceneId);
             else AdRewardFailedCallback?.Invoke(sceneId);
-            AdCloseCallback?.Invoke(sceneId);
         }
 
         internal static void Reset()
         {
             initialized = preloaded = NextAdWatched = false;
             AdsShown = 0;
-            AdCloseCallback = AdRewardSuccessCallback = AdRewardFailedCallback = null;
+            AdRewardSuccessCallback = AdRewardFailedCallback = null;
         }
     }
 }
