@@ -46,17 +46,17 @@ public class Skill : MonoBehaviour
         {
             // skillPosition maps equipped slot i to the button that shows it; the listener passes
             // the slot.
-            int temp = PlayerManager.Instance.saveLoad.skillPosition[i];
+            int buttonIndex = PlayerManager.Instance.saveLoad.skillPosition[i];
             // Copy of i for the closure. A for-loop variable is shared across iterations, so
             // capturing i directly would make every button call SelectSkill(4).
-            int temp1 = i;
+            int slot = i;
 
-            skillButton[temp].onClick.AddListener(() =>
+            skillButton[buttonIndex].onClick.AddListener(() =>
             {
-                SelectSkill(temp1);
+                SelectSkill(slot);
             });
 
-            selectSprites.SelectPicText(temp1, temp, true);
+            selectSprites.SelectPicText(slot, buttonIndex, true);
         }
 
         GameObject.Find("Canvas/Skill").GetComponent<SkillDescribe>().SkillNumberShow();
