@@ -359,9 +359,9 @@ public class Skill : MonoBehaviour
 
             // Removing the spent element leaves the other two. Range(0,2) picks one of them and
             // Range(2,4) grants 2 or 3 points: spending fire gives 2 or 3 grass or water.
-            List<int> temp = new List<int>() { 1, 2, 3 };
-            temp.Remove(deNumer);
-            Numerical._instance.NumerIncrease(temp[Random.Range(0,2)], Random.Range(2,4));
+            List<int> others = new List<int>() { 1, 2, 3 };
+            others.Remove(deNumer);
+            Numerical._instance.NumerIncrease(others[Random.Range(0,2)], Random.Range(2,4));
         }
         else
         {
