@@ -989,7 +989,7 @@ public class Skill : MonoBehaviour
     {
         int number = 0;
         bool isExist = false;
-        int k = 0,isSecondExist=-1;
+        int k = 0,firstHidden=-1;
 
         if (isPlayerList)
             k = 0;
@@ -1074,13 +1074,13 @@ public class Skill : MonoBehaviour
             }
             else
             {
-                if(isSecondExist==-1)
+                if(firstHidden==-1)
                 {
-                    isSecondExist = i;
+                    firstHidden = i;
                 }
 
                 if (i==3)
-                    number = isSecondExist + k * 4;
+                    number = firstHidden + k * 4;
             }
         }
         if (!isExist)
