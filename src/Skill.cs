@@ -843,7 +843,7 @@ public class Skill : MonoBehaviour
         // the newer skill's icon and sound replace it.
         if (!skillShowAnimation.gameObject.activeSelf)
         {
-            string tempAudioClip= string.Empty;
+            string clipName= string.Empty;
 
             if (PlayerManager.Instance.saveLoad.isAudioOpen)
                 cenGame.battleAudioSource.PlayOneShot(skillAudioClip["ShowSkill"],0.8f);
@@ -860,26 +860,26 @@ public class Skill : MonoBehaviour
                 switch(selectAudio)
                 {
                     case 1:
-                        tempAudioClip = "PlayerAndBoss";
+                        clipName = "PlayerAndBoss";
                         break;
                     case 2:
-                        tempAudioClip = "Element";
+                        clipName = "Element";
                         break;
                     case 3:
-                        tempAudioClip = "CenGround";
+                        clipName = "CenGround";
                         break;
                     case 4:
-                        tempAudioClip = "AddSkill";
+                        clipName = "AddSkill";
                         break;
                     default:
                         Debug.Log("Does not exits this audioClip");
                         break;
                 }
                 // Effect clips are loaded on first use and cached by name.
-                if (!skillAudioClip.ContainsKey(tempAudioClip))
-                    skillAudioClip.Add(tempAudioClip, Resources.Load<AudioClip>("Audio/Skill/" + tempAudioClip));
+                if (!skillAudioClip.ContainsKey(clipName))
+                    skillAudioClip.Add(clipName, Resources.Load<AudioClip>("Audio/Skill/" + clipName));
 
-                cenGame.battleAudioSource.PlayOneShot(skillAudioClip[tempAudioClip], 1);
+                cenGame.battleAudioSource.PlayOneShot(skillAudioClip[clipName], 1);
             }
             skillShowAnimation.gameObject.SetActive(false);
         }
