@@ -36,7 +36,7 @@ public class SelectSprites : MonoBehaviour
     /// <summary>
     /// Id resolved by the last SelectPicText call; the switch and every dictionary entry use it.
     /// </summary>
-    int temp;
+    int skillId;
 
     /// <summary>
     /// Awake replaces any Inspector values for skillDescribe and skillExp, fixing their lengths at
@@ -67,16 +67,16 @@ public class SelectSprites : MonoBehaviour
         {
             // The saved skill list is read at index i, so i must be within its range, and the
             // value found there picks the case below.
-            temp = PlayerManager.Instance.saveLoad.skill[i];
+            skillId = PlayerManager.Instance.saveLoad.skill[i];
         }
         else
         {
-            temp = i;
+            skillId = i;
         }
         // Ids come in groups: 1-8 are grass-cost skills, 11-18 fire-cost, 21-29 water-cost, 31-45
         // are mixed. Missing numbers (9, 10, 19, 20, 30 and anything above 45) fall to default,
         // which only logs and leaves the slot, cost and exp untouched.
-        switch (temp)
+        switch (skillId)
         {
             case 1:
                 skillName = "PlayerHpIncrease";
@@ -86,7 +86,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "玩家Hp+1\n消耗4草元素";
                 // Set, not added, so showing the same skill again on this instance does not throw.
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 // Reward path: position 4 writes skillExp[0], position 6 writes skillExp[2];
                 // position 7 or above, or below 4, throws ArgumentOutOfRangeException. The skill
                 // path instead stores the element cost (4 here) in skillNumber[position].
@@ -97,7 +97,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "PlayerHpIncreasePlus";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "玩家Hp+3\n消耗8草元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 8;
                 break;
@@ -109,7 +109,7 @@ public class SelectSprites : MonoBehaviour
                 // icon. Calling this again for the same skill appends a duplicate icon and text,
                 // because the buff lists are never deduplicated or cleared here.
                 AddSmallSkill(true, "bramble", "根据数量给予伤害");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -120,7 +120,7 @@ public class SelectSprites : MonoBehaviour
                 // The Plus version reuses the same "bramble" buff icon and text as case 3, so both
                 // show identical small icons.
                 AddSmallSkill(true, "bramble", "根据数量给予伤害");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 5;
                 break;
@@ -129,7 +129,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "Hp获取+1,每回合按数量返回血量,每回合-1\n消耗4草元素";
                 AddSmallSkill(true, "addHp", "按照数量回血");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 4;
                 break;
@@ -139,7 +139,7 @@ public class SelectSprites : MonoBehaviour
                 skillDescribe[position] = "玩家防御+1,优先抵挡扣血\n消耗3草元素";
                 // Both defence cases share the "defence" buff icon.
                 AddSmallSkill(true, "defence", "优先抵挡扣血");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 43;
                 else skillNumber[position] = 3;
                 break;
@@ -148,7 +148,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "玩家防御+2,优先抵挡扣血\n消耗5草元素";
                 AddSmallSkill(true, "defence", "优先抵挡扣血");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 50;
                 else skillNumber[position] = 5;
                 break;
@@ -156,7 +156,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "BossActiveTimeAdd";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "BOSS时限增加1点(Boss时限封顶5个)\n消耗6草元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 6;
                 break;
@@ -164,7 +164,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "BossHpToPlayerHp";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "BossHp-1,玩家Hp+1\n消耗5火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 46;
                 else skillNumber[position] = 5;
                 break;
@@ -172,7 +172,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "BossHpToPlayerHpPlus";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "BossHp-2,玩家Hp+2\n消耗8火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 8;
                 break;
@@ -180,7 +180,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "PlayerHpToAttack";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "玩家HP-1,攻击+1\n消耗1火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 42;
                 else skillNumber[position] = 1;
                 break;
@@ -188,7 +188,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "PlayerHpToAttackPlus";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "玩家HP-2,攻击+3\n消耗4火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 49;
                 else skillNumber[position] = 4;
                 break;
@@ -196,7 +196,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "BossHpDecrease";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "BossHp-2\n消耗5火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 44;
                 else skillNumber[position] = 5;
                 break;
@@ -204,7 +204,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "BossHpDecreasePlus";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "BossHp-4\n消耗8火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 50;
                 else skillNumber[position] = 8;
                 break;
@@ -213,7 +213,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "Hp降为1且有4成的概率不死,只在本回合内有效\n消耗3火元素";
                 AddSmallSkill(true, "dontDead", "4成概率不死");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -222,7 +222,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "转换现有攻击成叠加状态,每回合按数量获取攻击\n消耗4火元素";
                 AddSmallSkill(true, "addAttack", "根据数量获取攻击");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 4;
                 break;
@@ -230,7 +230,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenOneRPSClick";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "点击某一地块,更换右上角建筑\n消耗3水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 45;
                 else skillNumber[position] = 3;
                 break;
@@ -238,7 +238,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenOneElementClick";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "点击某一地块,更换左下角元素\n消耗2水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 45;
                 else skillNumber[position] = 2;
                 break;
@@ -246,7 +246,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenBossAwayClick";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "点击某一地块,消除BOSS附带效果\n消耗3水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 45;
                 else skillNumber[position] = 3;
                 break;
@@ -254,7 +254,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenOneDestoryClick";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "点击某一地块,获取其地块元素\n消耗4水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 45;
                 else skillNumber[position] = 4;
                 break;
@@ -262,7 +262,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenRoundChange";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "更换周围所有地块\n消耗8水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 55;
                 else skillNumber[position] = 8;
                 break;
@@ -270,7 +270,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenCenChange";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "更换中间玩家地块\n消耗6水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 6;
                 break;
@@ -278,7 +278,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementSort";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "三个元素能量槽重新排序\n消耗1水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 40;
                 else skillNumber[position] = 1;
                 break;
@@ -287,7 +287,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内，所有地块获取元素*2\n消耗6水元素";
                 AddSmallSkill(true, "allElement", "所有元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 53;
                 else skillNumber[position] = 6;
                 break;
@@ -295,7 +295,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "CenBossAllAwayClick";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "消除BOSS附带的所有效果\n消耗6水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 50;
                 else skillNumber[position] = 6;
                 break;
@@ -303,7 +303,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementChangeGrass";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "增加火或水元素2-3点\n消耗3草元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 42;
                 else skillNumber[position] = 3;
                 break;
@@ -311,7 +311,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementChangeFire";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "增加草或水元素2-3点\n消耗3火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 42;
                 else skillNumber[position] = 3;
                 break;
@@ -319,7 +319,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementChangeWater";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "增加草或火元素2-3点\n消耗3水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 42;
                 else skillNumber[position] = 3;
                 break;
@@ -327,7 +327,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementToAttackGrass";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,攻击+1\n消耗4草元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 43;
                 else skillNumber[position] = 4;
                 break;
@@ -335,7 +335,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementToAttackFire";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,攻击+1\n消耗4火元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 43;
                 else skillNumber[position] = 4;
                 break;
@@ -343,7 +343,7 @@ public class SelectSprites : MonoBehaviour
                 skillName = "ElementToAttackWater";
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,攻击+1\n消4水元素";
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 43;
                 else skillNumber[position] = 4;
                 break;
@@ -354,7 +354,7 @@ public class SelectSprites : MonoBehaviour
                 // Cases 37-39 differ only in which element pays the cost; all three add the same
                 // "attack" buff icon.
                 AddSmallSkill(true, "attack", "攻击元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -363,7 +363,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,攻击元素获取*2\n消耗3火元素";
                 AddSmallSkill(true, "attack", "攻击元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -372,7 +372,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,攻击元素获取*2\n消耗3水元素";
                 AddSmallSkill(true, "attack", "攻击元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -384,7 +384,7 @@ public class SelectSprites : MonoBehaviour
                 // as cost; 41 and 42 follow the same shift (fire pays, water doubled; water pays,
                 // grass doubled).
                 AddSmallSkill(true, "fire", "火元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -393,7 +393,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,水元素获取*2\n消耗3火元素";
                 AddSmallSkill(true, "water", "水元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -402,7 +402,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "本回合内,草元素获取*2\n消耗3水元素";
                 AddSmallSkill(true, "grass", "草元素获取*2");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 47;
                 else skillNumber[position] = 3;
                 break;
@@ -411,7 +411,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "草元素获取+1,每回合按数量返回草元素,每回合-1\n消耗3草元素";
                 AddSmallSkill(true, "addGrass", "根据数量获取草元素");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 3;
                 break;
@@ -420,7 +420,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "火元素获取+1,每回合按数量返回火元素,每回合-1\n消耗3火元素";
                 AddSmallSkill(true, "addFire", "根据数量获取火元素");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 3;
                 break;
@@ -429,7 +429,7 @@ public class SelectSprites : MonoBehaviour
                 skillImage[position].sprite = Resources.Load<Sprite>("Player/PlayerSkill/" + skillName);
                 skillDescribe[position] = "水元素获取+1,每回合按数量返回水元素,每回合-1\n消耗3水元素";
                 AddSmallSkill(true, "addWater", "根据数量获取水元素");
-                skillNameDictionary[skillName] = temp;
+                skillNameDictionary[skillName] = skillId;
                 if (!isSKill) skillExp[position - 4] = 51;
                 else skillNumber[position] = 3;
                 break;
