@@ -282,64 +282,64 @@ public class Skill : MonoBehaviour
             StartCoroutine(ShowSkillEffect(2));
             yield return new WaitForSeconds(skillShowAnimation.GetClip("ShowSkill").length);
 
-            int allElementTemp = 0, temp = 0,tempMove=0;
-            List<int> tempList = new List<int>() { 1, 2, 3 };
+            int pool = 0, share = 0,pick=0;
+            List<int> undealt = new List<int>() { 1, 2, 3 };
             // Pools all three elements and decreases each by its own current count; the pool is
             // then dealt back in a random element order.
             for (int i = 1; i < 4; i++)
             {
-                allElementTemp += Numerical._instance.NumerJudgeArrive(i);
+                pool += Numerical._instance.NumerJudgeArrive(i);
                 Numerical._instance.NumerDecrease(i, Numerical._instance.NumerJudgeArrive(i));
             }
 
-            // tempList holds the elements not yet dealt. tempMove picks one at random and it is
+            // undealt holds the elements not yet dealt. pick chooses one at random and it is
             // removed once paid, so each element is dealt at most once.
             for (int i = 1; i < 4; i++)
             {
-                tempMove = Random.Range(0, tempList.Count);
+                pick = Random.Range(0, undealt.Count);
                 if (i == 1)
                 {
                     // The first element dealt gets a third of the pool, rounded down: a pool of 15
                     // gives 5, a pool of 2 gives 0.
-                    temp = allElementTemp / 3;
+                    share = pool / 3;
                 }
                 else
                 {
-                    if (allElementTemp != 0)
+                    if (pool != 0)
                     {
                         // Integer Random.Range excludes its upper bound, so the +1 lets the whole
                         // remaining pool be drawn. Example: 15 pooled, 5 dealt first, so the
                         // second draw is from 0..10, and a draw of 10 is cut to 9.
-                        temp = Random.Range(0, allElementTemp + 1);
-                        if (temp > 9)
-                            temp = 9;
+                        share = Random.Range(0, pool + 1);
+                        if (share > 9)
+                            share = 9;
                     }
                     else
                     {
-                        temp = 0;
+                        share = 0;
                     }
                 }
 
-                if (i == 3 && allElementTemp != 0 && temp != 9)
+                if (i == 3 && pool != 0 && share != 9)
                 {
-                    if (temp + allElementTemp > 9)
+                    if (share + pool > 9)
                     {
-                        temp = 9 - temp;
-                        Numerical._instance.NumerIncrease(tempList[tempMove], temp);
+                        share = 9 - share;
+                        Numerical._instance.NumerIncrease(undealt[pick], share);
                     }
                     else
                     {
-                        Numerical._instance.NumerIncrease(tempList[tempMove], allElementTemp);
+                        Numerical._instance.NumerIncrease(undealt[pick], pool);
                     }
                     break;
                 }
                 else
                 {
-                    Numerical._instance.NumerIncrease(tempList[tempMove], temp);
-                    allElementTemp -= temp;
+                    Numerical._instance.NumerIncrease(undealt[pick], share);
+                    pool -= share;
                 }
 
-                tempList.RemoveAt(tempMove);
+                undealt.RemoveAt(pick);
             }
         }
         else
