@@ -507,7 +507,7 @@ public class Skill : MonoBehaviour
     IEnumerator CenRoundChange()
     {
         element = Numerical._instance.NumerJudgeArrive(3);
-        List<int> tempList = new List<int>();
+        List<int> recheckTiles = new List<int>();
         if (element >= 8)
         {
             Numerical._instance.NumerDecrease(3, 5);
@@ -529,7 +529,7 @@ public class Skill : MonoBehaviour
                 }
                 else if(i!=4)
                 {
-                    tempList.Add(i);
+                    recheckTiles.Add(i);
                 }
             }
 
@@ -538,11 +538,11 @@ public class Skill : MonoBehaviour
             // the refresh and now hold two or more lose their first two children. Tiles cleared in
             // the first pass are not revisited, since their queued children still count this
             // frame.
-            for (int i = 0; i < tempList.Count; i++)
+            for (int i = 0; i < recheckTiles.Count; i++)
             {
                 for (int j = 0; j < 9; j++)
                 {
-                    if (tempList[i] == j)
+                    if (recheckTiles[i] == j)
                     {
                         gameObjectT = cenGame.gameObjectTotal[j].transform;
                         if (gameObjectT.childCount != 1 && gameObjectT.childCount != 0)
