@@ -52,27 +52,27 @@ public class MainEvent : EventMain
         // from level 6 on.
         if (save.Level != 1)
         {
-            int weapon;
+            int hpReward;
             if (save.Level == 2)
             {
-                weapon = 1;
+                hpReward = 1;
             }
             else if (save.Level < 6)
             {
-                weapon = Random.Range(1, 3);
+                hpReward = Random.Range(1, 3);
             }
             else if (save.Level == 6 || save.Level == 7)
             {
-                weapon = 2;
+                hpReward = 2;
             }
             else
             {
-                weapon = Random.Range(2, 3);
+                hpReward = Random.Range(2, 3);
             }
             // The granted amount and the number shown in the appended line come from the same
-            // weapon value.
-            increaseEffect.Evaluate(0, 3, true, weapon);
-            allEvent.storyStringBuilder[0].Append("\n( 阅读主线剧情，获得血量+" + weapon +" )");
+            // hpReward value.
+            increaseEffect.Evaluate(0, 3, true, hpReward);
+            allEvent.storyStringBuilder[0].Append("\n( 阅读主线剧情，获得血量+" + hpReward +" )");
         }
 
     }
