@@ -334,8 +334,7 @@ public class ElementEvent : EventMain
         // which returns 0, and indexing the empty list would throw.
         if (rangeExit.Count == 0)
         {
-            List<int> rangeExit1 = new List<int>() { 0, 1, 2, 3, 4 };
-            rangeExit = rangeExit1;
+            rangeExit = new List<int>() { 0, 1, 2, 3, 4 };
         }
     }
 
@@ -454,8 +453,7 @@ public class HookEvent : EventMain
         // Refill once empty, for the same reason as in ElementEvent.
         if (rangeExit.Count == 0)
         {
-            List<int> rangeExit1 = new List<int>() { 0, 1, 2, 3, 4 };
-            rangeExit = rangeExit1;
+            rangeExit = new List<int>() { 0, 1, 2, 3, 4 };
         }
     }
     private void SelectStory(int whichStory)
