@@ -309,7 +309,7 @@ public class BossEvent : EventMain
 /// </summary>
 public class ElementEvent : EventMain
 {
-    private int randomInt;
+    private int gemCount;
     static private List<int> rangeExit = new List<int>() { 0, 1, 2, 3, 4 };
 
     public ElementEvent()
@@ -351,30 +351,30 @@ public class ElementEvent : EventMain
                 ElementRandom(1, 4);
                 // Gives 1 or 2 gems. The same value feeds the text and Evaluate, so the shown
                 // count matches the grant.
-                randomInt = Random.Range(1, 3);
-                allEvent.storyStringBuilder[0].Append(AllEvent.startStory[Random.Range(0, 2)] + "你遇到了一个元素族的长老，你虚心的向他请教修炼元素的方法，他也热情的告诉你。最后你领悟颇多。初始回合" + stringElement + randomInt);
+                gemCount = Random.Range(1, 3);
+                allEvent.storyStringBuilder[0].Append(AllEvent.startStory[Random.Range(0, 2)] + "你遇到了一个元素族的长老，你虚心的向他请教修炼元素的方法，他也热情的告诉你。最后你领悟颇多。初始回合" + stringElement + gemCount);
                 allEvent.storyStringBuilder[1].Append("0");
-                increaseEffect.Evaluate(0, typeElement + 4, true, randomInt);
+                increaseEffect.Evaluate(0, typeElement + 4, true, gemCount);
                 break;
             case 1:
                 ElementRandom(1, 4);
-                randomInt = Random.Range(1, 3);
-                allEvent.storyStringBuilder[0].Append(AllEvent.startStory[Random.Range(0, 2)] +"你发现一位地精族的小孩子因皮球掉入河中而趴在地上哭泣着。你到河中捡起了皮球并意外的拾到一颗宝石，你把皮球归还了小孩子，收起了宝石。初始回合" + stringElement + randomInt);
+                gemCount = Random.Range(1, 3);
+                allEvent.storyStringBuilder[0].Append(AllEvent.startStory[Random.Range(0, 2)] +"你发现一位地精族的小孩子因皮球掉入河中而趴在地上哭泣着。你到河中捡起了皮球并意外的拾到一颗宝石，你把皮球归还了小孩子，收起了宝石。初始回合" + stringElement + gemCount);
                 allEvent.storyStringBuilder[1].Append("0");
-                increaseEffect.Evaluate(0, typeElement + 4, true, randomInt);
+                increaseEffect.Evaluate(0, typeElement + 4, true, gemCount);
                 break;
             case 2:
                 ElementRandom(0, 4);
                 // Gives 2 or 3 gems for using the device. The value is drawn before the outcome
                 // text is built so that the text can show it.
-                randomInt = Random.Range(2, 4);
+                gemCount = Random.Range(2, 4);
                 allEvent.storyStringBuilder[0].Append(AllEvent.startStory[Random.Range(0, 2)] + "你发现了一个元素凝聚仪器，使用说明上面写道：注入2经验值后转换成随机元素，可供战前使用。那么你是否使用此仪器？");
                 allEvent.storyStringBuilder[1].Append("2");
                 allEvent.storyStringBuilder[2].Append("使用");
-                allEvent.storyStringBuilder[3].Append("你将双手放在元素凝聚仪器上，只见仪器发出闪亮的灯光后产出了" + randomInt + "颗元素宝石。初始回合" + stringElement + "+" + randomInt+",消耗2点经验值");
+                allEvent.storyStringBuilder[3].Append("你将双手放在元素凝聚仪器上，只见仪器发出闪亮的灯光后产出了" + gemCount + "颗元素宝石。初始回合" + stringElement + "+" + gemCount+",消耗2点经验值");
                 allEvent.storyStringBuilder[4].Append("不使用");
                 allEvent.storyStringBuilder[5].Append("你看着手中仅有的经验值,经过再三的考虑，只好放弃并默默的离开了。");
-                increaseEffect.Evaluate(0, typeElement + 4, true, randomInt);
+                increaseEffect.Evaluate(0, typeElement + 4, true, gemCount);
                 // The three-argument call carries the 2-experience cost named in the option text.
                 // Both this and the gem grant carry 0, the "使用" outcome.
                 increaseEffect.Evaluate(0, 1, 2);
