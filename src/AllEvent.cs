@@ -507,14 +507,14 @@ public class AllEvent : MonoBehaviour
     }
     public void StepDecrease()
     {
-        int k = int.Parse(increaseEffect.increaseText[0].text) - 1;
-        increaseEffect.increaseText[0].text = k.ToString();
-        PlayerManager.Instance.saveLoad.inEvent[0] = k;
+        int actionPoints = int.Parse(increaseEffect.increaseText[0].text) - 1;
+        increaseEffect.increaseText[0].text = actionPoints.ToString();
+        PlayerManager.Instance.saveLoad.inEvent[0] = actionPoints;
         PlayerManager.Instance.SaveByJson();
         // Running out of action points ends the stage unless the surplus counter reads 1, meaning
         // only one event remains. isFinClick blocks the click that would advance. Example: 1 point
         // with 3 events left drops to 0 and stops.
-        if (k < 1 && int.Parse(eventSurplusText.text) != 1)
+        if (actionPoints < 1 && int.Parse(eventSurplusText.text) != 1)
         {
 
             activeZero.gameObject.SetActive(true);
