@@ -833,38 +833,38 @@ public class AllEvent : MonoBehaviour
     //每三关白色事件，随机两个 ，必定胜利才能继续
     public void RandomMaxEvent(int[] randomTemp)
     {
-        List<int> tempList = new List<int> { };
+        List<int> candidates = new List<int> { };
         // Candidates are 0 to numberEvent - 2. The last position is reserved for prefab 8.
         for (int i = 0; i < numberEvent - 1; i++)
         {
-            tempList.Add(i);
+            candidates.Add(i);
         }
         // On level 1 only slot 0 is drawn, and it is always position 0. Slot 1 keeps its allocated
         // 0, so the sorted array is {0, 0} and only the first position is fixed.
         if (PlayerManager.Instance.saveLoad.Level == 1)
         {
-            randomTemp[0] = tempList[0];
+            randomTemp[0] = candidates[0];
         }
         else
         {
-            randomTemp[0] = tempList[UnityEngine.Random.Range(0, tempList.Count)];
+            randomTemp[0] = candidates[UnityEngine.Random.Range(0, candidates.Count)];
         }
         // Removing each pick keeps the fixed positions distinct.
-        tempList.Remove(randomTemp[0]);
+        candidates.Remove(randomTemp[0]);
         if (PlayerManager.Instance.saveLoad.Level != 1)
         {
-            randomTemp[1] = tempList[UnityEngine.Random.Range(0, tempList.Count)];
-            tempList.Remove(randomTemp[1]);
+            randomTemp[1] = candidates[UnityEngine.Random.Range(0, candidates.Count)];
+            candidates.Remove(randomTemp[1]);
         }
         if (numberEvent > 6)
         {
             if (numberEvent == 7 || numberEvent == 8)
             {
-                randomTemp[2] = tempList[UnityEngine.Random.Range(0, tempList.Count)];
+                randomTemp[2] = candidates[UnityEngine.Random.Range(0, candidates.Count)];
             }
             else if (numberEvent == 9)
             {
-                randomTemp[2] = tempList[UnityEngine.Random.Range(0, tempList.Count)];
+                randomTemp[2] = candidates[UnityEngine.Random.Range(0, candidates.Count)];
             }
         }
         // Sorted ascending because InstanceEvent walks these slots with a single forward index.
