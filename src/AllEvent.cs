@@ -771,7 +771,7 @@ public class AllEvent : MonoBehaviour
     IEnumerator InstanceEvent()
     {
         RandomMaxEvent(randomTemp);
-        List<GameObject> tempList = new List<GameObject>();
+        List<GameObject> chain = new List<GameObject>();
         int j = 0;
 
         for (int i = 0; i < numberEvent - 1; i++)
@@ -786,15 +786,15 @@ public class AllEvent : MonoBehaviour
                 {
                     if (j == 0)
                     {
-                        tempList.Add(prefabsEvent[0]);
+                        chain.Add(prefabsEvent[0]);
                     }
                     if (j == 1)
                     {
-                        tempList.Add(prefabsEvent[1]);
+                        chain.Add(prefabsEvent[1]);
                     }
                     if (randomTemp.Length >= 3 && j == 2)
                     {
-                        tempList.Add(prefabsEvent[6]);
+                        chain.Add(prefabsEvent[6]);
                     }
                     j++;
                 }
@@ -803,23 +803,23 @@ public class AllEvent : MonoBehaviour
                     // Duplicates in randomEvent weight the draw. With {3, 3, 6, 6, 6}, each slot
                     // is prefab 3 with chance 2/5 and prefab 6 with chance 3/5. The int
                     // Random.Range excludes its upper bound, so every index is reachable.
-                    tempList.Add(prefabsEvent[randomEvent[UnityEngine.Random.Range(0, randomEvent.Length)]]);
+                    chain.Add(prefabsEvent[randomEvent[UnityEngine.Random.Range(0, randomEvent.Length)]]);
                 }
             }
             else
             {
-                tempList.Add(prefabsEvent[randomEvent[UnityEngine.Random.Range(0, randomEvent.Length)]]);
+                chain.Add(prefabsEvent[randomEvent[UnityEngine.Random.Range(0, randomEvent.Length)]]);
             }
         }
-        tempList.Add(prefabsEvent[8]);
+        chain.Add(prefabsEvent[8]);
         // Saved before instantiation, together with isEventOK, so a restart rebuilds this same
         // chain through InstanceSave instead of rolling again.
-        SaveProgress(tempList);
+        SaveProgress(chain);
         for (int i = 0; i < numberEvent; i++)
         {
             // Events sit 6 units apart along -z and become children in creation order, so child
             // index equals event position. GetChild(timeEvent) elsewhere relies on this.
-            GameObject element = Instantiate(tempList[i], new Vector3(0, 0, -(6 * i)), new Quaternion(0, 0, -180, 0));
+            GameObject element = Instantiate(chain[i], new Vector3(0, 0, -(6 * i)), new Quaternion(0, 0, -180, 0));
             element.transform.parent = this.transform;
         }
         j = 0;
@@ -947,14 +947,14 @@ public class AllEvent : MonoBehaviour
         }
     }
     //事件随机实例后保存在json
-    public void SaveProgress(List<GameObject> tempList)
+    public void SaveProgress(List<GameObject> chain)
     {
-        for (int i = 0; i < tempList.Count; i++)
+        for (int i = 0; i < chain.Count; i++)
         {
             // These codes are indices into prefabsEvent and are read back by InstanceSave, so the
             // prefab list order must match them. The names carry no "(Clone)" suffix because the
             // prefabs themselves are checked, not instances.
-            switch (tempList[i].name)
+            switch (chain[i].name)
             {
                 case "MainEvent":
                     PlayerManager.Instance.saveLoad.whichEvent[i] = 0;
