@@ -117,7 +117,7 @@ public class Numerical : MonoBehaviour
         #endregion
     }
 
-    int temp;
+    int numerValue;
     Text defenceText;
     Text brambleText;
     Text addAttackText;
@@ -217,14 +217,14 @@ public class Numerical : MonoBehaviour
     /// </summary>
     public void NumerIncrease(int textIndex, int increase)
     {
-        temp = int.Parse(numerText[textIndex].text);
+        numerValue = int.Parse(numerText[textIndex].text);
         StartCoroutine(NumericalParticle(textIndex));
 
-        if ((temp + increase) < 9)
+        if ((numerValue + increase) < 9)
         {
-            temp += increase;
-            numerText[textIndex].text = temp.ToString();
-            NumerJudgeSlider(textIndex, temp);
+            numerValue += increase;
+            numerText[textIndex].text = numerValue.ToString();
+            NumerJudgeSlider(textIndex, numerValue);
         }
         else
         {
@@ -239,18 +239,18 @@ public class Numerical : MonoBehaviour
     /// </summary>
     public void NumerDecrease(int textIndex, int decrease)
     {
-        temp = int.Parse(numerText[textIndex].text);
-        temp -= decrease;
+        numerValue = int.Parse(numerText[textIndex].text);
+        numerValue -= decrease;
         StartCoroutine(NumericalParticle(textIndex));
-        if (temp < 0)
+        if (numerValue < 0)
         {
             numerText[textIndex].text = "0";
-            NumerJudgeSlider(textIndex, temp);
+            NumerJudgeSlider(textIndex, numerValue);
         }
         else
         {
-            numerText[textIndex].text = temp.ToString();
-            NumerJudgeSlider(textIndex, temp);
+            numerText[textIndex].text = numerValue.ToString();
+            NumerJudgeSlider(textIndex, numerValue);
         }
     }
 
@@ -259,9 +259,9 @@ public class Numerical : MonoBehaviour
     /// </summary>
     public void PlayerHpIncrease(int hp)
     {
-        temp = int.Parse(numerText[0].text);
-        temp += hp;
-        if (temp > playHpMax)
+        numerValue = int.Parse(numerText[0].text);
+        numerValue += hp;
+        if (numerValue > playHpMax)
         {
             if (playHpMax > 2)
             {
@@ -276,7 +276,7 @@ public class Numerical : MonoBehaviour
         }
         else
         {
-            if (temp > 2)
+            if (numerValue > 2)
             {
                 isBleedSpecial = true;
 
@@ -284,8 +284,8 @@ public class Numerical : MonoBehaviour
                 bleedDecreaseImage.gameObject.SetActive(false);
             }
 
-            playHpText.text = temp.ToString();
-            NumerJudgeSlider(0, temp);
+            playHpText.text = numerValue.ToString();
+            NumerJudgeSlider(0, numerValue);
         }
     }
 
@@ -296,7 +296,7 @@ public class Numerical : MonoBehaviour
     /// </summary>
     public void PlayerHpDecrease(int hp)
     {
-        temp = int.Parse(numerText[0].text);
+        numerValue = int.Parse(numerText[0].text);
 
         if (addSkill[0] >= hp)
         {
@@ -321,17 +321,17 @@ public class Numerical : MonoBehaviour
                 addsKillText[0].transform.parent.gameObject.SetActive(false);
                 addsKillText[0].gameObject.SetActive(false);
             }
-            temp -= hp;
-            if (temp > 0)
+            numerValue -= hp;
+            if (numerValue > 0)
             {
                 #region 杀伤
 
 
-                playHpText.text = temp.ToString();
-                NumerJudgeSlider(0, temp);
+                playHpText.text = numerValue.ToString();
+                NumerJudgeSlider(0, numerValue);
                 // HP of 1 or 2 starts the looping low-HP bleed. Higher HP plays the one-shot
                 // normal bleed.
-                if (temp < 3)
+                if (numerValue < 3)
                 {
                     bleedDecreaseImage.gameObject.SetActive(true);
                     isBleedSpecial = false;
@@ -417,7 +417,7 @@ public class Numerical : MonoBehaviour
     /// </summary>
     IEnumerator HpSliderReach(float hpSliderHpReach)
     {
-        float temp = -1;
+        float effectValue = -1;
         bleedEffectImage.gameObject.SetActive(true);
 
         // The overlay is hidden after 1 s even if the slider is still moving.
@@ -431,10 +431,10 @@ public class Numerical : MonoBehaviour
             {
                 numerSlider[0].value += 0.15f * Time.deltaTime;
 
-                temp += 2 * Time.deltaTime;
+                effectValue += 2 * Time.deltaTime;
 
 
-                bleedEffectImage.material.SetFloat("_Float0", temp);
+                bleedEffectImage.material.SetFloat("_Float0", effectValue);
                 yield return new WaitForSeconds(Time.deltaTime);
 
             }
@@ -445,9 +445,9 @@ public class Numerical : MonoBehaviour
             {
 
                 numerSlider[0].value -= 0.2f * Time.deltaTime;
-                temp -= 2.2f * Time.deltaTime;
+                effectValue -= 2.2f * Time.deltaTime;
 
-                bleedEffectImage.material.SetFloat("_Float0", temp);
+                bleedEffectImage.material.SetFloat("_Float0", effectValue);
                 yield return new WaitForSeconds(Time.deltaTime);
             }
         }
@@ -503,10 +503,10 @@ public class Numerical : MonoBehaviour
     /// </summary>
     public int NumerDecreaseMax(int decreaseMax)
     {
-        int temp = NumerJudgeArrive(4);
-        if (temp < decreaseMax)
+        int attack = NumerJudgeArrive(4);
+        if (attack < decreaseMax)
         {
-            return temp;
+            return attack;
         }
         else
         {
