@@ -372,10 +372,10 @@ public class Numerical : MonoBehaviour
                         PlayerManager.Instance.saveLoad.expGetWay[0] = 0;
                         PlayerManager.Instance.SaveByJson();
 
-                        Animation a = GameObject.Find("Canvas/BlackImage").GetComponent<Animation>();
-                        a.Play("BlackColor");
+                        Animation blackAnimation = GameObject.Find("Canvas/BlackImage").GetComponent<Animation>();
+                        blackAnimation.Play("BlackColor");
 
-                        StartCoroutine(GameObject.Find("CenGame").GetComponent<CenterGame>().SwicthLevel(a)); 
+                        StartCoroutine(GameObject.Find("CenGame").GetComponent<CenterGame>().SwicthLevel(blackAnimation)); 
                         #endregion
                     }
 
@@ -592,13 +592,13 @@ public class Numerical : MonoBehaviour
 
     #region 特效延时关闭
     /// <summary>
-    /// numerial is 1-based, so 1 maps to numericalParticle[0].
+    /// textIndex is a stat index from 1, so 1 maps to numericalParticle[0].
     /// </summary>
-    IEnumerator NumericalParticle(int numerial)
+    IEnumerator NumericalParticle(int textIndex)
     {
-        numericalParticle[numerial - 1].SetActive(true);
+        numericalParticle[textIndex - 1].SetActive(true);
         yield return new WaitForSeconds(1.2f);
-        numericalParticle[numerial - 1].SetActive(false);
+        numericalParticle[textIndex - 1].SetActive(false);
 
     }
     #endregion
