@@ -64,7 +64,7 @@ public class CenterGame : MonoBehaviour
     public int skillClick = -1;
     public AudioSource battleAudioSource;
     public List<AudioClip> battleAudioClip;
-    private int tempCen;
+    private int typeDifference;
     private GameObject cenObject;
     private GameObject rps;
     private GameObject element;
@@ -143,8 +143,8 @@ public class CenterGame : MonoBehaviour
                             // the centre tile decides the result. 0, 1 or -2 succeed and 2 or -1
                             // fail. For example, centre 1 and tile 2 give 1, which succeeds.
                             // Centre 1 and tile 3 give 2, which fails.
-                            tempCen = int.Parse(hit.transform.parent.GetChild(0).name.Substring(0, 1)) - int.Parse(cenObject.transform.parent.GetChild(0).name.Substring(0, 1));
-                            if (tempCen == 0)
+                            typeDifference = int.Parse(hit.transform.parent.GetChild(0).name.Substring(0, 1)) - int.Parse(cenObject.transform.parent.GetChild(0).name.Substring(0, 1));
+                            if (typeDifference == 0)
                             {
                                 doubleHit[0]++;
                                 ClickSuccessAudio();
@@ -155,7 +155,7 @@ public class CenterGame : MonoBehaviour
                                 // the animation can play.
                                 StartCoroutine(DestoryGround(hit.transform.parent.name));
                             }
-                            else if (tempCen == 1 || tempCen == -2)
+                            else if (typeDifference == 1 || typeDifference == -2)
                             {
                                 doubleHit[0]++;
                                 ClickSuccessAudio();
@@ -164,7 +164,7 @@ public class CenterGame : MonoBehaviour
                                 hitGameObjectAnimation[int.Parse(hit.transform.parent.name)].Play();
                                 StartCoroutine(DestoryGround(hit.transform.parent.name));
                             }
-                            else if (tempCen == 2 || tempCen == -1)
+                            else if (typeDifference == 2 || typeDifference == -1)
                             {
                                 HintTextShow("攻略本地块失败，无法获取元素", 1f);
                             }
