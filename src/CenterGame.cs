@@ -251,21 +251,21 @@ public class CenterGame : MonoBehaviour
                     case "3": instanceIntList.RemoveAt(2);
                         break;
                 }
-                GameObject prefabs = prefabsRPS[instanceIntList[UnityEngine.Random.Range(0, 2)]];
-                GameObject cen = ObjectPool.Instance.GetObj(prefabs.name);
-                if (cen == null)
+                GameObject prefab = prefabsRPS[instanceIntList[UnityEngine.Random.Range(0, 2)]];
+                GameObject newTile = ObjectPool.Instance.GetObj(prefab.name);
+                if (newTile == null)
                 {
-                    cen = Instantiate(prefabs, position, transform.rotation);
+                    newTile = Instantiate(prefab, position, transform.rotation);
                 }
                 else
                 {
-                    cen.transform.position = position;
+                    newTile.transform.position = position;
                 }
-                cen.name = prefabs.name;
+                newTile.name = prefab.name;
                 // The new tile is parented at sibling 0 before the old one is recycled, so that
                 // slot's index layout is kept.
-                cen.transform.parent = ga.transform.parent.transform;
-                cen.transform.SetSiblingIndex(0);
+                newTile.transform.parent = ga.transform.parent.transform;
+                newTile.transform.SetSiblingIndex(0);
                 ObjectPool.Instance.RecycleObj(ga);
                 break;
             case 1:
@@ -305,8 +305,8 @@ public class CenterGame : MonoBehaviour
                 }
                 break;
             case 3:
-                int eleMulti = int.Parse(ga.transform.parent.GetChild(1).name.Substring(0, 1));
-                Numerical._instance.NumerIncrease(eleMulti,elementMulti);
+                int eleInt = int.Parse(ga.transform.parent.GetChild(1).name.Substring(0, 1));
+                Numerical._instance.NumerIncrease(eleInt,elementMulti);
                 break;
         }
     }
