@@ -29,7 +29,7 @@ public class CenterGame : MonoBehaviour
     public bool[] isTotal;
     [HideInInspector]
     public int totalMethord;
-    private List<int> floadGround = new List<int>();
+    private List<int> clearedGround = new List<int>();
     private float positionStart = -1.2f;
     private float positionMultipWidth = 1.2f;
     private float positionMultipHeight = 1.3f;
@@ -453,8 +453,8 @@ public class CenterGame : MonoBehaviour
         {
             if (whichChild == transform.GetChild(i).name)
             {
-                // The index is recorded in floadGround before the tile objects are recycled.
-                floadGround.Add(i);
+                // The index is recorded in clearedGround before the tile objects are recycled.
+                clearedGround.Add(i);
                 // A slot with a single child has only its type tile left, so only that is
                 // recycled.
                 if (transform.GetChild(i).childCount != 1)
