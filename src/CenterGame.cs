@@ -29,7 +29,7 @@ public class CenterGame : MonoBehaviour
     public bool[] isTotal;
     [HideInInspector]
     public int totalMethord;
-    private List<int> floadGround = new List<int>();
+    private List<int> clearedGround = new List<int>();
     private float positionStart = -1.2f;
     private float positionMultipWidth = 1.2f;
     private float positionMultipHeight = 1.3f;
@@ -64,7 +64,7 @@ public class CenterGame : MonoBehaviour
     public int skillClick = -1;
     public AudioSource battleAudioSource;
     public List<AudioClip> battleAudioClip;
-    private int tempCen;
+    private int typeDifference;
     private GameObject cenObject;
     private GameObject rps;
     private GameObject element;
@@ -143,8 +143,8 @@ public class CenterGame : MonoBehaviour
                             // the centre tile decides the result. 0, 1 or -2 succeed and 2 or -1
                             // fail. For example, centre 1 and tile 2 give 1, which succeeds.
                             // Centre 1 and tile 3 give 2, which fails.
-                            tempCen = int.Parse(hit.transform.parent.GetChild(0).name.Substring(0, 1)) - int.Parse(cenObject.transform.parent.GetChild(0).name.Substring(0, 1));
-                            if (tempCen == 0)
+                            typeDifference = int.Parse(hit.transform.parent.GetChild(0).name.Substring(0, 1)) - int.Parse(cenObject.transform.parent.GetChild(0).name.Substring(0, 1));
+                            if (typeDifference == 0)
                             {
                                 doubleHit[0]++;
                                 ClickSuccessAudio();
@@ -155,7 +155,7 @@ public class CenterGame : MonoBehaviour
                                 // the animation can play.
                                 StartCoroutine(DestoryGround(hit.transform.parent.name));
                             }
-                            else if (tempCen == 1 || tempCen == -2)
+                            else if (typeDifference == 1 || typeDifference == -2)
                             {
                                 doubleHit[0]++;
                                 ClickSuccessAudio();
@@ -164,7 +164,7 @@ public class CenterGame : MonoBehaviour
                                 hitGameObjectAnimation[int.Parse(hit.transform.parent.name)].Play();
                                 StartCoroutine(DestoryGround(hit.transform.parent.name));
                             }
-                            else if (tempCen == 2 || tempCen == -1)
+                            else if (typeDifference == 2 || typeDifference == -1)
                             {
                                 HintTextShow("攻略本地块失败，无法获取元素", 1f);
                             }
@@ -251,21 +251,21 @@ public class CenterGame : MonoBehaviour
                     case "3": instanceIntList.RemoveAt(2);
                         break;
                 }
-                GameObject prefabs = prefabsRPS[instanceIntList[UnityEngine.Random.Range(0, 2)]];
-                GameObject cen = ObjectPool.Instance.GetObj(prefabs.name);
-                if (cen == null)
+                GameObject prefab = prefabsRPS[instanceIntList[UnityEngine.Random.Range(0, 2)]];
+                GameObject newTile = ObjectPool.Instance.GetObj(prefab.name);
+                if (newTile == null)
                 {
-                    cen = Instantiate(prefabs, position, transform.rotation);
+                    newTile = Instantiate(prefab, position, transform.rotation);
                 }
                 else
                 {
-                    cen.transform.position = position;
+                    newTile.transform.position = position;
                 }
-                cen.name = prefabs.name;
+                newTile.name = prefab.name;
                 // The new tile is parented at sibling 0 before the old one is recycled, so that
                 // slot's index layout is kept.
-                cen.transform.parent = ga.transform.parent.transform;
-                cen.transform.SetSiblingIndex(0);
+                newTile.transform.parent = ga.transform.parent.transform;
+                newTile.transform.SetSiblingIndex(0);
                 ObjectPool.Instance.RecycleObj(ga);
                 break;
             case 1:
@@ -305,8 +305,8 @@ public class CenterGame : MonoBehaviour
                 }
                 break;
             case 3:
-                int eleMulti = int.Parse(ga.transform.parent.GetChild(1).name.Substring(0, 1));
-                Numerical._instance.NumerIncrease(eleMulti,elementMulti);
+                int eleInt = int.Parse(ga.transform.parent.GetChild(1).name.Substring(0, 1));
+                Numerical._instance.NumerIncrease(eleInt,elementMulti);
                 break;
         }
     }
@@ -453,8 +453,8 @@ public class CenterGame : MonoBehaviour
         {
             if (whichChild == transform.GetChild(i).name)
             {
-                // The index is recorded in floadGround before the tile objects are recycled.
-                floadGround.Add(i);
+                // The index is recorded in clearedGround before the tile objects are recycled.
+                clearedGround.Add(i);
                 // A slot with a single child has only its type tile left, so only that is
                 // recycled.
                 if (transform.GetChild(i).childCount != 1)
