@@ -31,7 +31,7 @@ public class Shop : MonoBehaviour
     private List<int> buySkillPosition=new List<int>();
     private List<int> skillDescribe=new List<int>();
     private List<int> rangeNubers;
-    private int tempBuy;
+    private int selectedPosition;
     private SelectSprites describe;
     private bool isFin=false;//检查描述文字是否消失
     private bool isChange=false;
@@ -289,11 +289,11 @@ public class Shop : MonoBehaviour
             {
                 audioSource.PlayOneShot(shopOkAudioClip[4],1f);
             }
-            // The owned slot tempBuy+3 swaps its image and its description together.
-            Sprite tempSprite=skillImage[tempBuy+3].sprite;
-            string skillDescribeText=describe.skillDescribe[tempBuy+3];
-            skillImage[tempBuy+3].sprite=skillImage[position].sprite;
-            describe.skillDescribe[tempBuy+3]=describe.skillDescribe[position];
+            // The owned slot selectedPosition+3 swaps its image and its description together.
+            Sprite tempSprite=skillImage[selectedPosition+3].sprite;
+            string skillDescribeText=describe.skillDescribe[selectedPosition+3];
+            skillImage[selectedPosition+3].sprite=skillImage[position].sprite;
+            describe.skillDescribe[selectedPosition+3]=describe.skillDescribe[position];
             skillImage[position].sprite=tempSprite;
             describe.skillDescribe[position]=skillDescribeText;
             skillInfo.text="技能交换位置成功！";
@@ -331,7 +331,7 @@ public class Shop : MonoBehaviour
             }
         }
         // Remembered for BuyOkSkill, which charges and hides this slot.
-        tempBuy=position;
+        selectedPosition=position;
         isFinTemp=false;
         isFin=false;
         isOnceSkill=false;
@@ -349,7 +349,7 @@ public class Shop : MonoBehaviour
     public void StartChangeSkill(int position)
     {
         skillInfo.text="技能准备交换位置，请再选择一个现有技能进行替换。";
-        tempBuy=position;
+        selectedPosition=position;
         isChange=true;
     }
 
@@ -357,7 +357,7 @@ public class Shop : MonoBehaviour
     {
         if(!isOnceSkill)
         {
-            if(PlayerManager.Instance.saveLoad.Exp>=describe.skillExp[tempBuy-4])
+            if(PlayerManager.Instance.saveLoad.Exp>=describe.skillExp[selectedPosition-4])
             {
                 buyskill.gameObject.SetActive(false);
                 if(PlayerManager.Instance.saveLoad.isAudioOpen)
@@ -373,22 +373,22 @@ public class Shop : MonoBehaviour
                     if(!buyOkSkill[i].activeSelf)
                     {
                         buyOkSkill[i].SetActive(true);
-                        buyOkSkill[i].GetComponent<Image>().sprite=skillImage[tempBuy].sprite;
-                        describe.skillDescribe[i+6]=describe.skillDescribe[tempBuy];
+                        buyOkSkill[i].GetComponent<Image>().sprite=skillImage[selectedPosition].sprite;
+                        describe.skillDescribe[i+6]=describe.skillDescribe[selectedPosition];
                         if(i==3)
                         {
-                            skillImage[tempBuy].transform.parent.gameObject.SetActive(false);
+                            skillImage[selectedPosition].transform.parent.gameObject.SetActive(false);
                             BuyFullSkill.SetActive(true);
                         }
                         else
                         {
-                            skillImage[tempBuy].gameObject.SetActive(false);
+                            skillImage[selectedPosition].gameObject.SetActive(false);
                         }
                         break;
                     }
                 }
                 //扣除经验//保存至存档数据
-                PlayerManager.Instance.saveLoad.Exp-=describe.skillExp[tempBuy-4];
+                PlayerManager.Instance.saveLoad.Exp-=describe.skillExp[selectedPosition-4];
                 GameObject.Find("Canvas/Top/BgTop/Exp/ExpText").GetComponent<Text>().text=PlayerManager.Instance.saveLoad.Exp.ToString();
                 PlayerManager.Instance.SaveByJson();
                 skillInfo.text="购买此技能成功啦，谢谢惠顾。";
@@ -399,7 +399,7 @@ public class Shop : MonoBehaviour
                 {
                     audioSource.PlayOneShot(shopOkAudioClip[3],1f);
                 }
-                skillInfo.text="经验值不够："+describe.skillExp[tempBuy-4]+"\n无法购买成功";
+                skillInfo.text="经验值不够："+describe.skillExp[selectedPosition-4]+"\n无法购买成功";
             }
 
         }
