@@ -29,7 +29,7 @@ public class Shop : MonoBehaviour
     private List<int> exclusiveSkillList=new List<int>();//专属技能列表
     private List<int> exclusivePositionList=new List<int>();//专属技能位置列表
     private List<int> buySkillPosition=new List<int>();
-    private List<int> skillDescribe=new List<int>();
+    private List<int> drawnPoolIndices=new List<int>();
     private List<int> rangeNubers;
     private int selectedPosition;
     private SelectSprites describe;
@@ -49,7 +49,7 @@ public class Shop : MonoBehaviour
         skillInfoCanvas= skillInfo.GetComponent<CanvasGroup>();
         
         buySkillPosition.Clear();
-        skillDescribe.Clear();
+        drawnPoolIndices.Clear();
         for(int i=0;i<4;i++)
         {
             // The four equipped slots are drawn from the saved order in skillPosition, not from
@@ -233,7 +233,7 @@ public class Shop : MonoBehaviour
                 if(rangeNubers.Count!=0)
                 {
                     int num=Random.Range(Mathf.Max(0,rangeNubers.Count-8),rangeNubers.Count);
-                    skillDescribe.Add(num);
+                    drawnPoolIndices.Add(num);
                     buySkillPosition.Add(rangeNubers[num]);
                     gameObject.GetComponent<SelectSprites>().SelectPicText(rangeNubers[num],i,false);
                     for(int j=0;j<exclusiveSkillList.Count;j++)//对比并获取专属技能列表
@@ -255,7 +255,7 @@ public class Shop : MonoBehaviour
             else if (rangeNubers.Count!=0)
             {
                 int num=Random.Range(0,rangeNubers.Count);
-                skillDescribe.Add(num);
+                drawnPoolIndices.Add(num);
                 buySkillPosition.Add(rangeNubers[num]);
                 gameObject.GetComponent<SelectSprites>().SelectPicText(rangeNubers[num],i,false);
                 for(int j=0;j<exclusiveSkillList.Count;j++)//对比并获取专属技能列表
