@@ -54,8 +54,8 @@ public class Shop : MonoBehaviour
         {
             // The four equipped slots are drawn from the saved order in skillPosition, not from
             // the skill list itself.
-            int skillNimber=PlayerManager.Instance.saveLoad.skillPosition[i];
-            describe.SelectPicText(i,skillNimber,true);
+            int skillNumber=PlayerManager.Instance.saveLoad.skillPosition[i];
+            describe.SelectPicText(i,skillNumber,true);
         }
         // Copies the saved skill ids so RandomSkill can leave owned skills out of the offer.
         for(int i=0;i<PlayerManager.Instance.saveLoad.skill.Count;i++)
@@ -115,21 +115,21 @@ public class Shop : MonoBehaviour
     /// </summary>
     private void RandomOnceSkill()
     {
-        int num=Random.Range(0,3);
-        switch(num)
+        int onceSkillId=Random.Range(0,3);
+        switch(onceSkillId)
         {
             case 1:
                 // Random.Range with ints excludes the upper bound, so this gives 10 or 11, and the
                 // next range gives 20 to 22.
-                num=Random.Range(10,12);
+                onceSkillId=Random.Range(10,12);
                 break;
             case 2:
-                num=Random.Range(20,23);
+                onceSkillId=Random.Range(20,23);
                 break;
         }
 
 
-        switch (num)
+        switch (onceSkillId)
         {
             case 0:
                 onceSkillImage.sprite=Resources.Load<Sprite>("Player/OnceSkill/ActiveOnce");
@@ -163,7 +163,7 @@ public class Shop : MonoBehaviour
                 break;
         }
         // BuyOkSkill applies the effect by this id, so the ids here must match its cases.
-        onceSkillWhich=num;
+        onceSkillWhich=onceSkillId;
     }
     private void RandomSkill()
     {
@@ -414,34 +414,34 @@ public class Shop : MonoBehaviour
                 }
                 onceSkillImage.gameObject.SetActive(false);
                 //增减属性技能
-                IncreaseEffect play=GameObject.Find("Canvas/Top/BgTop").GetComponent<IncreaseEffect>();
+                IncreaseEffect increaseEffect=GameObject.Find("Canvas/Top/BgTop").GetComponent<IncreaseEffect>();
                 // Each case matches an id from RandomOnceSkill; any other value charges the fee
                 // with no effect.
                 switch (onceSkillWhich)
                 {
                     case 0:
-                        play.Evaluate(0,0,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,0,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 10:
-                        play.Evaluate(0,3,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,3,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 11:
-                        play.Evaluate(0,2,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,2,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 20:
-                        play.Evaluate(0,5,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,5,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 21:
-                        play.Evaluate(0,6,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,6,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 22:
-                        play.Evaluate(0,7,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,7,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                 }
 
