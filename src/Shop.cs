@@ -37,7 +37,7 @@ public class Shop : MonoBehaviour
     private bool isChange=false;
     private CanvasGroup skillInfoCanvas;
     private bool isFinTemp=true;
-    private float timeTemp;
+    private float hintTime;
     private bool isOnceSkill=false;
     // Start is called before the first frame update
     void Start()
@@ -82,14 +82,14 @@ public class Shop : MonoBehaviour
                 {
                     isFin=true;
                     isFinTemp=true;
-                    timeTemp=0;
+                    hintTime=0;
                     skillInfoCanvas.alpha=1f;
                 }
             }
             else
             {
-                timeTemp+=Time.deltaTime;
-                if(timeTemp>4f)
+                hintTime+=Time.deltaTime;
+                if(hintTime>4f)
                 {
                     // The alpha loses one unit per second, so the fade takes about one second
                     // after the 4-second wait.
@@ -101,7 +101,7 @@ public class Shop : MonoBehaviour
                         skillInfo.text=string.Empty;
                         skillInfoCanvas.alpha=1f;
                         isFin=false;
-                        timeTemp=0;
+                        hintTime=0;
                         buyskill.gameObject.SetActive(false);
                     }
                 }
