@@ -37,8 +37,8 @@ public class StartMove : MonoBehaviour
     private bool isBattleIn = false;
     private bool isHelp = true;
     private bool isHelpHide = true;
-    private bool isHelpTemp = true;
-    private float timeFloat = 0;
+    private bool isHelpDismissed = true;
+    private float awakeTime = 0;
     private bool isSet = true;
     private bool isSetIn = true;
 
@@ -70,7 +70,7 @@ public class StartMove : MonoBehaviour
         {
             // Waits 1.6 s, then fades panel 0 in at 1.1 per second, about 0.86 s to pass 0.95.
             // Taps are accepted only once the fade finishes.
-            if (timeFloat > 1.6f)
+            if (awakeTime > 1.6f)
             {
                 canvasGroup[0].alpha += Time.deltaTime * 1.1f;
                 if (canvasGroup[0].alpha > 0.95f)
@@ -82,7 +82,7 @@ public class StartMove : MonoBehaviour
             }
             else
             {
-                timeFloat += Time.deltaTime;
+                awakeTime += Time.deltaTime;
             }
         }
         #region 移动
@@ -223,16 +223,16 @@ public class StartMove : MonoBehaviour
             {
                 isHelp = true;
                 // Once help is shown, the next mouse press anywhere starts hiding it.
-                isHelpTemp = false;
+                isHelpDismissed = false;
             }
             canvasGroup[3].alpha += Time.deltaTime * 1.5f;
         }
-        if (!isHelpTemp)
+        if (!isHelpDismissed)
         {
             if (Input.GetMouseButtonDown(0))
             {
                 isHelpHide = false;
-                isHelpTemp = true;
+                isHelpDismissed = true;
             }
         }
         if (!isHelpHide)
