@@ -324,19 +324,19 @@ public class BattleFristHint
     {
         // Counts Boss tiles per type. The first character of child 0's name is a type digit from 1
         // to 3, mapped to indices 0 to 2.
-        int[] totalTemp = { 0, 0, 0 };
+        int[] typeCounts = { 0, 0, 0 };
         int total = 0;
         for (int i = 0; i < nineGround.Count; i++)
         {
             if (i != 4)
             {
-                totalTemp[int.Parse(nineGround[i].transform.GetChild(0).name.Substring(0, 1)) - 1]++;
+                typeCounts[int.Parse(nineGround[i].transform.GetChild(0).name.Substring(0, 1)) - 1]++;
             }
         }
         for (int i = 0; i < 3; i++)
         {
             //如果某种元素数量为0则重新生成
-            if (totalTemp[i] == 0)
+            if (typeCounts[i] == 0)
             {
                 // If any type is missing, the grid is regenerated and checked again after 2
                 // seconds. The break stops this run so only the new coroutine continues.
@@ -369,7 +369,7 @@ public class BattleFristHint
             groundSame[q] = 0;
         }
         //先记录九宫格中间元素
-        int tempSwitch = int.Parse(nineGround[4].transform.GetChild(0).name.Substring(0, 1));
+        int centerType = int.Parse(nineGround[4].transform.GetChild(0).name.Substring(0, 1));
         //判断类型
         if (isSame)
         {
@@ -377,7 +377,7 @@ public class BattleFristHint
             {
                 // The childCount check comes before GetChild(0), so an emptied tile is never
                 // parsed.
-                if (k != 4 && nineGround[k].transform.childCount != 0 && tempSwitch == int.Parse(nineGround[k].transform.GetChild(0).name.Substring(0, 1)))
+                if (k != 4 && nineGround[k].transform.childCount != 0 && centerType == int.Parse(nineGround[k].transform.GetChild(0).name.Substring(0, 1)))
                 {
                     nineBoxCollider[k].enabled = true;
                     nineGround[k].transform.GetChild(1).GetComponent<HighLightShow>().HightLightAllTime(Color.green);
@@ -400,16 +400,16 @@ public class BattleFristHint
         else
         {
             //将元素进行重新赋值:中间元素-周边元素的差值结果，进行交错匹配
-            int temp = 0;
+            int typeDiff = 0;
             for (int i = 0; i < 9; i++)
             {
                 if (nineGround[i].transform.childCount != 0)
                 {
-                    // temp keeps its last value when a tile has no children, but the childCount
+                    // typeDiff keeps its last value when a tile has no children, but the childCount
                     // check on the next line excludes such tiles anyway.
-                    temp = int.Parse(nineGround[i].transform.GetChild(0).name.Substring(0, 1)) - tempSwitch;
+                    typeDiff = int.Parse(nineGround[i].transform.GetChild(0).name.Substring(0, 1)) - centerType;
                 }
-                if (i != 4 && nineGround[i].transform.childCount != 0 && (temp == 1 || temp == -2))
+                if (i != 4 && nineGround[i].transform.childCount != 0 && (typeDiff == 1 || typeDiff == -2))
                 {
                     nineBoxCollider[i].enabled = true;
                     nineGround[i].transform.GetChild(1).GetComponent<HighLightShow>().HightLightAllTime(Color.green);
