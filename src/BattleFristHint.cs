@@ -383,7 +383,7 @@ public class BattleFristHint
                     nineGround[k].transform.GetChild(1).GetComponent<HighLightShow>().HightLightAllTime(Color.green);
                     // groundSame[0] counts how many tiles were lit, so a caller can tell how many
                     // valid targets this round has.
-                    groundSame[(0)]++;
+                    groundSame[0]++;
                 }
                 else if (k == 4)
                 {
@@ -413,7 +413,7 @@ public class BattleFristHint
                 {
                     nineBoxCollider[i].enabled = true;
                     nineGround[i].transform.GetChild(1).GetComponent<HighLightShow>().HightLightAllTime(Color.green);
-                    groundSame[(0)]++;
+                    groundSame[0]++;
                 }
                 else if (i == 4)
                 {
