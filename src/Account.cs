@@ -18,7 +18,6 @@ public class Account : MonoBehaviour
     public List<Text> adShowText=new List<Text>();
     public Text adFailText;
     private int selectFail;
-    private int temp;
     private float rewardTimes = 1f;
     public AudioSource accountAudioSource;
     public List<AudioClip> accountAudioClip;
