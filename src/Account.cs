@@ -10,7 +10,7 @@ public class Account : MonoBehaviour
     public GameObject fail;
     public List<CanvasGroup> finCanvasGroup=new List<CanvasGroup>();
     public Text finPlayerText;
-    private bool iscanvasGroup=true;
+    private bool isCanvasIn=true;
     private bool isFinClick=true;
     private bool isCanvasOut = true;
     public MobShow mobShow;
@@ -65,14 +65,14 @@ public class Account : MonoBehaviour
     }
     private void Update()
     {
-        // Later clears iscanvasGroup after one second; the panel then fades in at about one alpha
+        // Later clears isCanvasIn after one second; the panel then fades in at about one alpha
         // unit per second, and clicks count only once it is fully shown.
-        if (!iscanvasGroup)
+        if (!isCanvasIn)
         {
             finCanvasGroup[1].alpha +=Time.deltaTime;
             if (finCanvasGroup[1].alpha > 0.9f)
             {
-                iscanvasGroup = true;
+                isCanvasIn = true;
                 finCanvasGroup[1].alpha = 1;
                 isFinClick = false;
             }
@@ -257,7 +257,7 @@ public class Account : MonoBehaviour
     }
     public void Later()
     {
-        iscanvasGroup=false;
+        isCanvasIn=false;
     }
     public void StampAudio()
     {
