@@ -17,7 +17,7 @@ public class Account : MonoBehaviour
     public List<Button> adButton = new List<Button>();
     public List<Text> adShowText=new List<Text>();
     public Text adFailText;
-    private int selectFail;
+    private int resultKind;
     private float rewardTimes = 1f;
     public AudioSource accountAudioSource;
     public List<AudioClip> accountAudioClip;
@@ -113,14 +113,14 @@ public class Account : MonoBehaviour
                     GameObject.Find("Canvas/Fail/GoaheadButton/Text").GetComponent<Text>().text = "返回菜单";
                     fail.GetComponent<Animation>().enabled = false;
                 }
-                // Only the abandoned-fight path (selectFail 4) plays stamp sounds here; a final
+                // Only the abandoned-fight path (resultKind 4) plays stamp sounds here; a final
                 // win skips them.
                 if (finCanvasGroup[0].alpha <0.1f)
                 {
                     finPlayerText.transform.parent.gameObject.SetActive(false);
                     isCanvasOut = true;
                     fail.SetActive(true);
-                    if (selectFail == 4)
+                    if (resultKind == 4)
                     {
                         accountText[4].text = ((PlayerManager.Instance.saveLoad.Level-1)*10+4) + "";
                         if (PlayerManager.Instance.saveLoad.isAudioOpen)
@@ -138,11 +138,11 @@ public class Account : MonoBehaviour
         }
     }
     /// <summary>
-    /// selectFail: 1 loss, 2 win, 3 final win, 4 surrender or abandoned fight.
+    /// resultKind: 1 loss, 2 win, 3 final win, 4 surrender or abandoned fight.
     /// </summary>
     public void Success()
     {
-        selectFail = 2;
+        resultKind = 2;
         //金额界面
         success.SetActive(true);
         //账单问题
@@ -188,7 +188,7 @@ public class Account : MonoBehaviour
 
         if (isSurrend)
         {
-            selectFail = 4;
+            resultKind = 4;
             fail.SetActive(true);
             if (PlayerManager.Instance.saveLoad.Level > 0)
             {
@@ -203,7 +203,7 @@ public class Account : MonoBehaviour
         }
         else
         {
-            selectFail = 1;
+            resultKind = 1;
             fail.SetActive(true);
             accountText[4].text = (PlayerManager.Instance.saveLoad.Level * 10) + "";
         }
@@ -219,11 +219,11 @@ public class Account : MonoBehaviour
     }
     public void FailButton()
     {
-        if (selectFail == 1)
+        if (resultKind == 1)
         {
             PlayerManager.Instance.saveLoad.Talent += (int)(PlayerManager.Instance.saveLoad.Level * 10*rewardTimes);
         }
-        else if (selectFail == 4)
+        else if (resultKind == 4)
         {
             if (PlayerManager.Instance.saveLoad.Level > 0)
             {
@@ -233,7 +233,7 @@ public class Account : MonoBehaviour
                 PlayerManager.Instance.saveLoad.Talent += (int)(4 * rewardTimes);
             }
         }
-        else if (selectFail == 3)
+        else if (resultKind == 3)
         {
             // The final win pays 100, or 140 with the ad bonus.
             PlayerManager.Instance.saveLoad.Talent += (int)(100 * rewardTimes);
@@ -250,7 +250,7 @@ public class Account : MonoBehaviour
     }
     public void GameBackFail()
     {
-        selectFail = 4;
+        resultKind = 4;
         finPlayerText.transform.parent.gameObject.SetActive(true);
         finPlayerText.text = "由于你在Boss对战中途退出游戏\nBOSS看你无所行动\n便不费吹灰之力就将你打倒在地\n因此本关卡挑战失败。";
         Invoke("Later", 1f);
@@ -270,7 +270,7 @@ public class Account : MonoBehaviour
     }
     public void FinSuccess()
     {
-        selectFail = 3;
+        resultKind = 3;
         finPlayerText.transform.parent.gameObject.SetActive(true);
         switch (PlayerManager.Instance.saveLoad.playerNumber)
         {
@@ -301,7 +301,7 @@ public class Account : MonoBehaviour
         // reapplies the bonus from Start; the win's extra action point is added here only, once.
         PlayerManager.Instance.saveLoad.isAdWatch = true;
         PlayerManager.Instance.SaveByJson();
-        switch (selectFail)
+        switch (resultKind)
         {
             case 1:
             case 4:
