@@ -29,15 +29,15 @@ public class Shop : MonoBehaviour
     private List<int> exclusiveSkillList=new List<int>();//专属技能列表
     private List<int> exclusivePositionList=new List<int>();//专属技能位置列表
     private List<int> buySkillPosition=new List<int>();
-    private List<int> skillDescribe=new List<int>();
+    private List<int> drawnPoolIndices=new List<int>();
     private List<int> rangeNubers;
-    private int tempBuy;
+    private int selectedPosition;
     private SelectSprites describe;
     private bool isFin=false;//检查描述文字是否消失
     private bool isChange=false;
     private CanvasGroup skillInfoCanvas;
     private bool isFinTemp=true;
-    private float timeTemp;
+    private float hintTime;
     private bool isOnceSkill=false;
     // Start is called before the first frame update
     void Start()
@@ -49,13 +49,13 @@ public class Shop : MonoBehaviour
         skillInfoCanvas= skillInfo.GetComponent<CanvasGroup>();
         
         buySkillPosition.Clear();
-        skillDescribe.Clear();
+        drawnPoolIndices.Clear();
         for(int i=0;i<4;i++)
         {
             // The four equipped slots are drawn from the saved order in skillPosition, not from
             // the skill list itself.
-            int skillNimber=PlayerManager.Instance.saveLoad.skillPosition[i];
-            describe.SelectPicText(i,skillNimber,true);
+            int skillNumber=PlayerManager.Instance.saveLoad.skillPosition[i];
+            describe.SelectPicText(i,skillNumber,true);
         }
         // Copies the saved skill ids so RandomSkill can leave owned skills out of the offer.
         for(int i=0;i<PlayerManager.Instance.saveLoad.skill.Count;i++)
@@ -82,14 +82,14 @@ public class Shop : MonoBehaviour
                 {
                     isFin=true;
                     isFinTemp=true;
-                    timeTemp=0;
+                    hintTime=0;
                     skillInfoCanvas.alpha=1f;
                 }
             }
             else
             {
-                timeTemp+=Time.deltaTime;
-                if(timeTemp>4f)
+                hintTime+=Time.deltaTime;
+                if(hintTime>4f)
                 {
                     // The alpha loses one unit per second, so the fade takes about one second
                     // after the 4-second wait.
@@ -101,7 +101,7 @@ public class Shop : MonoBehaviour
                         skillInfo.text=string.Empty;
                         skillInfoCanvas.alpha=1f;
                         isFin=false;
-                        timeTemp=0;
+                        hintTime=0;
                         buyskill.gameObject.SetActive(false);
                     }
                 }
@@ -115,21 +115,21 @@ public class Shop : MonoBehaviour
     /// </summary>
     private void RandomOnceSkill()
     {
-        int num=Random.Range(0,3);
-        switch(num)
+        int onceSkillId=Random.Range(0,3);
+        switch(onceSkillId)
         {
             case 1:
                 // Random.Range with ints excludes the upper bound, so this gives 10 or 11, and the
                 // next range gives 20 to 22.
-                num=Random.Range(10,12);
+                onceSkillId=Random.Range(10,12);
                 break;
             case 2:
-                num=Random.Range(20,23);
+                onceSkillId=Random.Range(20,23);
                 break;
         }
 
 
-        switch (num)
+        switch (onceSkillId)
         {
             case 0:
                 onceSkillImage.sprite=Resources.Load<Sprite>("Player/OnceSkill/ActiveOnce");
@@ -163,7 +163,7 @@ public class Shop : MonoBehaviour
                 break;
         }
         // BuyOkSkill applies the effect by this id, so the ids here must match its cases.
-        onceSkillWhich=num;
+        onceSkillWhich=onceSkillId;
     }
     private void RandomSkill()
     {
@@ -233,7 +233,7 @@ public class Shop : MonoBehaviour
                 if(rangeNubers.Count!=0)
                 {
                     int num=Random.Range(Mathf.Max(0,rangeNubers.Count-8),rangeNubers.Count);
-                    skillDescribe.Add(num);
+                    drawnPoolIndices.Add(num);
                     buySkillPosition.Add(rangeNubers[num]);
                     gameObject.GetComponent<SelectSprites>().SelectPicText(rangeNubers[num],i,false);
                     for(int j=0;j<exclusiveSkillList.Count;j++)//对比并获取专属技能列表
@@ -255,7 +255,7 @@ public class Shop : MonoBehaviour
             else if (rangeNubers.Count!=0)
             {
                 int num=Random.Range(0,rangeNubers.Count);
-                skillDescribe.Add(num);
+                drawnPoolIndices.Add(num);
                 buySkillPosition.Add(rangeNubers[num]);
                 gameObject.GetComponent<SelectSprites>().SelectPicText(rangeNubers[num],i,false);
                 for(int j=0;j<exclusiveSkillList.Count;j++)//对比并获取专属技能列表
@@ -289,11 +289,11 @@ public class Shop : MonoBehaviour
             {
                 audioSource.PlayOneShot(shopOkAudioClip[4],1f);
             }
-            // The owned slot tempBuy+3 swaps its image and its description together.
-            Sprite tempSprite=skillImage[tempBuy+3].sprite;
-            string skillDescribeText=describe.skillDescribe[tempBuy+3];
-            skillImage[tempBuy+3].sprite=skillImage[position].sprite;
-            describe.skillDescribe[tempBuy+3]=describe.skillDescribe[position];
+            // The owned slot selectedPosition+3 swaps its image and its description together.
+            Sprite tempSprite=skillImage[selectedPosition+3].sprite;
+            string skillDescribeText=describe.skillDescribe[selectedPosition+3];
+            skillImage[selectedPosition+3].sprite=skillImage[position].sprite;
+            describe.skillDescribe[selectedPosition+3]=describe.skillDescribe[position];
             skillImage[position].sprite=tempSprite;
             describe.skillDescribe[position]=skillDescribeText;
             skillInfo.text="技能交换位置成功！";
@@ -331,7 +331,7 @@ public class Shop : MonoBehaviour
             }
         }
         // Remembered for BuyOkSkill, which charges and hides this slot.
-        tempBuy=position;
+        selectedPosition=position;
         isFinTemp=false;
         isFin=false;
         isOnceSkill=false;
@@ -349,7 +349,7 @@ public class Shop : MonoBehaviour
     public void StartChangeSkill(int position)
     {
         skillInfo.text="技能准备交换位置，请再选择一个现有技能进行替换。";
-        tempBuy=position;
+        selectedPosition=position;
         isChange=true;
     }
 
@@ -357,7 +357,7 @@ public class Shop : MonoBehaviour
     {
         if(!isOnceSkill)
         {
-            if(PlayerManager.Instance.saveLoad.Exp>=describe.skillExp[tempBuy-4])
+            if(PlayerManager.Instance.saveLoad.Exp>=describe.skillExp[selectedPosition-4])
             {
                 buyskill.gameObject.SetActive(false);
                 if(PlayerManager.Instance.saveLoad.isAudioOpen)
@@ -373,22 +373,22 @@ public class Shop : MonoBehaviour
                     if(!buyOkSkill[i].activeSelf)
                     {
                         buyOkSkill[i].SetActive(true);
-                        buyOkSkill[i].GetComponent<Image>().sprite=skillImage[tempBuy].sprite;
-                        describe.skillDescribe[i+6]=describe.skillDescribe[tempBuy];
+                        buyOkSkill[i].GetComponent<Image>().sprite=skillImage[selectedPosition].sprite;
+                        describe.skillDescribe[i+6]=describe.skillDescribe[selectedPosition];
                         if(i==3)
                         {
-                            skillImage[tempBuy].transform.parent.gameObject.SetActive(false);
+                            skillImage[selectedPosition].transform.parent.gameObject.SetActive(false);
                             BuyFullSkill.SetActive(true);
                         }
                         else
                         {
-                            skillImage[tempBuy].gameObject.SetActive(false);
+                            skillImage[selectedPosition].gameObject.SetActive(false);
                         }
                         break;
                     }
                 }
                 //扣除经验//保存至存档数据
-                PlayerManager.Instance.saveLoad.Exp-=describe.skillExp[tempBuy-4];
+                PlayerManager.Instance.saveLoad.Exp-=describe.skillExp[selectedPosition-4];
                 GameObject.Find("Canvas/Top/BgTop/Exp/ExpText").GetComponent<Text>().text=PlayerManager.Instance.saveLoad.Exp.ToString();
                 PlayerManager.Instance.SaveByJson();
                 skillInfo.text="购买此技能成功啦，谢谢惠顾。";
@@ -399,7 +399,7 @@ public class Shop : MonoBehaviour
                 {
                     audioSource.PlayOneShot(shopOkAudioClip[3],1f);
                 }
-                skillInfo.text="经验值不够："+describe.skillExp[tempBuy-4]+"\n无法购买成功";
+                skillInfo.text="经验值不够："+describe.skillExp[selectedPosition-4]+"\n无法购买成功";
             }
 
         }
@@ -414,34 +414,34 @@ public class Shop : MonoBehaviour
                 }
                 onceSkillImage.gameObject.SetActive(false);
                 //增减属性技能
-                IncreaseEffect play=GameObject.Find("Canvas/Top/BgTop").GetComponent<IncreaseEffect>();
+                IncreaseEffect increaseEffect=GameObject.Find("Canvas/Top/BgTop").GetComponent<IncreaseEffect>();
                 // Each case matches an id from RandomOnceSkill; any other value charges the fee
                 // with no effect.
                 switch (onceSkillWhich)
                 {
                     case 0:
-                        play.Evaluate(0,0,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,0,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 10:
-                        play.Evaluate(0,3,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,3,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 11:
-                        play.Evaluate(0,2,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,2,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 20:
-                        play.Evaluate(0,5,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,5,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 21:
-                        play.Evaluate(0,6,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,6,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                     case 22:
-                        play.Evaluate(0,7,true,1);
-                        play.IncreaseShow(0);
+                        increaseEffect.Evaluate(0,7,true,1);
+                        increaseEffect.IncreaseShow(0);
                         break;
                 }
 
