@@ -190,20 +190,20 @@ public class SelectRole : MonoBehaviour
         // shuffled.
         selectBackground[0] = 1;
         selectBackground[7] = 18;
-        List<int> isInclude = new List<int> { 1, 2, 3, 4, 5, 6 };
-        int ran = Random.Range(0, isInclude.Count);
+        List<int> freeSlots = new List<int> { 1, 2, 3, 4, 5, 6 };
+        int pick = Random.Range(0, freeSlots.Count);
         // One random slot among 1 to 6 gets 17 and is removed from the free list, so nothing later
         // overwrites it.
-        selectBackground[isInclude[ran]] = 17;
-        isInclude.RemoveAt(ran);
+        selectBackground[freeSlots[pick]] = 17;
+        freeSlots.RemoveAt(pick);
         for (int i = 0; i < 5; i++)
         {
-            ran = Random.Range(0, isInclude.Count);
+            pick = Random.Range(0, freeSlots.Count);
             // Pass i draws from its own band [2+3i, 5+3i), because the int Random.Range excludes
             // its upper bound. For example, i=0 gives 2 to 4 and i=4 gives 14 to 16. The five
             // leftover slots each get one band in random slot order, so no value repeats.
-            selectBackground[isInclude[ran]] = Random.Range(2 + 3 * i, 5 + 3 * i);
-            isInclude.RemoveAt(ran);
+            selectBackground[freeSlots[pick]] = Random.Range(2 + 3 * i, 5 + 3 * i);
+            freeSlots.RemoveAt(pick);
         }
     }
     
