@@ -20,7 +20,7 @@ public class CenGame : MonoBehaviour
     [HideInInspector]
     public bool isSimilarClick;
     private Skill skill;
-    private int cenTemp;
+    private int typeDifference;
     #endregion
     #region 列表
     public List<Image> imageSource = new List<Image>();
@@ -83,8 +83,8 @@ public class CenGame : MonoBehaviour
         {
             // The copy gives each lambda its own index. A for-loop variable is shared, so without
             // the copy every handler would receive buttonAdd.Count.
-            int temp = i;
-            buttonAdd[temp].onClick.AddListener(() => { RoundClick(temp); });
+            int index = i;
+            buttonAdd[index].onClick.AddListener(() => { RoundClick(index); });
         }
     }
     /// <summary>
@@ -122,10 +122,10 @@ public class CenGame : MonoBehaviour
         {
             // The result is the outer type digit minus the centre type digit. In a cycle of three,
             // 1 and -2 both mean the outer tile is one step ahead, e.g. 2-1=1 or 1-3=-2.
-            cenTemp = int.Parse(imageSource[i].sprite.name.Substring(0, 1)) - int.Parse(imageSource[0].sprite.name.Substring(0, 1));
+            typeDifference = int.Parse(imageSource[i].sprite.name.Substring(0, 1)) - int.Parse(imageSource[0].sprite.name.Substring(0, 1));
             if (!isSimilarClick)
             {
-                if (cenTemp == 1 || cenTemp == -2)
+                if (typeDifference == 1 || typeDifference == -2)
                 {
                     ClickSuccess(i);
                 }
@@ -133,7 +133,7 @@ public class CenGame : MonoBehaviour
             else
             {
                 // In similar mode only the same type counts, i.e. a difference of 0.
-                if (cenTemp == 0)
+                if (typeDifference == 0)
                 {
                     ClickSuccess(i);
                 }
@@ -152,12 +152,12 @@ public class CenGame : MonoBehaviour
     public void ClickSuccess(int i)
     {
         // The second sprite-name digit selects which element counter grows.
-        int temp = int.Parse(imageSource[i].sprite.name.Substring(1, 1));
-        Numerical._instance.NumerIncrease(temp, elementMulti);
+        int element = int.Parse(imageSource[i].sprite.name.Substring(1, 1));
+        Numerical._instance.NumerIncrease(element, elementMulti);
         //相同增加
-        if (numerTemp == temp)
+        if (numerTemp == element)
         {
-            Numerical._instance.NumerIncrease(temp, elementMulti);
+            Numerical._instance.NumerIncrease(element, elementMulti);
         }
         // The tile is rerolled only when isMoreClick is false. CentClick sets it back to true.
         if (!isMoreClick)
