@@ -8,7 +8,7 @@ public class BattleMission : MonoBehaviour
     //关卡要求 0:第一个要求逻辑0:草地地块元素 1:火地块元素 2:水地块元素；1:第一个要求逻辑的数量，2:第二个要求逻辑3:攻击元素、4:连续点击地块；3:第二个要求逻辑的数量
     public int[,] levelRequire = { { 0, 0 }, { 1, 1 } };
     int currentLevel = 1;
-    bool[] finBool = new bool[2];
+    bool[] isMissionDone = new bool[2];
     private void Awake()
     {
         fristMissionToggle = GameObject.Find("Canvas/BossBg/Set/SetImage/Mission/MissionOneToggle").GetComponent<Toggle>();
@@ -154,12 +154,12 @@ public class BattleMission : MonoBehaviour
         switch (whichOne)
         {
             case 0:
-                // finBool makes each reward one-time per battle even if completion is reported
+                // isMissionDone makes each reward one-time per battle even if completion is reported
                 // again.
-                if (!finBool[0])
+                if (!isMissionDone[0])
                 {
                     fristMissionToggle.isOn = true;
-                    finBool[0] = true;
+                    isMissionDone[0] = true;
                     // expGetWay[3] is incremented by one per completed mission and saved right
                     // away.
                     PlayerManager.Instance.saveLoad.expGetWay[3]+=1;
@@ -167,10 +167,10 @@ public class BattleMission : MonoBehaviour
                 }
                 break;
             default:
-                if (!finBool[1])
+                if (!isMissionDone[1])
                 {
                     secondMissionToggle.isOn = true;
-                    finBool[1] = true;
+                    isMissionDone[1] = true;
                     PlayerManager.Instance.saveLoad.expGetWay[3] += 1;
                     PlayerManager.Instance.SaveByJson();
                 }
