@@ -8,42 +8,42 @@ public class BgIntroduction : MonoBehaviour
 {
 
     public float speed = .2f;
-    string stringScene = "Start";
+    string nextScene = "Start";
     public GameObject adGameObejct;
-    bool isClickScene = true;
-    bool isOnce=false;
+    bool isClickBlocked = true;
+    bool isAllShown=false;
     //模糊文本的cangotroupup组件
     List<CanvasGroup> textCanvasGroup = new List<CanvasGroup>();
     void Start()
     {
-        GameObject tempGame = GameObject.Find("Canvas/AllText");
-        for (int i = 0; i < tempGame.transform.childCount; i++)
+        GameObject allText = GameObject.Find("Canvas/AllText");
+        for (int i = 0; i < allText.transform.childCount; i++)
         {
-            textCanvasGroup.Add(tempGame.transform.GetChild(i).gameObject.GetComponent<CanvasGroup>());
+            textCanvasGroup.Add(allText.transform.GetChild(i).gameObject.GetComponent<CanvasGroup>());
         }
         // With a save file, the screen can be clicked immediately. Without one, the click stays
         // blocked until every text line has faded in.
         if (File.Exists(PlayerManager.Instance.dataPath))
         {
-            isClickScene = false;
+            isClickBlocked = false;
             if (PlayerManager.Instance.saveLoad.isStart)
             {
                 // The destination is picked from saved state; if none of the flags apply, it stays
                 // "Start".
                 if (PlayerManager.Instance.saveLoad.isBattle || PlayerManager.Instance.saveLoad.isAccoundScene)
                 {
-                    stringScene = "ExpAccount";
+                    nextScene = "ExpAccount";
                 }
                 else if(PlayerManager.Instance.saveLoad.isEvent)
                 {
-                    stringScene = "Event";
+                    nextScene = "Event";
                 }
             }
         }
     }
     void Update()
     {
-        if (!isOnce)
+        if (!isAllShown)
         {
             CanvasGroupShow(0);
         }
@@ -64,14 +64,14 @@ public class BgIntroduction : MonoBehaviour
             }
             else
             {
-                isClickScene = false;
+                isClickBlocked = false;
                 if (File.Exists(PlayerManager.Instance.dataPath))
                 {
                     // The ad/effect toggles appear 2 seconds after the last line, and only when a
                     // save exists.
                     Invoke("AdButtonShow", 2);
                 }
-                isOnce = true;
+                isAllShown = true;
             }
         }
     }
@@ -134,11 +134,11 @@ public class BgIntroduction : MonoBehaviour
     //切换场景
     public void SceneSwicth()
     {
-        if (!isClickScene)
+        if (!isClickBlocked)
         {
-            // The click does nothing until isClickScene has been cleared in Start or by the
+            // The click does nothing until isClickBlocked has been cleared in Start or by the
             // finished fade.
-            SceneManager.LoadScene(stringScene);
+            SceneManager.LoadScene(nextScene);
         }
     }
 }
