@@ -63,14 +63,14 @@ public class IncreaseEffect : MonoBehaviour
                 {
                     // For a loss, a result below zero is not written back: the loss amount is
                     // added to corruption (text 8) instead, and the original value stays.
-                    int whichInt = int.Parse(increaseText[whichText[i,which]].text)-increaseNumber[i,which];
-                    if(whichInt<0)
+                    int remaining = int.Parse(increaseText[whichText[i,which]].text)-increaseNumber[i,which];
+                    if(remaining<0)
                     {
                         increaseText[8].transform.parent.gameObject.SetActive(true);
                         increaseText[8].text = (int.Parse(increaseText[8].text) + increaseNumber[i,which]).ToString();
                         IncreaseHeight();
                     }
-                    else if(whichInt==0)
+                    else if(remaining==0)
                     {
                         // Hitting exactly zero hides the row; the 0 is still written, as it is saved.
                         increaseText[whichText[i, which]].text = "0";
@@ -79,7 +79,7 @@ public class IncreaseEffect : MonoBehaviour
                     }
                     else
                     {
-                        increaseText[whichText[i,which]].text = whichInt.ToString();
+                        increaseText[whichText[i,which]].text = remaining.ToString();
                     }
                 }
                 // Resets the slot so the same queued change is not applied twice.
@@ -94,25 +94,25 @@ public class IncreaseEffect : MonoBehaviour
 
     public void IncreaseHeight()
     {
-        int increaseHeight=0;
+        int activeRows=0;
         // Counts only texts 2 to 8, the element and corruption rows; experience, gold and health
         // never change the size.
         for (int i = 2; i < 9; i++)
         {
             if (increaseText[i].transform.parent.gameObject.GetComponent<Text>().IsActive())
             {
-                increaseHeight += 1;
+                activeRows += 1;
             }
         }
         // Zero rows gives 110, 1 to 3 rows 180, 4 or more 260; the two transforms below move down
         // by the same amount to stay under the panel.
-        if (increaseHeight == 0)
+        if (activeRows == 0)
         {
             rectTransform.sizeDelta = new Vector2(rectTransform.sizeDelta.x,110);
             audioRectTransform.anchoredPosition = new Vector2(audioRectTransform.anchoredPosition.x, -110);
             eventSurplusTransform.anchoredPosition = new Vector2(eventSurplusTransform.anchoredPosition.x, -110);
         }
-        else if (increaseHeight < 4)
+        else if (activeRows < 4)
         {
             rectTransform.sizeDelta = new Vector2(rectTransform.sizeDelta.x, 180);
             audioRectTransform.anchoredPosition = new Vector2(audioRectTransform.anchoredPosition.x, -180);
