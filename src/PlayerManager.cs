@@ -15,11 +15,11 @@ public class PlayerManager : MonoBehaviour
             // DontDestroyOnLoad.
             if (_instance == null)
             {
-                PlayerManager _temp = FindObjectOfType<PlayerManager>();  //在场景中找PlayerManager这个组件
-                if (_temp != null)
+                PlayerManager found = FindObjectOfType<PlayerManager>();  //在场景中找PlayerManager这个组件
+                if (found != null)
                 {
                     //如果场景中有这个组件，那就把它赋值给instance这个全局变量  
-                    _instance = _temp;
+                    _instance = found;
                 }
                 else
                 {
@@ -91,7 +91,7 @@ public class PlayerManager : MonoBehaviour
     /// </summary>
     public void InistanceSave()
     {
-        int temp = saveLoad.Talent;
+        int talent = saveLoad.Talent;
         bool isAudio = saveLoad.isAudioOpen;
         bool[] tempReward = saveLoad.isReward;
         bool isAd = saveLoad.isAdClose, isPost = saveLoad.isPostProcessingOpen;
@@ -101,15 +101,15 @@ public class PlayerManager : MonoBehaviour
         tempEvent[0] = saveLoad.isFristEvent;
         tempEvent[1] = saveLoad.isFristBattle;
 
-        bool[] tempTalenrSkill = new bool[4];
+        bool[] tempTalentSkill = new bool[4];
         bool[] tempSuccessPlayer = new bool[4];
         for (int i = 0; i < 4; i++)
         {
-            tempTalenrSkill[i] = saveLoad.talentSkill[i];
+            tempTalentSkill[i] = saveLoad.talentSkill[i];
             tempSuccessPlayer[i] = saveLoad.isSuccessPlayer[i];
         }
         saveLoad = new Save();
-        saveLoad.Talent = temp;
+        saveLoad.Talent = talent;
         saveLoad.isAudioOpen = isAudio;
         saveLoad.isReward = tempReward;
         saveLoad.isAdClose = isAd;
@@ -119,7 +119,7 @@ public class PlayerManager : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            saveLoad.talentSkill[i] = tempTalenrSkill[i];
+            saveLoad.talentSkill[i] = tempTalentSkill[i];
             saveLoad.isSuccessPlayer[i] = tempSuccessPlayer[i];
         }
         SaveByJson();
