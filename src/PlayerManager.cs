@@ -57,9 +57,8 @@ public class PlayerManager : MonoBehaviour
     public void SaveByJson()
     {
         // Each save overwrites the whole file with the current saveLoad.
-        Save save = saveLoad;
         // 转化为 json 字符串
-        saveToJson = JsonMapper.ToJson(save);
+        saveToJson = JsonMapper.ToJson(saveLoad);
         //实例化 存档
         sw = new StreamWriter(dataPath);
         // 写入存档
