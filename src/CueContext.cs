@@ -23,13 +23,13 @@ public class CueContext : MonoBehaviour
     }
 
     bool isClick=true;
-    bool isGo=true;
+    bool isClosing=true;
     private void Update()
     {
         /*提示-拉幕代码*/
         if (!isClick)
         {
-            if (!isGo)
+            if (!isClosing)
             {
                 thisCanvasGroup.alpha += Time.deltaTime * 2;
                 if (thisCanvasGroup.alpha > 0.9f)
@@ -67,10 +67,10 @@ public class CueContext : MonoBehaviour
     /// <summary>
     /// Clicks on this curtain: an even count opens it and an odd count closes it.
     /// </summary>
-    private int i = 0;
+    private int clickCount = 0;
     public void ClickCue()
     {
-        if (i % 2 == 0)
+        if (clickCount % 2 == 0)
         {
             centerGame.isStart = true;
             for (int index = 0; index < skillButton.Count; index++)
@@ -81,15 +81,15 @@ public class CueContext : MonoBehaviour
             gameObject.SetActive(true);
             // The texts are refreshed before the fade-in, so they reflect the current buffs.
             Evalute();
-            isGo = false;
+            isClosing = false;
 
         }
         else
         {
-            isGo = true;
+            isClosing = true;
         }
         isClick = false;
-        i++;
+        clickCount++;
     }
     public void Evalute()
     {
