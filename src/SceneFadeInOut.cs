@@ -6,7 +6,7 @@ public class SceneFadeInOut : MonoBehaviour
 {
     public static SceneFadeInOut Instance;
     public Material ma;
-    private float count;
+    private float radius;
     public float ChangeSpeed = 1f;
 
     public float waitTime = 0.8f;
@@ -49,9 +49,9 @@ public class SceneFadeInOut : MonoBehaviour
         while (ma.GetFloat("_Radius") >= 0)
         {
             
-            count = ma.GetFloat("_Radius") - ChangeSpeed * Time.deltaTime;
+            radius = ma.GetFloat("_Radius") - ChangeSpeed * Time.deltaTime;
             
-            ma.SetFloat("_Radius",count);
+            ma.SetFloat("_Radius",radius);
             
             yield return 0;
         }
@@ -64,9 +64,9 @@ public class SceneFadeInOut : MonoBehaviour
         while (ma.GetFloat("_Radius") <= 1.5)
         {
 
-            count = ma.GetFloat("_Radius") + ChangeSpeed * Time.deltaTime;
+            radius = ma.GetFloat("_Radius") + ChangeSpeed * Time.deltaTime;
 
-            ma.SetFloat("_Radius", count);
+            ma.SetFloat("_Radius", radius);
 
             
             yield return 0;
