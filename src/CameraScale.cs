@@ -5,7 +5,7 @@ public class CameraScale : MonoBehaviour
 {
     private CenterGame cenGame;
     private StartMove startMove;
-    private bool isUpteEnble = true;
+    private bool isEscapeIgnored = true;
 
     private void Start()
     {
@@ -15,35 +15,35 @@ public class CameraScale : MonoBehaviour
         {
             SelectCameraScale();
         }
-        // Escape is handled only in Battle and Start, because only they clear isUpteEnble. Other
+        // Escape is handled only in Battle and Start, because only they clear isEscapeIgnored. Other
         // scenes keep it true, so Update ignores the key there.
         switch (SceneManager.GetActiveScene().name)
         {
             case "Battle":
                 cenGame = GameObject.Find("CenGame").GetComponent<CenterGame>();
-                isUpteEnble = false;
+                isEscapeIgnored = false;
                 break;
             case "Start":
                 startMove = GameObject.Find("Canvas").GetComponent<StartMove>();
-                isUpteEnble = false;
+                isEscapeIgnored = false;
                 break;
         }
     }
 
     private void Update()
     {
-        if (!isUpteEnble)
+        if (!isEscapeIgnored)
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 // In Battle the key opens the settings panel, which also pauses input. In Start it
                 // only acts when selectProgress is 1.
-                SelectLevel();
+                OnEscape();
             }
         }
     }
 
-    private void SelectLevel()
+    private void OnEscape()
     {
         switch (SceneManager.GetActiveScene().name)
         {
