@@ -63,14 +63,14 @@ public class CameraScale : MonoBehaviour
     {
         float width = 1080;
         float height = 1920;
-        float widthSelect = 0;
-        float heightSelect = 0;
-        widthSelect = Screen.width;
-        heightSelect = Screen.height;
+        float screenWidth = 0;
+        float screenHeight = 0;
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
         // The layout is built for 1080x1920 (0.5625). On a 1080x2400 screen ratioReal is 0.45, so
         // the field of view grows by 1.25 and the width still fits.
-        float ratioFrist = width / height;
-        float ratioReal = widthSelect / heightSelect;
-        GetComponent<Camera>().fieldOfView *= ratioFrist / ratioReal;
+        float ratioDesign = width / height;
+        float ratioReal = screenWidth / screenHeight;
+        GetComponent<Camera>().fieldOfView *= ratioDesign / ratioReal;
     }
 }
