@@ -38,10 +38,10 @@ public class AudioManager : MonoBehaviour
         {
             // Searches the scene on every access. Only a newly created instance is marked
             // DontDestroyOnLoad.
-            AudioManager temp = FindObjectOfType<AudioManager>();
-            if (temp != null)
+            AudioManager found = FindObjectOfType<AudioManager>();
+            if (found != null)
             {
-                _instance = temp;
+                _instance = found;
             }
             else
             {
