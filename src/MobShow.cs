@@ -8,7 +8,7 @@ public class MobShow : MonoBehaviour
     /// Static, so the preload runs once per app session and not again for each MobShow created
     /// later.
     /// </summary>
-    private static bool adLoad = true;
+    private static bool needsPreload = true;
 
     void Awake()
     {
@@ -16,10 +16,10 @@ public class MobShow : MonoBehaviour
         if (!PlayerManager.Instance.saveLoad.isAdClose)
         {
             Together.TGSDK.Initialize("YOUR_TGSDK_APP_ID", "YOUR_TGSDK_CHANNEL_ID");
-            if (adLoad)
+            if (needsPreload)
             {
                 Together.TGSDK.PreloadAd();
-                adLoad = false;
+                needsPreload = false;
             }
         }
     }
