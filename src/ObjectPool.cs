@@ -13,7 +13,7 @@ public class ObjectPool
     /// <summary>
     /// 整个对象池的父对象
     /// </summary>
-    private static GameObject gaPool;
+    private static GameObject poolParent;
     /// <summary>
     /// Created lazily. The "Pool" parent is recreated if it has been destroyed, for example by a
     /// scene load; the dictionary is then cleared, since its pooled children went with it.
@@ -34,10 +34,10 @@ public class ObjectPool
             if (instance == null)
                 instance = new ObjectPool();
             // 保证 池父物体对象存在
-            if (gaPool == null)
+            if (poolParent == null)
             {
-                gaPool = new GameObject();
-                gaPool.name = "Pool";
+                poolParent = new GameObject();
+                poolParent.name = "Pool";
                 instance.RemovePoolInstance();
             }
             return instance;
@@ -81,7 +81,7 @@ public class ObjectPool
             pool[obj.name].Add(obj);
         else
             pool.Add(obj.name, new List<GameObject>() { obj });
-        obj.transform.parent = gaPool.transform;
+        obj.transform.parent = poolParent.transform;
     }
 
     // 清空字典
