@@ -5,7 +5,7 @@ public class CameraScale : MonoBehaviour
 {
     private CenterGame cenGame;
     private StartMove startMove;
-    private bool isUpteEnble = true;
+    private bool isEscapeIgnored = true;
 
     private void Start()
     {
@@ -15,35 +15,35 @@ public class CameraScale : MonoBehaviour
         {
             SelectCameraScale();
         }
-        // Escape is handled only in Battle and Start, because only they clear isUpteEnble. Other
+        // Escape is handled only in Battle and Start, because only they clear isEscapeIgnored. Other
         // scenes keep it true, so Update ignores the key there.
         switch (SceneManager.GetActiveScene().name)
         {
             case "Battle":
                 cenGame = GameObject.Find("CenGame").GetComponent<CenterGame>();
-                isUpteEnble = false;
+                isEscapeIgnored = false;
                 break;
             case "Start":
                 startMove = GameObject.Find("Canvas").GetComponent<StartMove>();
-                isUpteEnble = false;
+                isEscapeIgnored = false;
                 break;
         }
     }
 
     private void Update()
     {
-        if (!isUpteEnble)
+        if (!isEscapeIgnored)
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 // In Battle the key opens the settings panel, which also pauses input. In Start it
                 // only acts when selectProgress is 1.
-                SelectLevel();
+                OnEscape();
             }
         }
     }
 
-    private void SelectLevel()
+    private void OnEscape()
     {
         switch (SceneManager.GetActiveScene().name)
         {
@@ -63,14 +63,14 @@ public class CameraScale : MonoBehaviour
     {
         float width = 1080;
         float height = 1920;
-        float widthSelect = 0;
-        float heightSelect = 0;
-        widthSelect = Screen.width;
-        heightSelect = Screen.height;
+        float screenWidth = 0;
+        float screenHeight = 0;
+        screenWidth = Screen.width;
+        screenHeight = Screen.height;
         // The layout is built for 1080x1920 (0.5625). On a 1080x2400 screen ratioReal is 0.45, so
         // the field of view grows by 1.25 and the width still fits.
-        float ratioFrist = width / height;
-        float ratioReal = widthSelect / heightSelect;
-        GetComponent<Camera>().fieldOfView *= ratioFrist / ratioReal;
+        float ratioDesign = width / height;
+        float ratioReal = screenWidth / screenHeight;
+        GetComponent<Camera>().fieldOfView *= ratioDesign / ratioReal;
     }
 }
