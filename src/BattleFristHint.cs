@@ -400,16 +400,16 @@ public class BattleFristHint
         else
         {
             //将元素进行重新赋值:中间元素-周边元素的差值结果，进行交错匹配
-            int typeDiff = 0;
+            int typeDifference = 0;
             for (int i = 0; i < 9; i++)
             {
                 if (nineGround[i].transform.childCount != 0)
                 {
-                    // typeDiff keeps its last value when a tile has no children, but the childCount
+                    // typeDifference keeps its last value when a tile has no children, but the childCount
                     // check on the next line excludes such tiles anyway.
-                    typeDiff = int.Parse(nineGround[i].transform.GetChild(0).name.Substring(0, 1)) - centerType;
+                    typeDifference = int.Parse(nineGround[i].transform.GetChild(0).name.Substring(0, 1)) - centerType;
                 }
-                if (i != 4 && nineGround[i].transform.childCount != 0 && (typeDiff == 1 || typeDiff == -2))
+                if (i != 4 && nineGround[i].transform.childCount != 0 && (typeDifference == 1 || typeDifference == -2))
                 {
                     nineBoxCollider[i].enabled = true;
                     nineGround[i].transform.GetChild(1).GetComponent<HighLightShow>().HightLightAllTime(Color.green);
