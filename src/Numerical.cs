@@ -261,32 +261,21 @@ public class Numerical : MonoBehaviour
     {
         numerValue = int.Parse(numerText[0].text);
         numerValue += hp;
+        // A heal past the max stops at the max; the bleed rule below then holds for both.
         if (numerValue > playHpMax)
         {
-            if (playHpMax > 2)
-            {
-                isBleedSpecial = true;
-
-                bleedDecreaseImage.material.SetFloat("_Float0", -1);
-                bleedDecreaseImage.gameObject.SetActive(false);
-            }
-            playHpText.text = playHpMax.ToString();
-            NumerJudgeSlider(0, playHpMax);
-
+            numerValue = playHpMax;
         }
-        else
+        if (numerValue > 2)
         {
-            if (numerValue > 2)
-            {
-                isBleedSpecial = true;
+            isBleedSpecial = true;
 
-                bleedDecreaseImage.material.SetFloat("_Float0", -1);
-                bleedDecreaseImage.gameObject.SetActive(false);
-            }
-
-            playHpText.text = numerValue.ToString();
-            NumerJudgeSlider(0, numerValue);
+            bleedDecreaseImage.material.SetFloat("_Float0", -1);
+            bleedDecreaseImage.gameObject.SetActive(false);
         }
+
+        playHpText.text = numerValue.ToString();
+        NumerJudgeSlider(0, numerValue);
     }
 
     /// <summary>
